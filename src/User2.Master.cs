@@ -65,10 +65,10 @@ namespace  Fenlenix
             // language.
             tb_menu.Style.Remove("direction");
             tb_menu.Style.Remove("align-right");
-            // The "left" alignment goes with right-to-left direction and right-aligned text, and
-            // the other branch is the mirror image. Both branches remove the earlier styles first,
-            // so a value is never added twice.
-            if (ViewState["Align_Left"].ToString() == "left")
+            // A right-to-left language (its left alignment is "right") gets right-to-left direction
+            // and right-aligned text, and the other branch is the mirror image. Both branches
+            // remove the earlier styles first, so a value is never added twice.
+            if (ViewState["Align_Left"].ToString() == "right")
             {
                 img_leftline.Src = @"App_Themes/téên/graphics/menu_t11.gif";
                 img_rightline.Src = @"App_Themes/téên/graphics/menu_t2.gif";
@@ -99,10 +99,10 @@ namespace  Fenlenix
                 LoadData(ci, rm);
             }
 
-            lnkChangePass.NavigateUrl = "~/systems_admin/users/users_change_password.aspx";
-            lnkLogout.NavigateUrl = "~/users/users_logout.aspx";
-            lnkHome.NavigateUrl = "~/default.aspx";
-            lnkAccountInfo.NavigateUrl = "~/systems_admin/users/users_show_account.aspx";
+            lnkChangePass.NavigateUrl = "~/changepassword.aspx";
+            lnkLogout.NavigateUrl = "~/LogoutProcess.aspx?LogoutProcess=True";
+            lnkHome.NavigateUrl = "~/home.aspx";
+            lnkAccountInfo.NavigateUrl = "~/profile.aspx";
 
             #region Load TreeView
 
@@ -129,11 +129,24 @@ namespace  Fenlenix
                     lblUsername.Text = Session["UserName"].ToString();
                 }
 
+                // The side menu: one link per menu entry that login stored for this user.
+                if (!IsPostBack)
+                {
+                    foreach (string key in Session.Keys)
+                    {
+                        Hashtable menuItem = Session[key] as Hashtable;
+                        if (key.StartsWith("MenuItemList") && menuItem != null)
+                        {
+                            TreeView1.Nodes.Add(new TreeNode(menuItem["name"].ToString(), null, null, menuItem["link"].ToString(), null));
+                        }
+                    }
+                }
+
                 // The tree is built only on the first request. On postbacks, the TreeView controls
                 // keep their nodes through view state.
-                if (((string)Session["GroupID"]).Equals("1") && !IsPostBack)
+                if (Convert.ToString(Session["GroupID"]) == "1" && !IsPostBack)
                 {
-                    int groupID = (int)Session["GroupID"];
+                    int groupID = Convert.ToInt32(Session["GroupID"]);
                     ConnNavigate.Open();
                     MySqlDataAdapter adp_Group =
                         new MySqlDataAdapter(
@@ -400,7 +413,8 @@ namespace  Fenlenix
             }
             else
             {
-                Response.Redirect("~/Default.aspx");
+                // Without a stored return address, stay on the page the language was chosen on.
+                Response.Redirect(Request.RawUrl);
             }
         }
 

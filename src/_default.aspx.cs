@@ -15,8 +15,9 @@ namespace Fenlenix
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            // The redirect ends the response, so nothing after it runs.
-            Response.Redirect("Login.aspx");
+            // A signed-in user goes to the home page, anyone else to sign in. The redirect ends the
+            // response, so nothing after it runs.
+            Response.Redirect(Session["LoggedIn"] != null ? "home.aspx" : "login.aspx");
         }
     }
 }

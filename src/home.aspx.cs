@@ -16,7 +16,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Common;
 #endregion
 
 namespace Fenlenix
@@ -152,20 +151,20 @@ namespace Fenlenix
 
                 string strPath = Server.MapPath("news/RSS.xml");
 
-                Uri u = new Uri(@"http://news-feed.example/news/RSS.xml"); //uri = uri for the rss
+                Uri u = new Uri(Session["NewsFeedURL"].ToString()); //uri = uri for the rss, from the settings
                 WebClient downloader = new WebClient();
-                downloader.OpenRead(@"http://news-feed.example/news/RSS.xml");
+                downloader.OpenRead(u).Close();
 
                 // OpenRead is used here only to get the response headers. A missing Content-Length
                 // header converts to 0, so no download starts.
                 if (Convert.ToInt64(downloader.ResponseHeaders["Content-Length"]) > 0) // check whether the file exist
                 {
 
-                    downloader.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(OnDownloadFileCompleted);
                     downloader.Credentials = new NetworkCredential();
                     // The download writes straight over the stored feed file that LoadRSSMessage
-                    // reads.
-                    downloader.DownloadFileAsync(u, strPath);
+                    // reads, and completes before the page is answered.
+                    downloader.DownloadFile(u, strPath);
+                    OnDownloadFileCompleted(downloader, new System.ComponentModel.AsyncCompletedEventArgs(null, false, null));
                 }
 
             }

@@ -35,7 +35,7 @@ namespace Fenlenix
                 if (Request.QueryString["LogoutStatus"].ToString().Equals("Successfully"))
                 {
                     String logout_status_js = "Logout_status('Successfully');";
-                    Response.Write("<script language='javascript'>" + logout_status_js + "</script>");
+                    ClientScript.RegisterStartupScript(GetType(), "logout", logout_status_js, true);
                 }
 
             }
@@ -88,6 +88,22 @@ namespace Fenlenix
                     Session["LoggedIn"] = "true";
                     Session["StaffID"] = staff_id;
                     Session["StaffName"] = inputName;
+                    // The keys the pages' guards and reads ask for; no rights are assigned
+                    // anywhere, so the signed-in staff holds every right.
+                    Session["UserID"] = staff_id;
+                    Session["User_ID"] = staff_id;
+                    Session["FENLENIX_USER_ID"] = staff_id;
+                    Session["User"] = inputName;
+                    Session["UserName"] = inputName;
+                    Session["Role"] = "admin";
+                    Session["UserRole"] = "admin";
+                    Session["admin"] = inputName;
+                    Session["UInfo_IconPath"] = "";
+                    Session["ConnectionMode"] = "MySQL";
+                    Session["moduleAccess"] = new Hashtable { { "delete", "1" }, { "edit", "1" } };
+                    Session["UserPrivileges"] = new Hashtable { { "EMP_Add", "1" }, { "EMP_Delete", "1" }, { "EMP_View", "1" } };
+                    Session["links"] = new Hashtable { { "AddA", "1" }, { "EditA", "1" } };
+                    Session["SystemLog"] = new Hashtable { { "Delete", "1" } };
                     
                     // GetSystemSettings opens and closes conn2 itself, so it has to run while
                     // conn2 is closed, before the Open below.
@@ -166,7 +182,7 @@ namespace Fenlenix
 
         protected void cmdForgotPassword_Click(object sender, EventArgs e)
         {
-            Response.Redirect("ForgotPassword.aspx");
+            Response.Redirect("forgot_password.aspx");
         }
 
         protected void GetSystemSettings(MySqlConnection con1)

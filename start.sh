@@ -1,0 +1,73 @@
+#!/usr/bin/env bash
+# Starts the site on a clean machine or again on a started one: installs what is missing, starts
+# MariaDB, (re)creates database fenlenix from src/App_Data/fenlenix.sql, builds, and serves src/
+# with fastcgi-mono-server4 behind nginx at http://127.0.0.1:8080/.
+set -euo pipefail
+root=$(cd "$(dirname "$0")" && pwd)
+run=$root/.run
+mkdir -p "$run"
+
+missing=()
+command -v mono >/dev/null || missing+=(mono-complete)
+command -v fastcgi-mono-server4 >/dev/null || missing+=(mono-fastcgi-server4)
+command -v nginx >/dev/null || missing+=(nginx-light)
+command -v mariadbd >/dev/null || missing+=(mariadb-server)
+if ((${#missing[@]})); then
+  apt-get update -q
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${missing[@]}"
+fi
+
+# MariaDB, with the table names of the code's mixed spellings meeting as on Windows.
+printf '[mysqld]\nbind-address = 127.0.0.1\nport = 3306\nlower_case_table_names = 1\n' > /etc/mysql/mariadb.conf.d/90-fenlenix.cnf
+if ! mysqladmin ping --silent 2>/dev/null || [ "$(mysql -uroot -N -e 'select @@lower_case_table_names')" != 1 ]; then
+  service mariadb stop >/dev/null 2>&1 || true
+  service mariadb start
+fi
+mysql -uroot <<SQL
+DROP DATABASE IF EXISTS fenlenix;
+CREATE DATABASE fenlenix CHARACTER SET utf8mb4;
+CREATE USER IF NOT EXISTS 'fenlenix'@'127.0.0.1' IDENTIFIED BY 'fenlenix';
+CREATE USER IF NOT EXISTS 'fenlenix'@'localhost' IDENTIFIED BY 'fenlenix';
+GRANT ALL ON fenlenix.* TO 'fenlenix'@'127.0.0.1';
+GRANT ALL ON fenlenix.* TO 'fenlenix'@'localhost';
+SQL
+mysql -uroot fenlenix < "$root/src/App_Data/fenlenix.sql"
+
+dotnet build "$root/src/Fenlenix.csproj" -nologo -v q
+
+# fastcgi-mono-server4 on a local port, nginx in front of it.
+pkill -f fastcgi-mono-server4 || true
+sleep 1
+MONO_IOMAP=all setsid nohup fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9099 \
+  /logfile="$run/fastcgi.log" /loglevels=Standard > "$run/mono.out" 2>&1 < /dev/null &
+cat > /etc/nginx/sites-enabled/fenlenix <<NGINX
+server {
+    listen 127.0.0.1:8080;
+    root $root/src;
+    # Pages the code names in another case than their files (IIS is case-insensitive).
+    rewrite (?i)^/(default\.aspx)?$ /Default.aspx last;
+    rewrite (?i)^/login\.aspx$ /login.aspx last;
+    location / {
+        include /etc/nginx/fastcgi_params;
+        fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+        fastcgi_param PATH_INFO "";
+        fastcgi_pass 127.0.0.1:9099;
+    }
+}
+# The news feed that home.aspx's Update News fetches (setting NewsFeedURL).
+server {
+    listen 127.0.0.1:8081;
+    root $root/feed;
+}
+NGINX
+nginx -t -q
+if pgrep -x nginx >/dev/null; then nginx -s reload; else nginx; fi
+
+for i in $(seq 1 120); do
+  if curl -s -o /dev/null -w '%{http_code}' http://127.0.0.1:8080/login.aspx | grep -q 200; then
+    echo "Site started at http://127.0.0.1:8080/"; exit 0
+  fi
+  sleep 1
+done
+echo "The site did not answer; see $run/" >&2
+exit 1
