@@ -35,6 +35,11 @@ mysql -uroot fenlenix < "$root/src/App_Data/fenlenix.sql"
 
 dotnet build "$root/src/Fenlenix.csproj" -nologo -v q
 
+# The SMTP stand-in the settings rows point at (SMTP, Port): it prints each message it receives.
+[ -f "$run/smtpd.pid" ] && kill "$(cat "$run/smtpd.pid")" 2>/dev/null || true
+setsid nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:2525 > "$run/smtpd.log" 2>&1 < /dev/null &
+echo $! > "$run/smtpd.pid"
+
 # fastcgi-mono-server4 on a local port, nginx in front of it.
 pkill -f fastcgi-mono-server4 || true
 sleep 1
@@ -47,6 +52,8 @@ server {
     # Pages the code names in another case than their files (IIS is case-insensitive).
     rewrite (?i)^/(default\.aspx)?$ /Default.aspx last;
     rewrite (?i)^/login\.aspx$ /login.aspx last;
+    rewrite (?i)^/userentry\.aspx$ /userentry.aspx last;
+    rewrite (?i)^/useraccess\.aspx$ /admin.aspx last;
     location / {
         include /etc/nginx/fastcgi_params;
         fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

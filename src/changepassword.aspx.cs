@@ -92,7 +92,7 @@ namespace Fenlenix
         {
             try
             {
-                string strOldPassword = EncodePassword(userPassword.Text);
+                string strOldPassword = EncodePassword(userPassword.Text.Trim());
                 int iUserID=0;
                 if (Session["FENLENIX_USER_ID"].ToString() != "")
                 {
@@ -117,7 +117,7 @@ namespace Fenlenix
                         if (strOldPassword == dr1.GetString(0))
                         {
                             
-                            string strPassword = EncodePassword(NewPassword.Text);
+                            string strPassword = EncodePassword(NewPassword.Text.Trim());
                             
 
                             objConn.Open();

@@ -432,5 +432,20 @@ namespace Fenlenix
             catch { return false; }
         }
         #endregion
+
+        /// <summary>
+        /// Names of the session and view-state entries the pages share: the staff id login
+        /// stores, the language setting it copies from systemsetup, and the direction and
+        /// alignment entries the markup reads.
+        /// </summary>
+        public static class Constants
+        {
+            public const string StaffID = "StaffID";
+            public const string LangKey = "Culture";
+            public const string Segment = "Segment";
+            public const string CtrlDir = "ControlDIR";
+            public const string CtrlAlignLeft = "ControlAlign_Left";
+            public const string CtrlAlignRight = "ControlAlign_Right";
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace Fenlenix
                 Page.Title = clsCommon.GetProjectVersion();
                 ViewState["CopyRightYr"] = DateTime.Now.Year.ToString();
                 form1.DefaultButton = "Button1";
-                form1.DefaultFocus = "ctl00$ContentPlaceHolder1$userName";
+                form1.DefaultFocus = userName.ClientID;
             }
             catch (Exception)
             {
@@ -45,7 +45,7 @@ namespace Fenlenix
                 strEmail = Convert.ToString(userEmail.Text);
 
                 connection.Open();
-                MySqlCommand select_command = new MySqlCommand("select user_id, user_email from password_change where user_name = @user_name and user_email = @user_email and status_time = '0'", connection);
+                MySqlCommand select_command = new MySqlCommand("select user_id, user_email, user_password from password_change where user_name = @user_name and user_email = @user_email and status_time = '0'", connection);
                 select_command.Parameters.AddWithValue("@user_name", strUserName);
                 select_command.Parameters.AddWithValue("@user_email", strEmail);
                 MySqlDataReader mreader = select_command.ExecuteReader();
@@ -109,12 +109,12 @@ namespace Fenlenix
                     {
                         update_connection.Open();
                         MySqlCommand update_command2 = new MySqlCommand("update password_change set user_password = @user_password where user_name = @user_name and user_email = @user_email", update_connection);
-                        update_command2.Parameters.AddWithValue("@user_password", strApprovalsID);
+                        update_command2.Parameters.AddWithValue("@user_password", mreader["user_password"].ToString());
                         update_command2.Parameters.AddWithValue("@user_name", strUserName);
                         update_command2.Parameters.AddWithValue("@user_email", strEmail);
                         update_command2.ExecuteNonQuery();
                         update_connection.Close();
-                        msgBox1.alert("Password has been successfully sent to email.");
+                        msgBox1.alert("The e-mail could not be sent; your password has not been changed.");
                     }
                 }
                 else

@@ -103,7 +103,7 @@ namespace Fenlenix
             UserName = rm.GetString("UserName", ci);
             AddSuccess = rm.GetString("AddSuccess", ci);
             AddFail = rm.GetString("AddFail", ci);
-            AddSuccessMsg = rm.GetString("AddFailMsg", ci);
+            AddSuccessMsg = rm.GetString("AddSuccessMsg", ci);
             NotCreatedMsg = rm.GetString("AccountFor", ci) + " " + rm.GetString("NotCreated", ci);
 
             //LabelSettings
@@ -150,7 +150,6 @@ namespace Fenlenix
             DataTable dt = ds1.Tables["useraccess"];
             GridView1.DataSource = dt;
             GridView1.DataBind();
-            SetDefaultModulePrivilege();
 
 
             for (int i = 0; i <= GridView1.Rows.Count - 1; i++)
@@ -184,6 +183,8 @@ namespace Fenlenix
                     GridView1.Rows[i].Cells[1].Text = "User Access Management";
                 }
             }
+            SetDefaultModulePrivilege();
+            myConnection.Close();
         }
 
         protected void CreateAcc_Click(object sender, EventArgs e)
@@ -192,7 +193,7 @@ namespace Fenlenix
             {
                 DateTime dCur = DateTime.Now;
                 String dToday = dCur.ToString("yyyy-MM-dd HH:mm:ss");
-                string passwordEncoded = MyFunction.EncodePassword(txtPass.Text);
+                string passwordEncoded = MyFunction.EncodePassword(txtPass.Text.Trim());
                 MyFunction.User_insert("INSERT into user" + "(es_User_name,es_User_full_name,es_User_address,es_User_phone_no,es_User_email,es_User_acc_create,es_User_acc_modify,es_User_Grp_ID,es_User_pwd,gp_id) Values ('" + MySqlHelper.EscapeString(txtUserName.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtFullName.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtAddress.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtPhoneNo.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtEmail.Text.ToString().Trim()) + "','" + dToday + "','" + dToday + "','" + MySqlHelper.EscapeString(cboMember.SelectedValue) + "','" + MySqlHelper.EscapeString(passwordEncoded) + "','" + MySqlHelper.EscapeString(txtRemark.Text.ToString().Trim()) + "')", myConnection);
                 myConn2.Open();
                 MySqlCommand myAccUser = new MySqlCommand();
@@ -213,7 +214,7 @@ namespace Fenlenix
                     alertWindow = "<script language=\"javascript\">";
                     alertWindow += "window.onload=function(){try{ showclientmessage ('" + AddSuccessMsg + "');}catch (err){ }};";
                     alertWindow += "</script>";
-                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", alertWindow, true);
+                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", alertWindow, false);
                 }
                 else
                 {
@@ -221,7 +222,7 @@ namespace Fenlenix
                     alertWindow = "<script language=\"javascript\">";
                     alertWindow += "window.onload=function(){try{var over = document.getElementById('backgroundOver'); over.style.display = 'block'; var error = document.getElementById('dispError'); error.style.display='block';  document.getElementById('msgError').innerHTML = '" + NotCreatedMsg + "' }catch (err){ }};";
                     alertWindow += "</script>";
-                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", alertWindow, true);
+                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", alertWindow, false);
                 }
             }
             catch (Exception)
@@ -308,7 +309,7 @@ namespace Fenlenix
             {
                 myConn3.Open();
                 MySqlCommand userNameCom = new MySqlCommand();
-                MySqlCommand userCommand = new MySqlCommand("select es_grp_id from user_group where es_grp_id = @userName", myConn3);
+                MySqlCommand userCommand = new MySqlCommand("select es_User_ID from user where es_User_name = @userName", myConn3);
                 userCommand.Parameters.AddWithValue("@userName", txtUserName.Text.ToString().Trim());
                 MySqlDataReader userReader1 = userCommand.ExecuteReader();
                 if (userReader1.Read())

@@ -51,3 +51,60 @@ INSERT INTO systemsetup (setup_name, setup_value) VALUES
   ('Culture', 'English-US'),
   ('Languages', 'en'),
   ('NewsFeedURL', 'http://127.0.0.1:8081/RSS.xml');
+
+-- Accounts: change password, profile, forgotten password, new user accounts
+-- One account store: staff (login.aspx) with the columns the account pages edit; the names the
+-- pages use for it are views over staff, so a password changed, reset or created on one page is
+-- the one login checks. staff_status and the dates also serve the admin accounts page.
+ALTER TABLE staff
+  ADD staff_name VARCHAR(100) NOT NULL DEFAULT '',
+  ADD staff_address VARCHAR(255) NOT NULL DEFAULT '',
+  ADD staff_phone VARCHAR(50) NOT NULL DEFAULT '',
+  ADD staff_email VARCHAR(100) NOT NULL DEFAULT '',
+  ADD staff_remark VARCHAR(255) NOT NULL DEFAULT '',
+  ADD staff_group_id INT NOT NULL DEFAULT 0,
+  ADD staff_status VARCHAR(20) NOT NULL DEFAULT 'Active',
+  ADD staff_created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  ADD staff_modified DATETIME NULL;
+UPDATE staff SET staff_name = 'Administrator', staff_email = 'admin@localhost', staff_group_id = 1 WHERE staff_id = 1;
+-- changepassword (USER_ID, USERPASSWORD) and userentry (es_User_*; its remark goes to gp_id).
+CREATE VIEW `user` AS SELECT staff_id AS USER_ID, staff_password AS USERPASSWORD,
+  staff_id AS es_User_ID, staff_username AS es_User_name, staff_name AS es_User_full_name,
+  staff_address AS es_User_address, staff_phone AS es_User_phone_no, staff_email AS es_User_email,
+  staff_created AS es_User_acc_create, staff_modified AS es_User_acc_modify,
+  staff_group_id AS es_User_Grp_ID, staff_password AS es_User_pwd, staff_remark AS gp_id
+  FROM staff;
+-- profile.
+CREATE VIEW users AS SELECT staff_id AS Id, staff_username AS Username, staff_name AS Name,
+  staff_address AS Address, staff_phone AS PhoneNo, staff_email AS Email FROM staff;
+-- forgot_password: every account may ask for a new password (status_time '0').
+CREATE VIEW password_change AS SELECT staff_id AS user_id, staff_username AS user_name,
+  staff_email AS user_email, staff_password AS user_password, '0' AS status_time FROM staff;
+
+-- userentry's module-permission grid: modules by row (row 1 has no Edit or Delete box, row 3 no
+-- Edit box; CreateAccount is hidden and always granted), and the rights per account.
+CREATE TABLE user_module (
+  module_id INT NOT NULL PRIMARY KEY,
+  module_name VARCHAR(100) NOT NULL
+);
+INSERT INTO user_module (module_id, module_name) VALUES
+  (1, 'Tencao_esa_Terminal_List'), (2, 'Tencao_esa_User_Access_Mngment'), (3, 'Tencao_esa_System_Log'),
+  (4, 'View Only'), (5, 'CreateAccount');
+CREATE TABLE user_access (
+  es_grp_id INT NOT NULL,
+  es_module_id INT NOT NULL,
+  ls_update DATETIME NOT NULL,
+  es_access TINYINT NOT NULL DEFAULT 0,
+  es_modify TINYINT NOT NULL DEFAULT 0,
+  es_delete TINYINT NOT NULL DEFAULT 0,
+  PRIMARY KEY (es_grp_id, es_module_id)
+);
+
+-- Mail (forgot_password reads fenlenix_system): the SMTP stand-in that start.sh runs. The rows
+-- carry the session names systemsetting.aspx reads and, in system_name, forgot_password's names.
+ALTER TABLE systemsetup ADD system_name VARCHAR(100) NULL;
+CREATE VIEW fenlenix_system AS SELECT system_name, setup_value FROM systemsetup WHERE system_name IS NOT NULL;
+INSERT INTO systemsetup (setup_name, setup_value, system_name) VALUES
+  ('SMTP', '127.0.0.1', 'SERVER_ADDRESS'), ('Port', '2525', 'SERVER_PORT'),
+  ('Email_Address', 'fenlenix@localhost', 'USER_EMAIL'), ('Email_Password', '', 'USER_PASSWORD')
+  ON DUPLICATE KEY UPDATE system_name = VALUES(system_name);
