@@ -471,8 +471,14 @@ namespace Fenlenix
                 ddl.Height = 21; // px
                 ddl.Items.Add(new ListItem("Active", "Active"));
                 ddl.Items.Add(new ListItem("Disabled", "Disabled"));
-                e.Row.Cells[(10 - ColumnEditDelete)].Controls.Add(ddl);
-                TextBox pass = e.Row.Cells[(10 - ColumnEditDelete)].Controls[0] as TextBox;
+                TableCell cell = e.Row.Cells[(10 - ColumnEditDelete)];
+                // Mono shows a BoundField cell that holds more than its TextBox as plain text when
+                // the row is bound, and empties a list bound to nothing: a row being bound gets the
+                // list after the field has bound the cell, keeping its items.
+                ddl.AppendDataBoundItems = true;
+                if (e.Row.DataItem != null) cell.DataBinding += delegate { cell.Controls.Add(ddl); };
+                else cell.Controls.Add(ddl);
+                TextBox pass = cell.Controls[0] as TextBox;
                 if (pass != null)
                 {
                     pass.Visible = false;
@@ -564,14 +570,12 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                     }
 
                     ShowGridViewSortImage();
-
-                    DisplayPrivilegeDetails((DataTable)Session["lazyResultsCommon"]);
                 }
                 else
                 {
@@ -598,9 +602,8 @@ namespace Fenlenix
                 conn.Open();
                  String cmdstr = "SELECT 'false', field_id, login, adminname,'' as password, email, createddate, "+
                             "createddate as created_date,"+
-                            "lastlogin as lastLogin_date,status, userlogin,"+
-                            "field_id,status1,status2,status3,field_id,status4,status5,status6,field_id,status7,status8,status9"+
-                             " from adminuser a LEFT JOIN adminprivilege d ON (a.field_id = d.adminuserid) WHERE ";
+                            "lastlogin as lastLogin_date,status, userlogin"+
+                             " from adminuser a WHERE ";
                  cmdstr = cmdstr + "(login LIKE @userid OR adminname LIKE @userid OR email LIKE @userid) ";
                  cmdstr = cmdstr + " AND (login LIKE @name OR adminname LIKE @name OR email LIKE @name) ";
                  cmdstr = cmdstr + " AND (login LIKE @email OR adminname LIKE @email OR email LIKE @email) ";
@@ -749,9 +752,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
 
                         if (ColumnEditDelete == 1)//view mode
                         {
@@ -759,8 +762,6 @@ namespace Fenlenix
                             GridView1.HeaderRow.Cells[1 - ColumnEditDelete].Attributes.Add("style", "display:none;");
                         }
                     }
-
-                    DisplayPrivilegeDetails(Table);
                 }
                 else
                 {
@@ -790,9 +791,8 @@ namespace Fenlenix
                 dir = (dir ?? "").Trim().ToUpper() == "DESC" ? " DESC" : " ASC";
                 String cmdstr = "SELECT 'false', field_id, login, adminname,'' as password, email, createddate, " +
                             "createddate as created_date, " +
-                            "lastlogin as lastLogin_date,status, userlogin," +
-                            "field_id,status1,status2,status3,field_id,status4,status5,status6,field_id,status7,status8,status9" +
-                            " from adminuser a LEFT JOIN adminprivilege d ON (a.field_id = d.adminuserid) WHERE " +
+                            "lastlogin as lastLogin_date,status, userlogin" +
+                            " from adminuser a WHERE " +
                             "(login LIKE @userid OR adminname LIKE @userid OR email LIKE @userid) " +
                             " AND (login LIKE @name OR adminname LIKE @name OR email LIKE @name) " +
                             " AND (login LIKE @email OR adminname LIKE @email OR email LIKE @email) " +
@@ -826,9 +826,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
 
                         if (ColumnEditDelete == 1)//view mode
                         {
@@ -836,8 +836,6 @@ namespace Fenlenix
                             GridView1.HeaderRow.Cells[1 - ColumnEditDelete].Attributes.Add("style", "display:none;");
                         }
                     }
-
-                    DisplayPrivilegeDetails(Table);
                 }
                 else
                 {

@@ -108,3 +108,24 @@ INSERT INTO systemsetup (setup_name, setup_value, system_name) VALUES
   ('SMTP', '127.0.0.1', 'SERVER_ADDRESS'), ('Port', '2525', 'SERVER_PORT'),
   ('Email_Address', 'fenlenix@localhost', 'USER_EMAIL'), ('Email_Password', '', 'USER_PASSWORD')
   ON DUPLICATE KEY UPDATE system_name = VALUES(system_name);
+
+-- Admin accounts
+-- admin.aspx's accounts are the one store: adminuser is a view over staff (a new account of
+-- userentry is listed; a login, name or password saved here is the one login checks). Group 1
+-- (userentry's Administrator) are the system administrators whose module rights the dialog edits.
+ALTER TABLE staff ADD staff_userlogin VARCHAR(50) NOT NULL DEFAULT '';
+CREATE VIEW adminuser AS SELECT staff_id AS field_id, staff_username AS login, staff_name AS adminname,
+  staff_password AS password, staff_email AS email, staff_created AS createddate,
+  staff_last_signin AS lastlogin, staff_status AS status, staff_userlogin AS userlogin,
+  IF(staff_group_id = 1, 'system administrator', 'user') AS userrole, 'admin' AS isWho
+  FROM staff;
+-- The dialog's modules are userentry's modules, named as admin.aspx names them, and its rights
+-- rows are userentry's user_access rows.
+CREATE VIEW tabs AS SELECT module_id AS field_id, CASE module_name WHEN 'Tencao_esa_Terminal_List' THEN 'terminal'
+  WHEN 'Tencao_esa_User_Access_Mngment' THEN 'admin' WHEN 'Tencao_esa_System_Log' THEN 'terminallog'
+  WHEN 'View Only' THEN 'transaction' WHEN 'CreateAccount' THEN 'Profile' ELSE module_name END AS page_title,
+  '1' AS status FROM user_module;
+CREATE VIEW adminprivilege AS SELECT es_grp_id AS adminuserid, es_module_id AS tab_id, ls_update AS createddate,
+  es_access AS credential, es_modify AS information, es_delete AS history FROM user_access;
+INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
+  ('recordPerPage', '10'), ('dateFormat', 'dd/MM/yyyy'), ('languagePreference', 'English-US');
