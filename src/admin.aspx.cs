@@ -223,6 +223,7 @@ namespace Fenlenix
                     Session["ADMIN_FromEdit"] = null;//Flag for clicking edit records in the grid view
                     Session["ADMIN_SortKey"] = null;
                     Session["ADMIN_SortDirection"] = null;
+                    Session["lazyResultsCommon"] = null;
 
                     LoadDefaultGridPagingSettings();
                     call();
@@ -355,11 +356,11 @@ namespace Fenlenix
 
                 if (btnLink != null && (btnLink.Text == "Update"))
                 {
-                    btnLink.OnClientClick = "return confirm('" + ADMIN_ConfirmDelete + "')";
                     btnLink.Text = Content_btnUpdate;
                 }
                 if (btnLinkDel != null && (btnLinkDel.Text == "Delete"))
                 {
+                    btnLinkDel.OnClientClick = "return confirm('" + ADMIN_ConfirmDelete + "')";
                     btnLinkDel.Text = Center_UploadDelete;
                 }
 
@@ -513,14 +514,14 @@ namespace Fenlenix
                     MySqlCommand cmd = new MySqlCommand("UPDATE adminuser SET " +
                         "login=@login" +
                         ",adminname=@adminname" +
-                        ",password=@password" +
+                        (pass.Trim() == "" ? "" : ",password=@password") +
                         ",email=@email" +
                         ",status=@status" +
                         ",userlogin=@userlogin" +
                         " WHERE field_id=@id", conn);
                     cmd.Parameters.AddWithValue("@login", cname);
                     cmd.Parameters.AddWithValue("@adminname", aname);
-                    cmd.Parameters.AddWithValue("@password", pass);
+                    cmd.Parameters.AddWithValue("@password", MyFunction.EncodePassword(pass.Trim()));
                     cmd.Parameters.AddWithValue("@email", email);
                     cmd.Parameters.AddWithValue("@status", cstatus);
                     cmd.Parameters.AddWithValue("@userlogin", cuserlogin);
@@ -1004,7 +1005,7 @@ namespace Fenlenix
                 }
 
                 Image sortImage = new Image();
-                if (GridViewSortDirection == SortDirection.Ascending)
+                if (Session["ADMIN_SortDirection"].ToString() == SORT_ASCENDING)
                 {
                     sortImage.ImageUrl = "images/arrow_up.gif";
                     sortImage.AlternateText = "Ascending Order";
@@ -1124,7 +1125,7 @@ namespace Fenlenix
     
                 MyFunction.User_insert("delete from adminprivilege where adminuserid=" + clsCommon.ToInt(cboUserID.SelectedValue), conn);
                 StoreUserModule(clsCommon.ToInt(cboUserID.SelectedValue), fechaenera);
-                call();
+                LoadGridView();
 
                 lblName.Visible = false;
                 txtname.Visible = false;
@@ -1499,7 +1500,7 @@ namespace Fenlenix
                 }
                 else
                 {
-                    if (i != 1 && i != 3)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction && GridView3.Rows[i].Cells[1].Text != Module_TerminalSystemLog)
                     {
                         CheckPrivilege_View(i);
                     }
@@ -1529,7 +1530,7 @@ namespace Fenlenix
             {
                 for (int i = 0; i <= GridView3.Rows.Count - 1; i++)
                 {
-                    if (i != 1 && i != 3)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction && GridView3.Rows[i].Cells[1].Text != Module_TerminalSystemLog)
                     {
                         chk1 = (CheckBox)GridView3.Rows[i].Cells[3].FindControl("chkCheckE");
                         chk1.Checked = true;
@@ -1564,7 +1565,7 @@ namespace Fenlenix
                 }
                 else
                 {
-                    if (i != 1)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction)
                     {
                         CheckPrivilege_View(i);
                     }
@@ -1594,7 +1595,7 @@ namespace Fenlenix
             {
                 for (int i = 0; i <= GridView3.Rows.Count - 1; i++)
                 {
-                    if (i != 1)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction)
                     {
                         chkCheck2 = (CheckBox)GridView3.Rows[i].Cells[4].FindControl("chkCheckD");
                         chkCheck2.Checked = true;
@@ -1863,14 +1864,14 @@ namespace Fenlenix
         {
             if (str.Equals("Hide"))//hide pager setting
             {
-                Page.ClientScript.RegisterStartupScript(Type.GetType("System.String")
+                ScriptManager.RegisterStartupScript(this, Type.GetType("System.String")
                     , "HideExportDisp"
                     , "HideExport();"
                     , true);
             }
             else if (str.Equals("Show"))//show pager setting
             {
-                Page.ClientScript.RegisterStartupScript(Type.GetType("System.String")
+                ScriptManager.RegisterStartupScript(this, Type.GetType("System.String")
                     , "HidePagerDisp"
                     , "ShowGridPaging();"
                     , true);

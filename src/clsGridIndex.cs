@@ -87,16 +87,16 @@ namespace Fenlenix
         public static int GetColumnIndexAdmin(String sortExpression)
         {
             string[,] MyArray = {
-                                    {"Role_ID" ,"1"},
-                                    {"Username" ,"2"},
-                                    {"Password" ,"3"},
-                                    {"D_Right" ,"4"},
-                                    {"U_Right" ,"5"},
-                                    {"P_Right" ,"6"},
-                                    {"A_Right" ,"7"},
-                                    {"Role_Function" ,"8"},
-                                    {"UserStatus" ,"9"},
-                                    {"DB_Backup" ,"10"}
+                                    {"field_id" ,"2"},
+                                    {"createddate" ,"3"},
+                                    {"login" ,"4"},
+                                    {"adminname" ,"5"},
+                                    {"password" ,"6"},
+                                    {"email" ,"7"},
+                                    {"created_date" ,"8"},
+                                    {"lastLogin_date" ,"9"},
+                                    {"status" ,"10"},
+                                    {"userlogin" ,"11"}
                                 };
             return GetIndexByName(MyArray, sortExpression);
         }
