@@ -223,6 +223,7 @@ namespace Fenlenix
                     Session["ADMIN_FromEdit"] = null;//Flag for clicking edit records in the grid view
                     Session["ADMIN_SortKey"] = null;
                     Session["ADMIN_SortDirection"] = null;
+                    Session["lazyResultsCommon"] = null;
 
                     LoadDefaultGridPagingSettings();
                     call();
@@ -355,11 +356,11 @@ namespace Fenlenix
 
                 if (btnLink != null && (btnLink.Text == "Update"))
                 {
-                    btnLink.OnClientClick = "return confirm('" + ADMIN_ConfirmDelete + "')";
                     btnLink.Text = Content_btnUpdate;
                 }
                 if (btnLinkDel != null && (btnLinkDel.Text == "Delete"))
                 {
+                    btnLinkDel.OnClientClick = "return confirm('" + ADMIN_ConfirmDelete + "')";
                     btnLinkDel.Text = Center_UploadDelete;
                 }
 
@@ -471,8 +472,14 @@ namespace Fenlenix
                 ddl.Height = 21; // px
                 ddl.Items.Add(new ListItem("Active", "Active"));
                 ddl.Items.Add(new ListItem("Disabled", "Disabled"));
-                e.Row.Cells[(10 - ColumnEditDelete)].Controls.Add(ddl);
-                TextBox pass = e.Row.Cells[(10 - ColumnEditDelete)].Controls[0] as TextBox;
+                TableCell cell = e.Row.Cells[(10 - ColumnEditDelete)];
+                // Mono shows a BoundField cell that holds more than its TextBox as plain text when
+                // the row is bound, and empties a list bound to nothing: a row being bound gets the
+                // list after the field has bound the cell, keeping its items.
+                ddl.AppendDataBoundItems = true;
+                if (e.Row.DataItem != null) cell.DataBinding += delegate { cell.Controls.Add(ddl); };
+                else cell.Controls.Add(ddl);
+                TextBox pass = cell.Controls[0] as TextBox;
                 if (pass != null)
                 {
                     pass.Visible = false;
@@ -507,14 +514,14 @@ namespace Fenlenix
                     MySqlCommand cmd = new MySqlCommand("UPDATE adminuser SET " +
                         "login=@login" +
                         ",adminname=@adminname" +
-                        ",password=@password" +
+                        (pass.Trim() == "" ? "" : ",password=@password") +
                         ",email=@email" +
                         ",status=@status" +
                         ",userlogin=@userlogin" +
                         " WHERE field_id=@id", conn);
                     cmd.Parameters.AddWithValue("@login", cname);
                     cmd.Parameters.AddWithValue("@adminname", aname);
-                    cmd.Parameters.AddWithValue("@password", pass);
+                    cmd.Parameters.AddWithValue("@password", MyFunction.EncodePassword(pass.Trim()));
                     cmd.Parameters.AddWithValue("@email", email);
                     cmd.Parameters.AddWithValue("@status", cstatus);
                     cmd.Parameters.AddWithValue("@userlogin", cuserlogin);
@@ -564,14 +571,12 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                     }
 
                     ShowGridViewSortImage();
-
-                    DisplayPrivilegeDetails((DataTable)Session["lazyResultsCommon"]);
                 }
                 else
                 {
@@ -598,9 +603,8 @@ namespace Fenlenix
                 conn.Open();
                  String cmdstr = "SELECT 'false', field_id, login, adminname,'' as password, email, createddate, "+
                             "createddate as created_date,"+
-                            "lastlogin as lastLogin_date,status, userlogin,"+
-                            "field_id,status1,status2,status3,field_id,status4,status5,status6,field_id,status7,status8,status9"+
-                             " from adminuser a LEFT JOIN adminprivilege d ON (a.field_id = d.adminuserid) WHERE ";
+                            "lastlogin as lastLogin_date,status, userlogin"+
+                             " from adminuser a WHERE ";
                  cmdstr = cmdstr + "(login LIKE @userid OR adminname LIKE @userid OR email LIKE @userid) ";
                  cmdstr = cmdstr + " AND (login LIKE @name OR adminname LIKE @name OR email LIKE @name) ";
                  cmdstr = cmdstr + " AND (login LIKE @email OR adminname LIKE @email OR email LIKE @email) ";
@@ -749,9 +753,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
 
                         if (ColumnEditDelete == 1)//view mode
                         {
@@ -759,8 +763,6 @@ namespace Fenlenix
                             GridView1.HeaderRow.Cells[1 - ColumnEditDelete].Attributes.Add("style", "display:none;");
                         }
                     }
-
-                    DisplayPrivilegeDetails(Table);
                 }
                 else
                 {
@@ -790,9 +792,8 @@ namespace Fenlenix
                 dir = (dir ?? "").Trim().ToUpper() == "DESC" ? " DESC" : " ASC";
                 String cmdstr = "SELECT 'false', field_id, login, adminname,'' as password, email, createddate, " +
                             "createddate as created_date, " +
-                            "lastlogin as lastLogin_date,status, userlogin," +
-                            "field_id,status1,status2,status3,field_id,status4,status5,status6,field_id,status7,status8,status9" +
-                            " from adminuser a LEFT JOIN adminprivilege d ON (a.field_id = d.adminuserid) WHERE " +
+                            "lastlogin as lastLogin_date,status, userlogin" +
+                            " from adminuser a WHERE " +
                             "(login LIKE @userid OR adminname LIKE @userid OR email LIKE @userid) " +
                             " AND (login LIKE @name OR adminname LIKE @name OR email LIKE @name) " +
                             " AND (login LIKE @email OR adminname LIKE @email OR email LIKE @email) " +
@@ -826,9 +827,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Session["languagePreference"].ToString(), Session["dateFormat"]);
+                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
 
                         if (ColumnEditDelete == 1)//view mode
                         {
@@ -836,8 +837,6 @@ namespace Fenlenix
                             GridView1.HeaderRow.Cells[1 - ColumnEditDelete].Attributes.Add("style", "display:none;");
                         }
                     }
-
-                    DisplayPrivilegeDetails(Table);
                 }
                 else
                 {
@@ -1006,7 +1005,7 @@ namespace Fenlenix
                 }
 
                 Image sortImage = new Image();
-                if (GridViewSortDirection == SortDirection.Ascending)
+                if (Session["ADMIN_SortDirection"].ToString() == SORT_ASCENDING)
                 {
                     sortImage.ImageUrl = "images/arrow_up.gif";
                     sortImage.AlternateText = "Ascending Order";
@@ -1126,7 +1125,7 @@ namespace Fenlenix
     
                 MyFunction.User_insert("delete from adminprivilege where adminuserid=" + clsCommon.ToInt(cboUserID.SelectedValue), conn);
                 StoreUserModule(clsCommon.ToInt(cboUserID.SelectedValue), fechaenera);
-                call();
+                LoadGridView();
 
                 lblName.Visible = false;
                 txtname.Visible = false;
@@ -1501,7 +1500,7 @@ namespace Fenlenix
                 }
                 else
                 {
-                    if (i != 1 && i != 3)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction && GridView3.Rows[i].Cells[1].Text != Module_TerminalSystemLog)
                     {
                         CheckPrivilege_View(i);
                     }
@@ -1531,7 +1530,7 @@ namespace Fenlenix
             {
                 for (int i = 0; i <= GridView3.Rows.Count - 1; i++)
                 {
-                    if (i != 1 && i != 3)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction && GridView3.Rows[i].Cells[1].Text != Module_TerminalSystemLog)
                     {
                         chk1 = (CheckBox)GridView3.Rows[i].Cells[3].FindControl("chkCheckE");
                         chk1.Checked = true;
@@ -1566,7 +1565,7 @@ namespace Fenlenix
                 }
                 else
                 {
-                    if (i != 1)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction)
                     {
                         CheckPrivilege_View(i);
                     }
@@ -1596,7 +1595,7 @@ namespace Fenlenix
             {
                 for (int i = 0; i <= GridView3.Rows.Count - 1; i++)
                 {
-                    if (i != 1)
+                    if (GridView3.Rows[i].Cells[1].Text != Module_Transaction)
                     {
                         chkCheck2 = (CheckBox)GridView3.Rows[i].Cells[4].FindControl("chkCheckD");
                         chkCheck2.Checked = true;
@@ -1865,14 +1864,14 @@ namespace Fenlenix
         {
             if (str.Equals("Hide"))//hide pager setting
             {
-                Page.ClientScript.RegisterStartupScript(Type.GetType("System.String")
+                ScriptManager.RegisterStartupScript(this, Type.GetType("System.String")
                     , "HideExportDisp"
                     , "HideExport();"
                     , true);
             }
             else if (str.Equals("Show"))//show pager setting
             {
-                Page.ClientScript.RegisterStartupScript(Type.GetType("System.String")
+                ScriptManager.RegisterStartupScript(this, Type.GetType("System.String")
                     , "HidePagerDisp"
                     , "ShowGridPaging();"
                     , true);
