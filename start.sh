@@ -47,6 +47,8 @@ server {
     # Pages the code names in another case than their files (IIS is case-insensitive).
     rewrite (?i)^/(default\.aspx)?$ /Default.aspx last;
     rewrite (?i)^/login\.aspx$ /login.aspx last;
+    # Redirect targets that do not exist, joined to the page doing that work.
+    rewrite (?i)^/FenlenixAuth\.aspx$ /login.aspx redirect;
     location / {
         include /etc/nginx/fastcgi_params;
         fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -33,12 +33,13 @@ namespace Fenlenix
         public static int GetColumnIndexTrans(String sortExpression)
         {
             string[,] MyArray = {
-                                    {"Pin" ,"1"},
-                                    {"VerifyMode" ,"2"},
-                                    {"DateTime" ,"3"},
-                                    {"EventAddr" ,"4"},
-                                    {"EventType" ,"5"},
-                                    {"InOutMode" ,"6"}
+                                    {"empno" ,"0"},
+                                    {"inout" ,"1"},
+                                    {"empname" ,"2"},
+                                    {"day" ,"3"},
+                                    {"time" ,"4"},
+                                    {"doorno" ,"5"},
+                                    {"date" ,"6"}
                                 };
             return GetIndexByName(MyArray, sortExpression);
         }
@@ -71,14 +72,16 @@ namespace Fenlenix
         public static int GetColumnIndexSysLog(String sortExpression)
         {
             string[,] MyArray = {
-                                    {"TerminalId" ,"1"},
-                                    {"UserAccNo" ,"2"},
-                                    {"UserPin" ,"3"},
-                                    {"DateTime" ,"4"},
-                                    {"LogMessage" ,"5"},
-                                    {"Username" ,"6"},
-                                    {"IPAddress" ,"7"},
-                                    {"MacAddress" ,"8"}
+                                    {"SLID" ,"2"},
+                                    {"SLTransactionPerform" ,"3"},
+                                    {"siActivityTemplate" ,"4"},
+                                    {"SLLogin" ,"6"},
+                                    {"SLRemark" ,"7"},
+                                    {"SLIP" ,"8"},
+                                    {"SLApplyTo" ,"9"},
+                                    {"SLApplyToTemplate" ,"10"},
+                                    {"SLActivityTime" ,"11"},
+                                    {"SLDateTime" ,"12"}
                                 };
             return GetIndexByName(MyArray, sortExpression);
         }
@@ -137,8 +140,7 @@ namespace Fenlenix
                     return index; // found column index
                 }
             }
-            // Callers must treat -1 as "no such column", because every listed position starts at
-            // 1.
+            // Callers must treat -1 as "no such column", because no listed position is negative.
             return index; // return -1 meaning not found
         }
 

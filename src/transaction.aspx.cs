@@ -87,7 +87,7 @@ namespace Fenlenix
                 TextBox4.Text = clsCommon.GetLastDayOfMonth(DateTime.Now.Month, DateTime.Now.Year);
             }
             
-            if (Request.QueryString["empno"] != null)
+            if (!IsPostBack && Request.QueryString["empno"] != null)
             {
                 TextBox1.Text = Request.QueryString["empno"].ToString().Trim();
                 TextBox3.Text = "2012-10-01";
@@ -147,7 +147,7 @@ namespace Fenlenix
                 str += "Select count(a.emp_id) as totalrecords ";
                 str += "from tbltimetran a ";
                 str += "left join employees b on a.emp_id = b.emp_code ";
-                str += "where a.time_from >= " + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + " and a.time_from <= " + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + " ";
+                str += "where a.time_from >= '" + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + "' and a.time_from < '" + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + "' + INTERVAL 1 DAY ";
 
                 if (TextBox1.Text != "")
                     str += "AND (b.emp_code like '%" + MySqlHelper.EscapeString(TextBox1.Text) + "%')  ";
@@ -170,11 +170,11 @@ namespace Fenlenix
 
                     if (noOfRecord < noOfRecordPaging)
                     {
-                        lblCurrentShowing.Text = "Records 0 - " + noOfRecord + " ";
+                        lblCurrentShowing.Text = "Records 1 - " + noOfRecord + " ";
                     }
                     else
                     {
-                        lblCurrentShowing.Text = "Records 0 - " + Session["PagingRecord"].ToString() + " ";
+                        lblCurrentShowing.Text = "Records 1 - " + Session["PagingRecord"].ToString() + " ";
                     }
 
                     lblTotalPage.Text = "" + ofText + " / " + noOfRecord + "";
@@ -268,10 +268,10 @@ namespace Fenlenix
             try
             {
                 string str = "";
-                str += "SELECT a.emp_id, b.emp_name, date_format(a.time_from, '%Y-%m-%d'), right(date_format(a.time_from, '%M-%D-%Y'), 2), date_format(a.time_from, '%H:%i'), case when a.change_status = 1 then 'OUT' when a.change_status = 0 then 'IN' end, if(ifnull(a.device_location,'') = '', a.door_no, a.device_location) ";
+                str += "SELECT a.emp_id AS empno, b.emp_name AS empname, date_format(a.time_from, '%Y-%m-%d') AS date, dayname(a.time_from) AS day, date_format(a.time_from, '%H:%i') AS time, case when a.change_status = 1 then 'OUT' when a.change_status = 0 then 'IN' end AS `inout`, if(ifnull(a.device_location,'') = '', a.door_no, a.device_location) AS doorno ";
                 str += "from tbltimetran a ";
                 str += "left join employees b on a.emp_id = b.emp_code ";
-                str += "where a.time_from >= " + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + " and a.time_from <= " + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + " ";
+                str += "where a.time_from >= '" + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + "' and a.time_from < '" + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + "' + INTERVAL 1 DAY ";
                 
                 if (TextBox1.Text != "")
                     str += "AND (b.emp_code like '%" + MySqlHelper.EscapeString(TextBox1.Text) + "%')  ";
@@ -343,7 +343,7 @@ namespace Fenlenix
 
                     for (int i = 0; i <= GridView1.Rows.Count - 1; i++)
                     {
-                        GridView1.Rows[i].Cells[6].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[6].Text, Session["JC_TimeFormat"].ToString(), Session["LCID"]);
+                        GridView1.Rows[i].Cells[6].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[6].Text, Session["JC_DateFormat"].ToString(), Session["LCID"]);
 
                         GridView1.Rows[i].Cells[0].Attributes.Add("onclick", "launchDialog(); return false;");
 
@@ -375,20 +375,20 @@ namespace Fenlenix
 
                 if (sort.Equals("date"))
                 {
-                    sort += " ,time";
+                    sort += "` " + order + ", `time";
                 }
 
                 string str = "";
-                str += "SELECT a.emp_id, b.emp_name, date_format(a.time_from, '%Y-%m-%d'), right(date_format(a.time_from, '%M-%D-%Y'), 2), date_format(a.time_from, '%H:%i'), case when a.change_status = 1 then 'OUT' when a.change_status = 0 then 'IN' end, if(ifnull(a.device_location,'') = '', a.door_no, a.device_location) ";
+                str += "SELECT a.emp_id AS empno, b.emp_name AS empname, date_format(a.time_from, '%Y-%m-%d') AS date, dayname(a.time_from) AS day, date_format(a.time_from, '%H:%i') AS time, case when a.change_status = 1 then 'OUT' when a.change_status = 0 then 'IN' end AS `inout`, if(ifnull(a.device_location,'') = '', a.door_no, a.device_location) AS doorno ";
                 str += "from tbltimetran a ";
                 str += "left join employees b on a.emp_id = b.emp_code ";
-                str += "where a.time_from >= " + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + " and a.time_from <= " + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + " ";
+                str += "where a.time_from >= '" + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + "' and a.time_from < '" + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + "' + INTERVAL 1 DAY ";
 
                 if (TextBox1.Text != "")
                     str += "AND (b.emp_code like '%" + MySqlHelper.EscapeString(TextBox1.Text) + "%')  "; 
 
                 if (isSortField)
-                    str += "ORDER BY " + sort + " " + order;
+                    str += "ORDER BY `" + sort + "` " + order;
                 str += " LIMIT " + ((clsCommon.ToInt(cboPageCount.SelectedValue) - 1) * clsCommon.ToInt(Session["PagingRecord"].ToString())) + "," + Session["PagingRecord"].ToString() + "";
                 
                 DataTable dt = clsCommon.SQLDataTable(str, cnnMaster);
@@ -403,7 +403,7 @@ namespace Fenlenix
 
                     for (int i = 0; i <= GridView1.Rows.Count - 1; i++)
                     {
-                        GridView1.Rows[i].Cells[6].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[6].Text, Session["JC_TimeFormat"].ToString(), Session["LCID"]);
+                        GridView1.Rows[i].Cells[6].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[6].Text, Session["JC_DateFormat"].ToString(), Session["LCID"]);
 
                         GridView1.Rows[i].Cells[0].Attributes.Add("onclick", "launchDialog(); return false;");
 
@@ -477,7 +477,7 @@ namespace Fenlenix
         {
             Page page = HttpContext.Current.Handler as Page;
 
-            ScriptManager.RegisterStartupScript(page, page.GetType(), "displayErrors", "alert(' " + str + " ');", true);
+            ScriptManager.RegisterStartupScript(page, page.GetType(), "displayErrors", "alert(' " + HttpUtility.JavaScriptStringEncode(str) + " ');", true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -498,10 +498,10 @@ namespace Fenlenix
                 while (true)
                 {
                     string strSQL = "";
-                    strSQL += "SELECT a.emp_id, b.emp_name, date_format(a.time_from,'" + clsCommon.GetSQLDateTimeFormat(Session["JC_DateFormat"].ToString()) + "'), right(date_format(a.time_from, '%M-%D-%Y'), 2), date_format(a.time_from, '%H:%i'), case when a.change_status = 1 then 'OUT' when a.change_status = 0 then 'IN' end, if(ifnull(a.device_location,'') = '', a.door_no, a.device_location) ";                
+                    strSQL += "SELECT a.emp_id AS empno, b.emp_name AS empname, date_format(a.time_from,'" + clsCommon.GetSQLDateTimeFormat(Session["JC_DateFormat"].ToString()) + "') AS date, dayname(a.time_from) AS day, date_format(a.time_from, '%H:%i') AS time, case when a.change_status = 1 then 'OUT' when a.change_status = 0 then 'IN' end AS `inout`, if(ifnull(a.device_location,'') = '', a.door_no, a.device_location) AS doorno ";                
                     strSQL += "from tbltimetran a ";
                     strSQL += "left join employees b on a.emp_id = b.emp_code ";
-                    strSQL += "where a.time_from >= " + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + " and a.time_from <= " + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + " ";
+                    strSQL += "where a.time_from >= '" + clsCommon.ToDate(TextBox3.Text, Session["LCID"]) + "' and a.time_from < '" + clsCommon.ToDate(TextBox4.Text, Session["LCID"]) + "' + INTERVAL 1 DAY ";
                     
                     if (TextBox1.Text != "")
                         strSQL += "AND (b.emp_code like '%" + MySqlHelper.EscapeString(TextBox1.Text) + "%')  "; 
@@ -575,7 +575,7 @@ namespace Fenlenix
             }
             else
             {
-                if (filetype == "S")
+                if (filetype == "S" || filetype == "H")
                     Response.Write("</table>");
 
                 Response.End();
@@ -595,14 +595,14 @@ namespace Fenlenix
                     //Adding Header
                     if (iCountRecord == 0)
                     {
-                        Response.Write("<table>");
+                        Response.Write("<table><tr>");
                         for (int j = 0; j < iColumns; j++)
                         {
                             Response.Write("<td>");
                             Response.Write(dtData.Columns[j].ColumnName.ToString());
                             Response.Write("</td>");
                         }
-                        Response.Write("</tr>");
+                        Response.Write("</tr>\r\n");
                     }
 
                     //Adding Rows
@@ -615,7 +615,7 @@ namespace Fenlenix
                             Response.Write(dr[i]);
                             Response.Write("</td>");
                         }
-                        Response.Write("</tr>");
+                        Response.Write("</tr>\r\n");
                     }
                     break;
                 case "H":
@@ -626,26 +626,27 @@ namespace Fenlenix
                     //Adding Header
                     if (iCountRecord == 0)
                     {
-                        getHTMLString.Append("<table border='1'");
+                        getHTMLString.Append("<table border='1'>");
                         getHTMLString.Append("<tr>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:100px;" + ">EMP NO</td>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:200px;" + ">EMP NAME</td>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:100px;" + ">DATE</td>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:100px;" + ">DAY</td>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:100px;" + ">TIME</td>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:100px;" + ">INOUT</td>");
-                        getHTMLString.Append("<td style=" + "text-align: center;width:200px;" + ">DOOR NO</td>");
-                        getHTMLString.Append("</tr>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:100px;" + "'>EMP NO</td>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:200px;" + "'>EMP NAME</td>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:100px;" + "'>DATE</td>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:100px;" + "'>DAY</td>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:100px;" + "'>TIME</td>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:100px;" + "'>INOUT</td>");
+                        getHTMLString.Append("<td style='" + "text-align: center;width:200px;" + "'>DOOR NO</td>");
+                        getHTMLString.Append("</tr>\r\n");
                     }
 
                     //Adding Rows
                     for (int i = 0; i < dtData.Rows.Count; i++)
                     {
-                        for (int j = 0; j <= 5; j++)
+                        getHTMLString.Append("<tr>");
+                        for (int j = 0; j < dtData.Columns.Count; j++)
                         {
-                            getHTMLString.Append("" + dtData.Rows[i][j].ToString() + ", ");
+                            getHTMLString.Append("<td>" + dtData.Rows[i][j].ToString() + "</td>");
                         }
-                        getHTMLString.Append("</tr>");
+                        getHTMLString.Append("</tr>\r\n");
                     }
 
                     Response.Write(getHTMLString.ToString());
@@ -671,15 +672,15 @@ namespace Fenlenix
                         getString.Append(",");
                         getString.Append("INOUT");
                         getString.Append(",");
-                        getString.Append("DOOR NO");
+                        getString.Append("DOOR NO\r\n");
                     }
 
                     //Adding Rows
                     for (int i = 0; i < dtData.Rows.Count; i++)
                     {
-                        for (int j = 0; j <= 5; j++)
+                        for (int j = 0; j < dtData.Columns.Count; j++)
                         {
-                            if (j == 5)
+                            if (j == dtData.Columns.Count - 1)
                             {
                                 getString.Append(dtData.Rows[i][j].ToString());
                             }
@@ -688,7 +689,7 @@ namespace Fenlenix
                                 getString.Append(dtData.Rows[i][j].ToString() + ", ");
                             }
                         }
-                        getString.Append(",");
+                        getString.Append("\r\n");
                     }
 
                     Response.Write(getString.ToString());

@@ -100,7 +100,7 @@ namespace ASB
             // fid equals it exactly and the derived event date equals today on the database clock.
             string sql = "select DISTINCT " + searchIdx 
                 + " from tbl_attcode"
-                + " where (decode(eventTimeStamp)-'200000')/100 = DATE_FORMAT(NOW(), '%Y%m%d') and fid = @keyWord";
+                + " where (fenlenix.decode(eventTimeStamp)-'200000')/100 = DATE_FORMAT(NOW(), '%Y%m%d') and fid = @keyWord";
             myConnection.Open();
 
             MySqlCommand command = new MySqlCommand(sql, myConnection);

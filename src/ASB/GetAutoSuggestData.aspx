@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="false" CodeBehind="GetAutoSuggestData.aspx.cs" Inherits="ASB.GetAutoSuggestData" %>
