@@ -19,6 +19,7 @@ namespace Fenlenix.Tests
         readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
         public string Html = "";
         public Uri Url = new Uri(Site);
+        public System.Net.Http.Headers.HttpContentHeaders Headers;
 
         public static Browser SignIn(string user = "admin", string password = "admin")
         {
@@ -39,6 +40,7 @@ namespace Fenlenix.Tests
             Dictionary<string, string> form = Fields();
             for (int i = 0; i < idValues.Length; i += 2) form[Name(idValues[i])] = idValues[i + 1];
             if (button != null) form[Name(button)] = "x";
+            if (button != null && Regex.IsMatch(Html, "type=\"image\" name=\"" + Regex.Escape(Name(button)) + "\"")) form[Name(button) + ".x"] = form[Name(button) + ".y"] = "1";
             return Send(form);
         }
 
@@ -62,6 +64,7 @@ namespace Fenlenix.Tests
         {
             Url = response.RequestMessage.RequestUri;
             Html = response.Content.ReadAsStringAsync().Result;
+            Headers = response.Content.Headers;
             Assert.True(response.IsSuccessStatusCode, (int)response.StatusCode + " " + Url + "\n" + Html);
             return this;
         }
