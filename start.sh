@@ -53,8 +53,10 @@ server {
     rewrite (?i)^/(default\.aspx)?$ /Default.aspx last;
     rewrite (?i)^/login\.aspx$ /login.aspx last;
     rewrite (?i)^/userentry\.aspx$ /userentry.aspx last;
+    # Redirect targets that do not exist, joined to the page doing that work.
     rewrite (?i)^/useraccess\.aspx$ /admin.aspx last;
     rewrite (?i)^/admin_add\.aspx$ /userentry.aspx last;
+    rewrite (?i)^/FenlenixAuth\.aspx$ /login.aspx redirect;
     location / {
         include /etc/nginx/fastcgi_params;
         fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
