@@ -54,6 +54,7 @@ server {
     rewrite (?i)^/login\.aspx$ /login.aspx last;
     rewrite (?i)^/userentry\.aspx$ /userentry.aspx last;
     rewrite (?i)^/useraccess\.aspx$ /admin.aspx last;
+    rewrite (?i)^/Management/UM_UserLogin\.aspx$ /login.aspx redirect;
     location / {
         include /etc/nginx/fastcgi_params;
         fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -142,7 +142,7 @@ namespace Fenlenix
             {
                 String[] datetimeformat = Session["Dateformat"].ToString().Split(' ');
 
-                if (datetimeformat.Length == 3)
+                if (datetimeformat.Length > 1 && datetimeformat[1] == "1")
                 {
                     cboDateFormat.SelectedValue = datetimeformat[0];
                     cboTimeFormat.SelectedIndex = 1;
@@ -245,6 +245,7 @@ namespace Fenlenix
 
         protected void cmdSubmit_Click(object sender, EventArgs e)
         {
+            if (!IsValid) return;
             try
             {
                 String datetimeFormat = "";

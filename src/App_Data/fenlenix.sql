@@ -108,3 +108,26 @@ INSERT INTO systemsetup (setup_name, setup_value, system_name) VALUES
   ('SMTP', '127.0.0.1', 'SERVER_ADDRESS'), ('Port', '2525', 'SERVER_PORT'),
   ('Email_Address', 'fenlenix@localhost', 'USER_EMAIL'), ('Email_Password', '', 'USER_PASSWORD')
   ON DUPLICATE KEY UPDATE system_name = VALUES(system_name);
+
+-- System settings, and database backup, restore, optimize and purge
+-- systemsetting.aspx saves into tb_ad_Sys_Param (Preference_Name LIKE '%RowsPerPage%', ...), login
+-- reloads the session from systemsetup, and each page reads a setting under its own session name.
+-- sys_param relates each systemsetup row to the Preference_Name of the setting it carries, and the
+-- view tb_ad_Sys_Param joins them, so one saved value updates every row that carries it. The date
+-- formats other pages read are patterns, not this page's codes ("0 1"): only Dateformat carries it.
+CREATE TABLE sys_param (
+  setup_name VARCHAR(100) NOT NULL PRIMARY KEY,
+  preference_name VARCHAR(100) NOT NULL
+);
+INSERT INTO sys_param (setup_name, preference_name) VALUES
+  ('Dateformat', 'DateTimeFormat'),
+  ('Num_Row', 'RowsPerPage'), ('recordPerPage', 'RowsPerPage'), ('PageSize', 'RowsPerPage'), ('PAGE_SIZE', 'RowsPerPage'),
+  ('GridPagingTotalRecord', 'RowsPerPage'), ('modulepagerecord', 'RowsPerPage'), ('PagingRecord', 'RowsPerPage'),
+  ('Num_RealTime_Row', 'RealTimeRows'),
+  ('AutoRefresh', 'AutoRefresh'), ('setrefreshtime', 'AutoRefresh'), ('BrowserRefreshTime', 'AutoRefresh'),
+  ('SMTP', 'SMTP'), ('Port', 'Port'), ('Email_Address', 'Email_Address'), ('Email_Password', 'Email_Password');
+CREATE VIEW tb_ad_Sys_Param AS SELECT p.preference_name AS Preference_Name, s.setup_value AS Preference_Value
+  FROM systemsetup s JOIN sys_param p ON p.setup_name = s.setup_name;
+-- Date format dd/mm/yyyy (0) with 12 hours (0); rows per page; real-time rows; refresh in seconds.
+INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
+  ('Dateformat', '0 0'), ('Num_Row', '20'), ('Num_RealTime_Row', '5'), ('AutoRefresh', '2');
