@@ -30,8 +30,13 @@ CREATE USER IF NOT EXISTS 'fenlenix'@'127.0.0.1' IDENTIFIED BY 'fenlenix';
 CREATE USER IF NOT EXISTS 'fenlenix'@'localhost' IDENTIFIED BY 'fenlenix';
 GRANT ALL ON fenlenix.* TO 'fenlenix'@'127.0.0.1';
 GRANT ALL ON fenlenix.* TO 'fenlenix'@'localhost';
+DROP DATABASE IF EXISTS welberixaccess;
+CREATE DATABASE welberixaccess CHARACTER SET utf8mb4;
+GRANT ALL ON welberixaccess.* TO 'fenlenix'@'127.0.0.1';
+GRANT ALL ON welberixaccess.* TO 'fenlenix'@'localhost';
 SQL
 mysql -uroot fenlenix < "$root/src/App_Data/fenlenix.sql"
+mysql -uroot welberixaccess < "$root/src/App_Data/welberixaccess.sql"
 
 dotnet build "$root/src/Fenlenix.csproj" -nologo -v q
 
@@ -55,6 +60,8 @@ server {
     rewrite (?i)^/userentry\.aspx$ /userentry.aspx last;
     rewrite (?i)^/useraccess\.aspx$ /admin.aspx last;
     rewrite (?i)^/Management/UM_UserLogin\.aspx$ /login.aspx redirect;
+    # restore.aspx takes backups up to 10 MB (web.config maxRequestLength too).
+    client_max_body_size 11m;
     location / {
         include /etc/nginx/fastcgi_params;
         fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -227,7 +227,7 @@ public class restore : System.Web.UI.Page
 					"WHERE table_schema = 'welberixaccess' AND table_name = '" + MySqlHelper.EscapeString(dr[0].ToString()) + "' " +
 					" ORDER BY (data_length + index_length) DESC ", connt);
 
-				Kbyte = (Kbyte + clsCommon.ToDouble(dt3.Rows[0][2].ToString()));
+				Kbyte = (Kbyte + clsCommon.ToDouble(dt3.Rows[0][0].ToString()) / 1048576);
 
 				if (Kbyte > 10)
 				{
@@ -242,7 +242,7 @@ public class restore : System.Web.UI.Page
 			{
 				Response.Clear();
 
-				Response.AddHeader("Content-Disposition", "attachment; filename= data_welberixaccess_" + DateTime.Now + ".txt");
+				Response.AddHeader("Content-Disposition", "attachment; filename= data_welberixaccess_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".txt");
 				Response.ContentType = "text/Txt";
 				StringBuilder sb2 = new StringBuilder();
 				sb2.Append("/*********************************************************************" + "\r\n");
@@ -254,8 +254,8 @@ public class restore : System.Web.UI.Page
 				{
 					StringBuilder sb = new StringBuilder();
 					string sTblName = MySqlHelper.EscapeString(dt.Rows[I][0].ToString());
-					//Get Columns
-					MySqlDataAdapter da = new MySqlDataAdapter("select column_name from information_schema.columns where table_name = '" + sTblName + "' and Table_schema = 'welberixaccess'", conn);
+					//Get Rows
+					MySqlDataAdapter da = new MySqlDataAdapter("select * from `" + sTblName + "`", conn);
 					DataTable dt2 = new DataTable();
 					da.Fill(dt2);
 
@@ -270,26 +270,20 @@ public class restore : System.Web.UI.Page
 					da2.Fill(dt5);
 
 					//Append query
-					sb.Append("--Table " + dt.Rows[I][0].ToString() + " --" + "\r\n");
-					sb.Append(dt5.Rows[0][1].ToString().Trim() + "\r\n");
+					sb.Append("-- Table " + dt.Rows[I][0].ToString() + " --" + "\r\n");
+					sb.Append("DROP TABLE IF EXISTS " + dt.Rows[I][0].ToString() + ";" + "\r\n");
+					sb.Append(dt5.Rows[0][0].ToString().Trim() + "\r\n");
 
 					// search datatable and generate script
 					if (dt2.Rows.Count > 0)
 					{
-						sb.Append("DROP TABLE IF EXISTS " + dt.Rows[I][0].ToString() + ";" + "\r\n");
-						for (int x = 0; x < dt4.Rows.Count; x++)
-						{
-							sb.Append(dt4.Rows[x][0].ToString() + ", ");
-						}
-						sb.Remove((sb.Length - 1), 1);
-						sb.Append(")" + ";");
 						for (int i = 0; i < dt2.Rows.Count; i++)
 						{
 							sb.Append("\r\n" + "INSERT INTO " + dt.Rows[I][0].ToString() + " VALUES(");
 							for (int j = 0; j < dt2.Columns.Count; j++)
 							{
 								//field value is null
-								if (dt2.Rows[i][j].ToString().Equals(""))
+								if (dt2.Rows[i][j] is DBNull)
 								{
 									sb.Append("NULL" + ",");
 								}
@@ -297,35 +291,27 @@ public class restore : System.Web.UI.Page
 								else if (
 									dt4.Rows[j][0].ToString().Equals("datetime") ||
 									dt4.Rows[j][0].ToString().Equals("date") ||
-									dt4.Rows[j][0].ToString().Equals("timestamp") ||
-									dt4.Rows[j][0].ToString().Equals("time") ||
-									dt4.Rows[j][0].ToString().Equals("year") ||
-									dt4.Rows[j][0].ToString().Equals("char") ||
-									dt4.Rows[j][0].ToString().Equals("varchar") ||
-									dt4.Rows[j][0].ToString().Equals("text") ||
-									dt4.Rows[j][0].ToString().Equals("tinytext") ||
-									dt4.Rows[j][0].ToString().Equals("mediumtext") ||
-									dt4.Rows[j][0].ToString().Equals("longtext")
+									dt4.Rows[j][0].ToString().Equals("timestamp")
 									)
 								{
 									DateTime result = Convert.ToDateTime(dt2.Rows[i][j].ToString());
-									string result1 = result.ToString("MM/dd/yyyy hh:mm:ss");
+									string result1 = result.ToString("yyyy-MM-dd HH:mm:ss");
 									sb.Append("'" + result1 + "'" + ",");
 								}
 								//field value is others
 								else
 								{
-									sb.Append("'" + dt2.Rows[i][j].ToString() + "'" + ",");
+									sb.Append("'" + MySqlHelper.EscapeString(dt2.Rows[i][j].ToString()) + "'" + ",");
 								}
 							}
 							sb.Remove((sb.Length - 1), 1);
 							sb.Append(");");
 						}
-						sb.Remove((sb.Length - 3), 1);
 						sb.Append("\r\n");
 					}
 					Response.Write(sb.ToString());
 				}
+				conn.Close();
 				Response.End();
 
 				//Display Success DIALOG BOX
@@ -397,6 +383,7 @@ public class restore : System.Web.UI.Page
 		}
 		catch
 		{
+			conn.Close();
 			msgBox1.alert(smsgboxFailSave);
 		}
 	}
@@ -694,7 +681,7 @@ public class restore : System.Web.UI.Page
 		{
 			DataTable dt = GetSelectedPurgeTable();
 			string sSQL = "";
-			string sPurgeDate = MySqlHelper.EscapeString(txtDatePurge.Text.Trim());
+			string sPurgeDate = MySqlHelper.EscapeString(clsCommon.ToDate(txtDatePurge.Text.Trim(), null) + " 23:59:59");
 			if (dt.Rows.Count > 0)
 			{
 				//Build SQL Delete

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
@@ -19,6 +20,7 @@ namespace Fenlenix.Tests
         readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
         public string Html = "";
         public Uri Url = new Uri(Site);
+        public HttpResponseMessage Response;
 
         public static Browser SignIn(string user = "admin", string password = "admin")
         {
@@ -39,7 +41,7 @@ namespace Fenlenix.Tests
             Dictionary<string, string> form = Fields();
             for (int i = 0; i < idValues.Length; i += 2) form[Name(idValues[i])] = idValues[i + 1];
             if (button != null) form[Name(button)] = "x";
-            return Send(form);
+            return Send(new FormUrlEncodedContent(form));
         }
 
         /// <summary>Runs __doPostBack(target, argument), as links, sorting and paging do.</summary>
@@ -49,17 +51,28 @@ namespace Fenlenix.Tests
             for (int i = 0; i < idValues.Length; i += 2) form[Name(idValues[i])] = idValues[i + 1];
             form["__EVENTTARGET"] = target.Contains("$") ? target : Name(target);
             form["__EVENTARGUMENT"] = argument;
+            return Send(new FormUrlEncodedContent(form));
+        }
+
+        /// <summary>Presses a submit button with a file chosen in a file box (by its ID), as multipart/form-data.</summary>
+        public Browser Upload(string button, string fileBox, string fileName, string content)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var field in Fields()) form.Add(new StringContent(field.Value), "\"" + field.Key + "\"");
+            form.Add(new StringContent("x"), "\"" + Name(button) + "\"");
+            form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(content)), "\"" + Name(fileBox) + "\"", "\"" + fileName + "\"");
             return Send(form);
         }
 
-        Browser Send(Dictionary<string, string> form)
+        Browser Send(HttpContent content)
         {
             string action = HttpUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-            return Answer(client.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(form)).Result);
+            return Answer(client.PostAsync(new Uri(Url, action), content).Result);
         }
 
         Browser Answer(HttpResponseMessage response)
         {
+            Response = response;
             Url = response.RequestMessage.RequestUri;
             Html = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, (int)response.StatusCode + " " + Url + "\n" + Html);
