@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
@@ -41,7 +42,7 @@ namespace Fenlenix.Tests
             for (int i = 0; i < idValues.Length; i += 2) form[Name(idValues[i])] = idValues[i + 1];
             if (button != null) form[Name(button)] = "x";
             if (button != null && Regex.IsMatch(Html, "type=\"image\" name=\"" + Regex.Escape(Name(button)) + "\"")) form[Name(button) + ".x"] = form[Name(button) + ".y"] = "1";
-            return Send(form);
+            return Send(new FormUrlEncodedContent(form));
         }
 
         /// <summary>Runs __doPostBack(target, argument), as links, sorting and paging do.</summary>
@@ -51,13 +52,23 @@ namespace Fenlenix.Tests
             for (int i = 0; i < idValues.Length; i += 2) form[Name(idValues[i])] = idValues[i + 1];
             form["__EVENTTARGET"] = target.Contains("$") ? target : Name(target);
             form["__EVENTARGUMENT"] = argument;
+            return Send(new FormUrlEncodedContent(form));
+        }
+
+        /// <summary>Presses a submit button with a file chosen in a file box (by its ID), as multipart/form-data.</summary>
+        public Browser Upload(string button, string fileBox, string fileName, string content)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var field in Fields()) form.Add(new StringContent(field.Value), "\"" + field.Key + "\"");
+            form.Add(new StringContent("x"), "\"" + Name(button) + "\"");
+            form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(content)), "\"" + Name(fileBox) + "\"", "\"" + fileName + "\"");
             return Send(form);
         }
 
-        Browser Send(Dictionary<string, string> form)
+        Browser Send(HttpContent content)
         {
             string action = HttpUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-            return Answer(client.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(form)).Result);
+            return Answer(client.PostAsync(new Uri(Url, action), content).Result);
         }
 
         Browser Answer(HttpResponseMessage response)
