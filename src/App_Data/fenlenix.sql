@@ -214,6 +214,7 @@ INSERT INTO tbl_attcode (fid, eventTimeStamp, company, company_sz, firstname, po
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
   ('PagingRecord', '10'), ('JC_DateFormat', 'yyyy-MM-dd'),
   ('PAGE_SIZE', '10'), ('DATE_FORMAT', 'yyyy-MM-dd HH:mm:ss');
+
 -- System settings, and database backup, restore, optimize and purge
 -- systemsetting.aspx saves into tb_ad_Sys_Param (Preference_Name LIKE '%RowsPerPage%', ...), login
 -- reloads the session from systemsetup, and each page reads a setting under its own session name.
