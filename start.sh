@@ -47,6 +47,7 @@ server {
     # Pages the code names in another case than their files (IIS is case-insensitive).
     rewrite (?i)^/(default\.aspx)?$ /Default.aspx last;
     rewrite (?i)^/login\.aspx$ /login.aspx last;
+    rewrite (?i)^/login_err\.aspx$ /login.aspx last;
     location / {
         include /etc/nginx/fastcgi_params;
         fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -49,20 +49,20 @@ namespace Fenlenix
             // Positions go past 9 here, so they are converted to numbers rather than compared as
             // text.
             string[,] MyArray = {
-                                    {"TerminalId" ,"1"},
-                                    {"UserTransferTimes" ,"2"},
-                                    {"TransactionTransferTimes" ,"3"},
-                                    {"RS232BaudRate" ,"4"},
-                                    {"VoiceOn" ,"5"},
-                                    {"Language" ,"6"},
-                                    {"FPVersion" ,"7"},
-                                    {"WorkCode" ,"8"},
-                                    {"MachineNumber" ,"9"},
-                                    {"UserCount" ,"10"},
-                                    {"FpCount" ,"11"},
-                                    {"TransactionCount" ,"12"},
-                                    {"WorkCodeCount" ,"13"},
-                                    {"CanId" ,"14"}
+                                    {"SerialNo" ,"2"},
+                                    {"DeviceName" ,"3"},
+                                    {"Status" ,"4"},
+                                    {"Alias" ,"5"},
+                                    {"TransferTime" ,"6"},
+                                    {"DeviceType" ,"7"},
+                                    {"Sensor" ,"8"},
+                                    {"IP" ,"9"},
+                                    {"XPos" ,"10"},
+                                    {"YPos" ,"11"},
+                                    {"TimeZone" ,"12"},
+                                    {"CommType" ,"13"},
+                                    {"DownloadAllUserInfo" ,"14"},
+                                    {"VerifyType" ,"15"}
                                 };
             return GetIndexByName(MyArray, sortExpression);
         }
@@ -105,13 +105,13 @@ namespace Fenlenix
         public static int GetColumnIndexTerminalQueue(String sortExpression)
         {
             string[,] MyArray = {
-                                    {"TerminalId" ,"1"},
-                                    {"UserAccNo" ,"2"},
-                                    {"UserPin" ,"3"},
-                                    {"TransactionId" ,"4"},
-                                    {"DataType" ,"5"},
-                                    {"IsProcessed" ,"6"},
-                                    {"Retry" ,"7"}
+                                    {"TerminalCommandDescription" ,"1"},
+                                    {"TerminalSerialNo" ,"2"},
+                                    {"CreatedDateTime" ,"4"},
+                                    {"ExecutedDateTime" ,"5"},
+                                    {"SentStatus" ,"6"},
+                                    {"ErrMsg" ,"7"},
+                                    {"Status" ,"8"}
                                 };
             return GetIndexByName(MyArray, sortExpression);
         }

@@ -22,6 +22,7 @@ namespace Fenlenix
         string TER_SerialNo_Text, TER_DeviceName_Text, TER_Status_Text, TER_LastUpdate_Text;
         string TER_TransferTime_Text, TER_Alias_Text, TER_City_Text, TER_State_Text, TER_Country_Text;
         string TER_ToUser_Text, TER_FromCard_Text, TER_FromUser_Text;
+        string TER_DeviceType_Text, TER_Sensor_Text, TER_XPos_Text, TER_YPos_Text, TER_CommType_Text, TER_TimeZone_Text, TER_DownloadAllUserInfo_Text, TER_VerifyType_Text;
         int ascending = 1;
         string confirm_value, NoRecord_Text;
         string TER_Edit_Text, TER_Delete_Text, TER_Update_Text, TER_Cancel_Text;
@@ -183,17 +184,17 @@ namespace Fenlenix
                 sqlStr = sqlStr + " From terminal dev Where dev.CommType In('TCP','ADMS') ";
 
                 sqlStr = sqlStr +
-                    " AND (dev.SerialNumber LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%' OR dev.City LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%' OR dev.State LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%') ";
+                    " AND (dev.DeviceName LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%') ";
 
 
                 if (((TextBox)TextBox1).Text != "")
                 {
-                    sqlStr = sqlStr + "AND (dev.City = '" + MySqlHelper.EscapeString(((TextBox)TextBox1).Text) + "') ";
+                    sqlStr = sqlStr + "AND (dev.SerialNumber = '" + MySqlHelper.EscapeString(((TextBox)TextBox1).Text) + "') ";
                 }
 
                 if (TextBox3.Text != "")
                 {
-                    sqlStr = sqlStr + "AND (dev.Alias = '" + MySqlHelper.EscapeString(TextBox3.Text) + "' ) ";
+                    sqlStr = sqlStr + "AND (dev.IP = '" + MySqlHelper.EscapeString(TextBox3.Text) + "' ) ";
                 }
 
 
@@ -306,10 +307,13 @@ namespace Fenlenix
 
                 ((TextBox)(e.Row.Cells[5 - ascending].Controls[0])).CssClass = "GridView";
 
-                TextBox _TextBox = new TextBox();
-                TextBox tx = (TextBox)(e.Row.Cells[3 - ascending].Controls[0]);
-                tx.CssClass = "GridView";
-                tx.Width = 50;
+                // Mono's BoundField drops the time-zone list while it binds the row: add it again,
+                // keeping no view state of its own (the cell's controls differ after a postback).
+                if (e.Row.FindControl("ddlGMT") == null)
+                {
+                    GridView1_RowCreated(sender, e);
+                    e.Row.FindControl("ddlGMT").EnableViewState = false;
+                }
             }
 
             if (e.Row.RowIndex >= 0)
@@ -319,16 +323,13 @@ namespace Fenlenix
                     int v = isGridViewEmpty ? 0 : 1;
                     string serialNo = e.Row.Cells[2 - v].Text.Trim();
                     string ip = e.Row.Cells[9 - v].Text.Trim();
-                    string gmtTime = e.Row.Cells[10 - v].Text.Trim();
 
                     serialNo = Server.HtmlDecode(serialNo).Trim();
                     ip = Server.HtmlDecode(ip).Trim();
-                    gmtTime = Server.HtmlDecode(gmtTime).Trim();
 
                     if (ip != "")
                     {
                         e.Row.Cells[9 - v].Text = " <table width='100%' align='center'> <tr><td align='left' width='42px'>" + "[" + Server.HtmlEncode(serialNo) + "]:" + "</td> <td width='*' align='left'>" + Server.HtmlEncode(ip) + "</td></tr></table>";
-                        e.Row.Cells[10 - v].Text = " <table width='100%' align='center'> <tr><td align='left' width='42px'>" + "[" + Server.HtmlEncode(serialNo) + "]:" + "</td> <td width='*' align='left'>" + Server.HtmlEncode(gmtTime) + "</td></tr></table>";
                     }
                 }
                 catch
@@ -369,9 +370,7 @@ namespace Fenlenix
 
             if (GridView1.Rows.Count == 0)
             {
-                string refreshPage = "<script language=\"javascript\">" +
-                    "parent.location.reload();" +
-                    "</script>";
+                string refreshPage = "parent.location.reload();";
 
                 ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", refreshPage, true);
             }
@@ -389,31 +388,23 @@ namespace Fenlenix
                 {
                     string UpdateSqlStr = "";
                     string RefSerialNo = GridView1.Rows[e.RowIndex].Cells[2 - ascending].Text;
-                    string AliasStr = ((TextBox)(GridView1.Rows[e.RowIndex].Cells[3 - ascending].Controls[0])).Text;
                     string position_x = ((TextBox)(GridView1.Rows[e.RowIndex].Cells[5 - ascending].Controls[0])).Text;
                     string ddlGMT = ((DropDownList)GridView1.Rows[e.RowIndex].Cells[12 - ascending].FindControl("ddlGMT")).SelectedValue;
-                    string strGMTTime = clsCommon.SQLGetSingleRecord("SELECT Time_ID FROM TimeZone WHERE Time_ID='" + MySqlHelper.EscapeString(RefSerialNo) + "'", myConnection);
+                    string strGMTTime = clsCommon.SQLGetSingleRecord("SELECT TimeZone FROM terminal WHERE SerialNumber='" + MySqlHelper.EscapeString(RefSerialNo) + "'", myConnection);
 
-                    if (AliasStr != "")
-                    {
-                        UpdateSqlStr = "UPDATE Terminal SET Alias='" + MySqlHelper.EscapeString(position_x) + "', Description='" + MySqlHelper.EscapeString(AliasStr) + "', TimeZone='" + MySqlHelper.EscapeString(ddlGMT) + "', " +
-                        "TransactionTime=0 Where SerialNumber='" + MySqlHelper.EscapeString(RefSerialNo) + "'";
-                    }
-                    else
-                    {
-                        UpdateSqlStr = "UPDATE Terminal SET Alias='" + MySqlHelper.EscapeString(position_x) + "', TimeZone='" + MySqlHelper.EscapeString(ddlGMT) + "', " +
-                        "TransactionTime=0 Where SerialNumber='" + MySqlHelper.EscapeString(RefSerialNo) + "'";
-                    }
-                    if (!strGMTTime.Equals(ddlGMT))
-                    {
-                        fingertec.fenlenix.check_terminal_time(myConnection, RefSerialNo);
-                    }
+                    UpdateSqlStr = "UPDATE Terminal SET Alias='" + MySqlHelper.EscapeString(position_x) + "', TimeZone='" + MySqlHelper.EscapeString(ddlGMT) + "', " +
+                    "TransactionTime=0 Where SerialNumber='" + MySqlHelper.EscapeString(RefSerialNo) + "'";
 
                     myConnection.Open();
 
                     MySqlCommand uCommand = new MySqlCommand(UpdateSqlStr, myConnection);
                     uCommand.ExecuteNonQuery();
                     myConnection.Close();
+
+                    if (!strGMTTime.Equals(ddlGMT))
+                    {
+                        fingertec.fenlenix.check_terminal_time(myConnection, RefSerialNo);
+                    }
 
                     GridView1.EditIndex = -1;
                     LoadGridView();
@@ -455,8 +446,6 @@ namespace Fenlenix
                         {
                             GridView1.Rows[i].Cells[12 - ascending].Text = clsFuncs.GetGMTDescription(GridView1.Rows[i].Cells[12 - ascending].Text.Trim());
                         }
-                        GridView1.Rows[i].Cells[14 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[14 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
-                        GridView1.Rows[i].Cells[15 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[15 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
                     }
 
                     ShowGridViewSortImage();
@@ -520,17 +509,17 @@ namespace Fenlenix
                 SqlStr = SqlStr + " Left Outer Join TimeZone On dev.TimeZone = TimeZone.Time_ID ";
                 SqlStr = SqlStr + " WHERE CommType IN('TCP','ADMS') ";
                 SqlStr = SqlStr +
-                    " And (dev.SerialNumber LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%' OR dev.City LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%' OR dev.State LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%')";
+                    " And (dev.DeviceName LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%')";
 
 
                 if (((TextBox)TextBox1).Text != "")
                 {
-                    SqlStr = SqlStr + " AND (dev.City = '" + MySqlHelper.EscapeString(((TextBox)TextBox1).Text) + "') ";
+                    SqlStr = SqlStr + " AND (dev.SerialNumber = '" + MySqlHelper.EscapeString(((TextBox)TextBox1).Text) + "') ";
                 }
 
                 if (TextBox3.Text != "")
                 {
-                    SqlStr = SqlStr + " AND (dev.Alias = '" + MySqlHelper.EscapeString(TextBox3.Text) + "' ) ";
+                    SqlStr = SqlStr + " AND (dev.IP = '" + MySqlHelper.EscapeString(TextBox3.Text) + "' ) ";
                 }
 
 
@@ -552,76 +541,77 @@ namespace Fenlenix
 
                     BoundField bf1 = new BoundField();
                     bf1.DataField = "DeviceName";
-                    bf1.HeaderText = TER_Country_Text;
+                    bf1.HeaderText = TER_DeviceName_Text;
                     bf1.SortExpression = "DeviceName";
+                    bf1.ReadOnly = true;
 
                     BoundField bf2 = new BoundField();
                     bf2.DataField = "Status";
-                    bf2.HeaderText = TER_Alias_Text;
+                    bf2.HeaderText = TER_Status_Text;
                     bf2.SortExpression = "Status";
                     bf2.ReadOnly = true;
 
                     BoundField bf3 = new BoundField();
                     bf3.DataField = "TransferTime";
-                    bf3.HeaderText = TER_SelectAll_Text;
+                    bf3.HeaderText = TER_TransferTime_Text;
                     bf3.SortExpression = "TransferTime";
+                    bf3.ReadOnly = true;
 
                     BoundField bf4 = new BoundField();
                     bf4.DataField = "Alias";
-                    bf4.HeaderText = TER_DeviceName_Text;
+                    bf4.HeaderText = TER_Alias_Text;
                     bf4.SortExpression = "Alias";
-                    bf4.ReadOnly = true;
 
                     BoundField bf5 = new BoundField();
                     bf5.DataField = "DeviceType";
-                    bf5.HeaderText = TER_IPAddress_Text;
+                    bf5.HeaderText = TER_DeviceType_Text;
                     bf5.SortExpression = "DeviceType";
                     bf5.ReadOnly = true;
 
                     BoundField bf51 = new BoundField();
                     bf51.DataField = "Sensor";
-                    bf51.HeaderText = TER_State_Text;
+                    bf51.HeaderText = TER_Sensor_Text;
                     bf51.SortExpression = "Sensor";
                     bf51.ReadOnly = true; 
 
                     BoundField bf6 = new BoundField();
                     bf6.DataField = "XPos";
-                    bf6.HeaderText = TER_LastUpdate_Text;
+                    bf6.HeaderText = TER_XPos_Text;
                     bf6.SortExpression = "XPos";
                     bf6.ReadOnly = true;
 
                     BoundField bf7 = new BoundField();
                     bf7.DataField = "YPos";
-                    bf7.HeaderText = TER_TransferTime_Text;
+                    bf7.HeaderText = TER_YPos_Text;
                     bf7.SortExpression = "YPos";
                     bf7.ReadOnly = true;
 
                     BoundField bf8 = new BoundField();
                     bf8.DataField = "IP";
-                    bf8.HeaderText = TER_Status_Text;
+                    bf8.HeaderText = TER_IPAddress_Text;
                     bf8.SortExpression = "IP";
                     bf8.ReadOnly = true;
 
                     BoundField bf9 = new BoundField();
                     bf9.DataField = "CommType";
-                    bf9.HeaderText = TER_FromUser_Text;
+                    bf9.HeaderText = TER_CommType_Text;
                     bf9.SortExpression = "CommType";
+                    bf9.ReadOnly = true;
 
                     BoundField bf10 = new BoundField();
                     bf10.DataField = "TimeZone";
-                    bf10.HeaderText = TER_City_Text;
+                    bf10.HeaderText = TER_TimeZone_Text;
                     bf10.SortExpression = "TimeZone";
-                    bf10.ReadOnly = true;
 
                     BoundField bf11 = new BoundField();
                     bf11.DataField = "DownloadAllUserInfo";
-                    bf11.HeaderText = TER_FromCard_Text;
+                    bf11.HeaderText = TER_DownloadAllUserInfo_Text;
                     bf11.SortExpression = "DownloadAllUserInfo";
                     bf11.ReadOnly = true;
 
                     BoundField bf12 = new BoundField();
                     bf12.DataField = "VerifyType";
-                    bf12.HeaderText = TER_ToUser_Text;
+                    bf12.HeaderText = TER_VerifyType_Text;
                     bf12.SortExpression = "VerifyType";
                     bf12.ReadOnly = true;
 
@@ -629,15 +619,15 @@ namespace Fenlenix
                     GridView1.Columns.Add(bf0);
                     GridView1.Columns.Add(bf1);
                     GridView1.Columns.Add(bf2);
-                    GridView1.Columns.Add(bf3);
                     GridView1.Columns.Add(bf4);
+                    GridView1.Columns.Add(bf3);
                     GridView1.Columns.Add(bf5);
                     GridView1.Columns.Add(bf51);
+                    GridView1.Columns.Add(bf8);
                     GridView1.Columns.Add(bf6);
                     GridView1.Columns.Add(bf7);
-                    GridView1.Columns.Add(bf8);
-                    GridView1.Columns.Add(bf9);
                     GridView1.Columns.Add(bf10);
+                    GridView1.Columns.Add(bf9);
                     GridView1.Columns.Add(bf11);
                     GridView1.Columns.Add(bf12);
                 }
@@ -656,8 +646,6 @@ namespace Fenlenix
                         {
                             GridView1.Rows[i].Cells[12 - ascending].Text = clsFuncs.GetGMTDescription(GridView1.Rows[i].Cells[12 - ascending].Text.Trim());
                         }
-                        GridView1.Rows[i].Cells[14 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[14 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
-                        GridView1.Rows[i].Cells[15 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[15 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
                     }
                 }
                 else
@@ -695,17 +683,17 @@ namespace Fenlenix
                 SqlStr = SqlStr + " Left Outer Join TimeZone On dev.TimeZone = TimeZone.Time_ID ";
                 SqlStr = SqlStr + " WHERE dev.CommType IN('TCP','ADMS') ";
                 SqlStr = SqlStr +
-                    " AND (dev.SerialNumber LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%' OR dev.City LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%' OR dev.State LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%')";
+                    " AND (dev.DeviceName LIKE '%" + MySqlHelper.EscapeString(TextBox2.Text) + "%')";
 
 
                 if (((TextBox)TextBox1).Text != "")
                 {
-                    SqlStr = SqlStr + " AND (dev.City = '" + MySqlHelper.EscapeString(((TextBox)TextBox1).Text) + "') ";
+                    SqlStr = SqlStr + " AND (dev.SerialNumber = '" + MySqlHelper.EscapeString(((TextBox)TextBox1).Text) + "') ";
                 }
 
                 if (TextBox3.Text != "")
                 {
-                    SqlStr = SqlStr + " AND (dev.Alias = '" + MySqlHelper.EscapeString(TextBox3.Text) + "' ) ";
+                    SqlStr = SqlStr + " AND (dev.IP = '" + MySqlHelper.EscapeString(TextBox3.Text) + "' ) ";
                 }
 
                 SqlStr += " ORDER BY " + sort + " " + dir;
@@ -730,8 +718,6 @@ namespace Fenlenix
                         {
                             GridView1.Rows[i].Cells[12 - ascending].Text = clsFuncs.GetGMTDescription(GridView1.Rows[i].Cells[12 - ascending].Text.Trim());
                         }
-                        GridView1.Rows[i].Cells[14 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[14 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
-                        GridView1.Rows[i].Cells[15 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[15 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
                     }
                 }
                 else
@@ -747,8 +733,6 @@ namespace Fenlenix
                         {
                             GridView1.Rows[i].Cells[12 - ascending].Text = clsFuncs.GetGMTDescription(GridView1.Rows[i].Cells[12 - ascending].Text.Trim());
                         }
-                        GridView1.Rows[i].Cells[14 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[14 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
-                        GridView1.Rows[i].Cells[15 - ascending].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[15 - ascending].Text, Session["FullDateTimeFormat"].ToString(), Session["GMTTime"]);
                     }
                 }
 
@@ -843,6 +827,14 @@ namespace Fenlenix
             TER_FromUser_Text = rm.GetString("TER_FromUserText", ci);
             TER_ToUser_Text = rm.GetString("TER_ToUserText", ci);
             TER_FromCard_Text = rm.GetString("TER_FromCardText", ci);
+            TER_DeviceType_Text = rm.GetString("TER_DeviceTypeText", ci);
+            TER_Sensor_Text = rm.GetString("TER_SensorText", ci);
+            TER_XPos_Text = rm.GetString("TER_XPosText", ci);
+            TER_YPos_Text = rm.GetString("TER_YPosText", ci);
+            TER_CommType_Text = rm.GetString("TER_CommTypeText", ci);
+            TER_TimeZone_Text = rm.GetString("TER_TimeZoneText", ci);
+            TER_DownloadAllUserInfo_Text = rm.GetString("TER_DownloadAllUserInfoText", ci);
+            TER_VerifyType_Text = rm.GetString("TER_VerifyTypeText", ci);
 
             cmdCheck.Text = rm.GetString("TER_Cmd_Check", ci);
             cmdReboot.Text = rm.GetString("TER_Cmd_Reboot", ci);
@@ -1133,7 +1125,7 @@ namespace Fenlenix
 
                     if (!fingertec.fenlenix.trigger_terminal(myConnectionTCPIP, serialNumber))
                     {
-                        msgBox1.alert(serialNumber + term_rtrigger_notfind);
+                        msgBox1.alert(serialNumber + " " + term_rtrigger_notfind);
                     }
                 }
             }
@@ -1171,7 +1163,7 @@ namespace Fenlenix
 
                     if (!fingertec.fenlenix.check_terminal_info(myConnectionTCPIP, serialNumber))
                     {
-                        msgBox1.alert(serialNumber + term_getinfo_notfind);
+                        msgBox1.alert(serialNumber + " " + term_getinfo_notfind);
                     }
                 }
             }
@@ -1211,7 +1203,7 @@ namespace Fenlenix
 
                     if (!fingertec.fenlenix.clear_terminal_log(myConnectionTCPIP, serialNumber))
                     {
-                        msgBox1.alert(serialNumber + term_clearlog_notfind);
+                        msgBox1.alert(serialNumber + " " + term_clearlog_notfind);
                     }
                 }
             }
@@ -1250,7 +1242,7 @@ namespace Fenlenix
 
                     if (!fingertec.fenlenix.clear_terminal_all(myConnectionTCPIP, serialNumber))
                     {
-                        msgBox1.alert(serialNumber + term_clearall_notfind);
+                        msgBox1.alert(serialNumber + " " + term_clearall_notfind);
                     }
                 }
             }
@@ -1331,7 +1323,7 @@ namespace Fenlenix
             online.Columns.Add("Name");
 
             myConnection.Open();
-            MySqlDataAdapter adp = new MySqlDataAdapter("Select SerialNumber As Value,DeviceName As Name,SerialNumber from terminal WHERE CommType IN('TCP','ADMS')", myConnection);
+            MySqlDataAdapter adp = new MySqlDataAdapter("Select SerialNumber As Value,DeviceName As Name,LastActivity from terminal WHERE CommType IN('TCP','ADMS')", myConnection);
             DataTable dtOnlineAdp = new DataTable();
             adp.Fill(dtOnlineAdp);
 
@@ -1450,17 +1442,17 @@ namespace Fenlenix
                         string tmp_CardNo = dt.Rows[i][3].ToString().Trim();
 
 
-                        if (fingertec.fenlenix.upload_user_one(myConnectionTCPIP, toSerialNo, tmp_UserID, tmp_Name, tmp_privilege, tmp_CardNo, (long)tmp_password, tmp_enable, "-1") == true)
+                        if (fingertec.fenlenix.upload_user_one(myConnectionTCPIP, toSerialNo, tmp_UserID, tmp_Name, tmp_privilege, dt.Rows[i][4].ToString().Trim(), clsCommon.ToLong(tmp_CardNo), tmp_enable, "-1") == true)
                         {
                             // to upload all the FP template
                             string sqlstr = string.Empty;
                             if (clsFuncs.IsAlgvr10Terminal(fromSerialNo, myConnection)) 
                             {
-                                sqlstr = "Select iFaceIndex,TemplateData From bio_photo_data_algvr10 Where UserID='" + MySqlHelper.EscapeString(fromSerialNo) + "' And SerialNumber= " + tmp_UserID + " ORDER BY iFaceIndex ASC";
+                                sqlstr = "Select iFaceIndex,TemplateData,Valid From bio_photo_data_algvr10 Where SerialNumber='" + MySqlHelper.EscapeString(fromSerialNo) + "' And UserID= " + tmp_UserID + " ORDER BY iFaceIndex ASC";
                             }
                             else
                             {
-                                sqlstr = "Select FingerIndex,Template From fp_template Where SerialNumber='" + MySqlHelper.EscapeString(fromSerialNo) + "' And RecordID= " + tmp_UserID + " ORDER BY FingerIndex ASC";
+                                sqlstr = "Select FingerIndex,Template,Valid From fp_template Where SerialNumber='" + MySqlHelper.EscapeString(fromSerialNo) + "' And RecordID= " + tmp_UserID + " ORDER BY FingerIndex ASC";
                             }                        
                             MySqlDataAdapter adpfp = new MySqlDataAdapter(sqlstr, myConnection);
                             DataTable dtfp = new DataTable();
@@ -1472,9 +1464,9 @@ namespace Fenlenix
                                 {
                                     int FingerID = 0;
                                     int tmp_Length = 0;
-                                    int.TryParse(dtfp.Rows[j][1].ToString().Trim(), out FingerID);
+                                    int.TryParse(dtfp.Rows[j][0].ToString().Trim(), out FingerID);
                                     int.TryParse(dtfp.Rows[j][2].ToString().Trim(), out tmp_Length);
-                                    string tmp_Template = dtfp.Rows[j][0].ToString().Trim();
+                                    string tmp_Template = dtfp.Rows[j][1].ToString().Trim();
 
                                     fingertec.fenlenix.upload_fptemplate_one(myConnectionTCPIP, toSerialNo, tmp_UserID, tmp_Template, FingerID, tmp_Length);
                                 }
@@ -1777,15 +1769,6 @@ namespace Fenlenix
         protected string errorFree(int rowIndex)
         {
             string error = "";
-            string value = ((TextBox)(GridView1.Rows[rowIndex].Cells[3 - ascending].Controls[0])).Text;
-
-            if (value != "")
-            {
-                if (!clsCommon.IsNumber(value))
-                {
-                    error += TER_Country_Text + TER_MustBeNumber_Text + "<br>"; 
-                }
-            }
 
             return error;
         }

@@ -70,7 +70,7 @@ namespace Fenlenix
             // 2012-10-05 Check if session timeout
             if (Session["UserRole"] == null)
             {
-                Response.Redirect("Fenlenix/login.aspx");
+                Response.Redirect("login.aspx");
             }
             else
             {                
@@ -174,9 +174,9 @@ namespace Fenlenix
                     // When there are fewer rows than one page holds, the label shows the actual
                     // row count instead of the page size.
                     if (recordCount < pagerecord)
-                        lblCurrentShowing.Text = recordCount + ")";
+                        lblCurrentShowing.Text = "1 - " + recordCount + ")";
                     else
-                        lblCurrentShowing.Text = Session["modulepagerecord"].ToString() + ")";
+                        lblCurrentShowing.Text = "1 - " + Session["modulepagerecord"].ToString() + ")";
 
                     lblTotalPage.Text = strTotalLabel + rowCount.ToString();
 
@@ -427,47 +427,41 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[0].Attributes.Add("title", GridView1.HeaderRow.Cells[0].Text);
 
                         // Date & Time
-                        if (!GridView1.Rows[i].Cells[6].Text.Equals("&nbsp;"))
+                        if (!GridView1.Rows[i].Cells[4].Text.Equals("&nbsp;"))
                         {
-                            GridView1.Rows[i].Cells[6].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[6].Text, Session["GlobalCalStartType"].ToString(), Session["_dbDateFormat"]);
+                            GridView1.Rows[i].Cells[4].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[4].Text, Session["_dbDateFormat"].ToString(), Session["GlobalCalStartType"]);
                         }
 
                         // Date & Time
-                        if (!GridView1.Rows[i].Cells[7].Text.Equals("&nbsp;"))
+                        if (!GridView1.Rows[i].Cells[5].Text.Equals("&nbsp;"))
                         {
-                            GridView1.Rows[i].Cells[7].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[7].Text, Session["GlobalCalStartType"].ToString(), Session["_dbDateFormat"]);
-                        }
-
-                        // Date & Time
-                        if (!GridView1.Rows[i].Cells[8].Text.Equals("&nbsp;"))
-                        {
-                            GridView1.Rows[i].Cells[8].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[8].Text, Session["GlobalCalStartType"].ToString(), Session["_dbDateFormat"]);
+                            GridView1.Rows[i].Cells[5].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[5].Text, Session["_dbDateFormat"].ToString(), Session["GlobalCalStartType"]);
                         }
 
                         // Sent Status
-                        string strSentStatus = GridView1.Rows[i].Cells[4].Text;
+                        string strSentStatus = GridView1.Rows[i].Cells[6].Text;
                         // The raw 0 and 1 values are replaced with fixed English words rather than
                         // localized labels. Any other value is left as it is.
                         if (strSentStatus.Equals("0"))
                         {
-                            GridView1.Rows[i].Cells[4].Text = PENDING;
+                            GridView1.Rows[i].Cells[6].Text = PENDING;
                         }
                         else if (strSentStatus.Equals("1"))
                         {
-                            GridView1.Rows[i].Cells[4].Text = COMPLETED;
+                            GridView1.Rows[i].Cells[6].Text = COMPLETED;
                         }
 
                         string[] strArrCommandDescription = null;
 
                         // Get the command description
-                        strArrCommandDescription = clsFuncs.GetTerminalCommandDescription(GridView1.Rows[i].Cells[2].Text);
+                        strArrCommandDescription = clsFuncs.GetTerminalCommandDescription(GridView1.Rows[i].Cells[1].Text);
 
                         // An empty first element means no description was found, so the cells keep
                         // their raw values. The code assumes the returned array always has at
                         // least two elements.
-                        if (strArrCommandDescription[0] != "")
+                        if (!string.IsNullOrEmpty(strArrCommandDescription[0]))
                         {
-                            GridView1.Rows[i].Cells[2].Text = strArrCommandDescription[0];
+                            GridView1.Rows[i].Cells[1].Text = strArrCommandDescription[0];
                             GridView1.Rows[i].Cells[3].Text = strArrCommandDescription[1];
                         }
                     }
@@ -542,9 +536,7 @@ namespace Fenlenix
         protected void DisplayAJAXMessage(string str)
         {
             Page page = HttpContext.Current.Handler as Page;
-            // The text is placed inside a single-quoted JavaScript literal. A message containing a
-            // quote or a line break, such as an exception trace, can stop the alert from showing.
-            ScriptManager.RegisterStartupScript(page, page.GetType(), "Message", "alert('" + str + "');", true);
+            ScriptManager.RegisterStartupScript(page, page.GetType(), "Message", "alert('" + HttpUtility.JavaScriptStringEncode(str) + "');", true);
         }
 
         protected void ShowGridViewSortImage()
@@ -563,13 +555,13 @@ namespace Fenlenix
             {                
                 img.ImageUrl = "Fenlenix/images/arrow_up.gif";
                 img.AlternateText = "Ascending Order";
-                img.ToolTip = strMsgDescendingOrder;  // tooltip
+                img.ToolTip = strMsgAscendingOrder;  // tooltip
             }
             else
             {                
                 img.ImageUrl = "Fenlenix/images/arrow_down.gif";
                 img.AlternateText = "Descending Order";
-                img.ToolTip = strMsgAscendingOrder;
+                img.ToolTip = strMsgDescendingOrder;
             }
 
             // header row index
