@@ -179,6 +179,8 @@ INSERT INTO terminal_queue (TerminalCommand, TerminalCommandDescription, Termina
   ('TRIGGER', 'Trigger', 'AC1006', '2026-01-09 14:00:00', '2026-01-09 14:00:05', 1, 'OK', 1),
   ('UPGRADE', 'Upgrade firmware 6.60', 'AC1001', '2026-01-09 15:00:00', '2026-01-09 15:10:00', 1, 'OK', 1);
 
--- Page sizes of the terminal and queue pages, and the queue page's date format.
+-- Page sizes of the terminal and queue pages, the queue page's date format, and the language of
+-- each (a culture name that clsCommon.GetCulture knows; "Arabic" would turn the pages right to left).
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
-  ('GridPagingTotalRecord', '5'), ('modulepagerecord', '5'), ('_dbDateFormat', 'yyyy-MM-dd HH:mm:ss');
+  ('GridPagingTotalRecord', '5'), ('modulepagerecord', '5'), ('_dbDateFormat', 'yyyy-MM-dd HH:mm:ss'),
+  ('Language', 'English-US'), ('Lang', 'English-US');
