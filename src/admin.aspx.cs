@@ -571,9 +571,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
+                            Convert.ToString(Session["JC_DateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
+                            Convert.ToString(Session["JC_DateFormat"]), Session["languagePreference"]);
                     }
 
                     ShowGridViewSortImage();
@@ -753,9 +753,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
+                            Convert.ToString(Session["JC_DateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
+                            Convert.ToString(Session["JC_DateFormat"]), Session["languagePreference"]);
 
                         if (ColumnEditDelete == 1)//view mode
                         {
@@ -827,9 +827,9 @@ namespace Fenlenix
                         GridView1.HeaderRow.Cells[(12 - ColumnEditDelete)].Attributes.Add("style", "display:none;");
 
                         GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(8 - ColumnEditDelete)].Text,
-                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
+                            Convert.ToString(Session["JC_DateFormat"]), Session["languagePreference"]);
                         GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text = clsCommon.ToDateFormat(GridView1.Rows[i].Cells[(9 - ColumnEditDelete)].Text,
-                            Convert.ToString(Session["dateFormat"]), Session["languagePreference"]);
+                            Convert.ToString(Session["JC_DateFormat"]), Session["languagePreference"]);
 
                         if (ColumnEditDelete == 1)//view mode
                         {

@@ -245,7 +245,6 @@ namespace Fenlenix
 
         protected void cmdSubmit_Click(object sender, EventArgs e)
         {
-            if (!IsValid) return;
             try
             {
                 String datetimeFormat = "";

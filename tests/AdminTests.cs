@@ -61,15 +61,15 @@ namespace Fenlenix.Tests
         {
             Browser admin = Browser.SignIn();
             string run = Run();
-            for (int i = 0; i < 11; i++) NewAccount(admin, run + i.ToString("00"));
+            for (int i = 0; i < 6; i++) NewAccount(admin, run + i.ToString("00"));
 
             Browser b = Search(run);
-            Assert.Contains("10 (Total 11)", b.Text());
-            Assert.Equal(10, Logins(b, run).Length);
-            Assert.Contains("<td>" + DateTime.Now.ToString("dd/MM/yyyy") + "</td>", b.Html);
+            Assert.Contains("5 (Total 6)", b.Text());
+            Assert.Equal(5, Logins(b, run).Length);
+            Assert.Contains("<td>" + DateTime.Now.ToString("yyyy-MM-dd") + "</td>", b.Html);
             b.Post("cmdNext");
-            Assert.Contains("11-11 (Total 11)", b.Text());
-            Assert.Equal(new[] { run + "10" }, Logins(b, run));
+            Assert.Contains("6-6 (Total 6)", b.Text());
+            Assert.Equal(new[] { run + "05" }, Logins(b, run));
             b.Post("cmdNext");
             Assert.Equal(new[] { "This is already the last page." }, b.Alerts());
             b.Post("cmdFirst");
@@ -79,8 +79,8 @@ namespace Fenlenix.Tests
 
             b.Post("ADMIN_BtnSearch", "TextBox3", "", "TextBox1", "Name " + run + "03");
             Assert.Equal(new[] { run + "03" }, Logins(b, run));
-            b.Post("ADMIN_BtnSearch", "TextBox1", "", "TextBox2", run + "07@example.com");
-            Assert.Equal(new[] { run + "07" }, Logins(b, run));
+            b.Post("ADMIN_BtnSearch", "TextBox1", "", "TextBox2", run + "04@example.com");
+            Assert.Equal(new[] { run + "04" }, Logins(b, run));
             b.Post("ADMIN_BtnSearch", "TextBox2", "", "TextBox3", run, "cboStatus", "Disabled");
             Assert.Empty(Logins(b, run));
             Assert.Contains("No record found.", b.Text());

@@ -38,8 +38,8 @@ namespace Fenlenix.Tests
             Browser b = Browser.SignIn().Get("transaction.aspx");
             List<string> rows = Grid.Rows(b);
             Assert.Equal("Emp No|In/Out|Emp Name|Day|Time|Door No|Date", rows[0]);
-            Assert.Equal(11, rows.Count);
-            Assert.Contains("Records 1 - 10 of / 26", b.Text());
+            Assert.Equal(6, rows.Count);
+            Assert.Contains("Records 1 - 5 of / 26", b.Text());
 
             b.Post("TRANS_BtnSearch", "TextBox1", "E2001");
             string[] day0 = Grid.Day(0).Split('|');
@@ -59,11 +59,11 @@ namespace Fenlenix.Tests
             Assert.Contains("alt=\"Ascending\"", b.Html);
 
             b.Post("cmdNext");
-            Assert.Contains("11 - 20", b.Text());
-            Assert.Equal("E1001|OUT|Alice Tan|" + Grid.Day(1).Split('|')[1] + "|17:01|2|" + Grid.Day(1).Split('|')[0], Grid.Rows(b)[1]);
+            Assert.Contains("6 - 10", b.Text());
+            Assert.Equal("E1002|OUT|Bala Kumar|" + Grid.Day(0).Split('|')[1] + "|17:02|2|" + Grid.Day(0).Split('|')[0], Grid.Rows(b)[1]);
             b.Post("cmdLast");
-            Assert.Equal(7, Grid.Rows(b).Count);
-            Assert.Contains("21 - 26", b.Text());
+            Assert.Equal(2, Grid.Rows(b).Count);
+            Assert.Contains("26 - 26", b.Text());
             b.Post("cmdNext");
             Assert.Contains(" There is no next page. ", b.Alerts());
         }
@@ -138,11 +138,12 @@ namespace Fenlenix.Tests
             Assert.Equal("||ID|Transaction|Activity Name|Action|Apply By|Remark|IP Address|Apply To|Apply To Template|Activity Time|Date", rows[0]);
             string time = Grid.First.AddDays(1).ToString("yyyy-MM-dd") + " 09:00:00";
             Assert.Contains("Delete||2|Terminal|Add Terminal|Add|admin|Front gate|127.0.0.1|T-0001|Terminal|" + time + "|" + time, rows);
-            Assert.Equal(11, rows.Count);
+            Assert.Equal(6, rows.Count);
 
             b.Post("cmdNext");
             Assert.Contains("Page 2 : ", b.Text());
-            Assert.Matches("11 - 1[1-4] records", b.Text());
+            Assert.Contains("6 - 10 records", b.Text());
+            b.Post("cmdNext");
             b.Post("cmdNext");
             Assert.Contains("Last page", b.Alerts());
 

@@ -128,7 +128,7 @@ CREATE VIEW tabs AS SELECT module_id AS field_id, CASE module_name WHEN 'Tencao_
 CREATE VIEW adminprivilege AS SELECT es_grp_id AS adminuserid, es_module_id AS tab_id, ls_update AS createddate,
   es_access AS credential, es_modify AS information, es_delete AS history FROM user_access;
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
-  ('recordPerPage', '10'), ('dateFormat', 'dd/MM/yyyy'), ('languagePreference', 'English-US');
+  ('recordPerPage', '5'), ('languagePreference', 'English-US');
 
 -- Attendance transactions, the system log, and the auto-suggest data page
 -- Punches (transaction.aspx): change_status 0 = IN, 1 = OUT; the door shown is device_location,
@@ -212,8 +212,8 @@ INSERT INTO tbl_attcode (fid, eventTimeStamp, company, company_sz, firstname, po
   ('1002', @today, 'North Plant', 'North Plant SZ', 'Bala', 'Operator');
 
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
-  ('PagingRecord', '10'), ('JC_DateFormat', 'yyyy-MM-dd'),
-  ('PAGE_SIZE', '10'), ('DATE_FORMAT', 'yyyy-MM-dd HH:mm:ss');
+  ('PagingRecord', '5'), ('JC_DateFormat', 'yyyy-MM-dd'),
+  ('PAGE_SIZE', '5'), ('DATE_FORMAT', 'yyyy-MM-dd HH:mm:ss');
 
 -- System settings, and database backup, restore, optimize and purge
 -- systemsetting.aspx saves into tb_ad_Sys_Param (Preference_Name LIKE '%RowsPerPage%', ...), login
@@ -236,7 +236,7 @@ CREATE VIEW tb_ad_Sys_Param AS SELECT p.preference_name AS Preference_Name, s.se
   FROM systemsetup s JOIN sys_param p ON p.setup_name = s.setup_name;
 -- Date format dd/mm/yyyy (0) with 12 hours (0); rows per page; real-time rows; refresh in seconds.
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
-  ('Dateformat', '0 0'), ('Num_Row', '20'), ('Num_RealTime_Row', '5'), ('AutoRefresh', '2');
+  ('Dateformat', '0 0'), ('Num_Row', '5'), ('Num_RealTime_Row', '5'), ('AutoRefresh', '2');
 
 -- Terminals, their device commands and the command queue
 -- Terminals (terminal.aspx). TimeZone holds a value of clsGridIndex.GetTimeZoneDataTable; GMT is
