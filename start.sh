@@ -34,6 +34,10 @@ DROP DATABASE IF EXISTS welberixaccess;
 CREATE DATABASE welberixaccess CHARACTER SET utf8mb4;
 GRANT ALL ON welberixaccess.* TO 'fenlenix'@'127.0.0.1';
 GRANT ALL ON welberixaccess.* TO 'fenlenix'@'localhost';
+DROP DATABASE IF EXISTS fptemplate;
+CREATE DATABASE fptemplate CHARACTER SET utf8mb4;
+GRANT SELECT ON fptemplate.* TO 'fenlenix'@'127.0.0.1';
+GRANT SELECT ON fptemplate.* TO 'fenlenix'@'localhost';
 SQL
 mysql -uroot fenlenix < "$root/src/App_Data/fenlenix.sql"
 mysql -uroot welberixaccess < "$root/src/App_Data/welberixaccess.sql"
@@ -64,6 +68,8 @@ server {
     rewrite (?i)^/FenlenixAuth\.aspx$ /login.aspx redirect;
     rewrite (?i)^/Management/UM_UserLogin\.aspx$ /login.aspx redirect;
     rewrite (?i)^/login_err\.aspx$ /login.aspx redirect;
+    rewrite (?i)^/empUploadFmTerminal\.aspx$ /uploaduser.aspx redirect;
+    rewrite (?i)^/empUploadFpTemplate\.aspx$ /upload_template.aspx redirect;
     # restore.aspx takes backups up to 10 MB (web.config maxRequestLength too).
     client_max_body_size 11m;
     location / {

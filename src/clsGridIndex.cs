@@ -14,17 +14,18 @@ namespace Fenlenix
         /////////////////// Employee //////////////////
         public static int GetColumnIndexEMP(String sortExpression)
         {
-            // Positions start at 1, not 0. When adding a column, give it a name that no earlier
-            // row uses, because a duplicate name is never reached.
+            // Positions count the edit column (0) and the tick column (1). When adding a column, give
+            // it a name that no earlier row uses, because a duplicate name is never reached.
             string[,] MyArray = {
-                                    {"AccNo" ,"1"},
-                                    {"Pin" ,"2"},
-                                    {"Name" ,"3"},
-                                    {"Privilege" ,"4"},
-                                    {"Password" ,"5"},
-                                    {"CardNo" ,"6"},
-                                    {"CardNoHex" ,"7"},
-                                    {"CardType" ,"8"}
+                                    {"EMP_User" ,"2"},
+                                    {"EMP_SerialNo" ,"3"},
+                                    {"EMP_EmplntFile" ,"4"},
+                                    {"EMP_Name" ,"5"},
+                                    {"EMP_FlagFile" ,"6"},
+                                    {"EMP_StatFile" ,"7"},
+                                    {"EMP_Flag" ,"8"},
+                                    {"EMP_ResetAll" ,"9"},
+                                    {"EMP_InDate" ,"11"}
                                 };
             return GetIndexByName(MyArray, sortExpression);
         }

@@ -157,7 +157,7 @@ namespace Fenlenix {
                 img_titleright.Src = "imageFile/title_right_left.jpg";
             }
 
-            if (Request.QueryString["searchstr"] != null)
+            if (!IsPostBack && Request.QueryString["searchstr"] != null)
             {
                 TextBox2.Text = Request.QueryString["searchstr"].ToString().Trim();
             }
@@ -238,8 +238,8 @@ namespace Fenlenix {
                 string str = "SELECT Count(EMPDNHU88.EMP_LocID) AS MyLastRec";
                 str += " FROM EMPDNHU88";
                 str += " INNER JOIN EMPDNHU23 ON EMPDNHU88.EMP_DepID = EMPDNHU23.EMP_DepID";
-                str += " WHERE EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%'";
-                str += " or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%'";
+                str += " WHERE (EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%'";
+                str += ") and (EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%')";
                 if (TextBox2.Text != "") { str += " AND EMPDNHU23.EMP_DepID = '" + depId + "'"; }
 
                 MySqlDataAdapter adp = new MySqlDataAdapter(str, _CONN);
@@ -386,7 +386,7 @@ namespace Fenlenix {
                 //To make selected row to be in editable format
                 GridView1.EditIndex = e.NewEditIndex;
                 string _Previlige = GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_Privilege - _GvEmp_Form].Text.ToString().Trim();
-                string _PasswordValue = GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_FromServerDB - _GvEmp_Form].Text.ToString().Trim();
+                string _PasswordValue = Server.HtmlDecode(GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_FromServerDB - _GvEmp_Form].Text).Replace("&nbsp;", "").Trim();
 
                 if (Session["EMP_ResultDataTable"] != null)
                 {
@@ -403,10 +403,10 @@ namespace Fenlenix {
                 //Below get the dropdownlist to default to current record's privilege
                 DropDownList ddl = (DropDownList)GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_Privilege - _GvEmp_Form].FindControl("cboPrivilege");
 
-                if (_Previlige.Equals("1")) { ddl.SelectedValue = "1"; }
-                else if (_Previlige.Equals("2")) { ddl.SelectedValue = "2"; }
-                else if (_Previlige.Equals("3")) { ddl.SelectedValue = "3"; }
-                else if (_Previlige.Equals("4")) { ddl.SelectedValue = "4"; }
+                if (_Previlige.Equals("USER")) { ddl.SelectedValue = "1"; }
+                else if (_Previlige.Equals("ENROLEMENT")) { ddl.SelectedValue = "2"; }
+                else if (_Previlige.Equals("MANAGER")) { ddl.SelectedValue = "14"; }
+                else if (_Previlige.Equals("ADMIN")) { ddl.SelectedValue = "15"; }
 
                 TextBox txt = GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_Password - _GvEmp_Form].Controls[0] as TextBox;
                 if (null != txt) { txt.Attributes.Add("value", _PasswordValue); }
@@ -462,6 +462,12 @@ namespace Fenlenix {
 
             if ((e.Row.RowState & DataControlRowState.Edit) > 0)
             {
+                // Mono's BoundField empties the privilege cell while it binds the row: fill it again.
+                if (e.Row.FindControl("cboPrivilege") == null)
+                {
+                    e.Row.Cells[_GvEmp_Privilege - _GvEmp_Form].Controls.Add(new TextBox());
+                    GridView1_RowCreated(sender, e);
+                }
                 TextBox txt_EMP_Name = (TextBox)e.Row.Cells[_GvEmp_Name - _GvEmp_Form].Controls[0];
                 txt_EMP_Name.CssClass = "mytextbox_batchiso";
                 txt_EMP_Name.Width = 100;
@@ -482,7 +488,7 @@ namespace Fenlenix {
             else if (e.Row.RowIndex >= 0)
             {
                 e.Row.Cells[_GvEmp_Privilege - _GvEmp_Form].Text = SetGridPrivilegesDescription(e.Row.Cells[_GvEmp_Privilege - _GvEmp_Form].Text);
-                e.Row.Cells[_GvEmp_Password - _GvEmp_Form].Text = new string('*', e.Row.Cells[_GvEmp_FromServerDB - _GvEmp_Form].Text.Trim().Length);
+                e.Row.Cells[_GvEmp_Password - _GvEmp_Form].Text = new string('*', Server.HtmlDecode(e.Row.Cells[_GvEmp_FromServerDB - _GvEmp_Form].Text).Replace("&nbsp;", "").Trim().Length);
             }
         }
         #endregion
@@ -550,7 +556,7 @@ namespace Fenlenix {
             _GvEmp_BraEmp_TemEmp_Privilege = rm.GetString("_EMW_Previlege", ci);
             _GvEmp_BraEmp_TemEmp_Password = rm.GetString("_EMW_Password", ci);
             _GvEmp_BraEmp_TemEmp_Count = rm.GetString("_EMW_Count", ci);
-            _GvEmp_BraEmp_TemEmp_Pin = rm.GetString("_EMW_Count", ci);
+            _GvEmp_BraEmp_TemEmp_Pin = rm.GetString("_EMW_Pin", ci);
             cmdTransferData.Text = rm.GetString("_EMW_TransferData", ci);
 
             EMP_Name.Text = rm.GetString("_EVT_EMPName", ci);
@@ -631,8 +637,8 @@ namespace Fenlenix {
                     string sql = "SELECT EMPDNHE88 as EMP_User, reader_label as EMP_Name, pin2 as EMP_SerialNo, EMP_InDate,EMP_NotifyTime,EMP_InTime,EMP_EndTime ";
                     sql += "FROM EMPDNHU88 ";
                     sql += "INNER JOIN EMPDNHU23 ON EMPDNHU88.EMP_DepID = EMPDNHU23.EMP_DepID ";
-                    sql += "WHERE EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or ";
-                    sql += "EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%'";
+                    sql += "WHERE (EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%') and (";
+                    sql += "EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%')";
                     if (TextBox2.Text != "") { sql += " AND EMPDNHU23.EMP_DepID = '" + depId + "'"; }
                     sql += " LIMIT " + _startIndex + ", 1000";
 
@@ -665,8 +671,6 @@ namespace Fenlenix {
                         Response.Clear();
                         Response.AddHeader("Content-Disposition", "attachment; filename=employeelist-" + System.DateTime.Now.ToString(Session["DF"].ToString()) + ".csv");
                         Response.ContentType = "application/ms-excel";
-                        Response.Write("Employee ID, Employee Name, Serial No, Access-InDate, Access-Notify Time, Access-InTime, Access-OutTime") ;
-                        Response.Write("\n");
                         break;
 
                     case "0":
@@ -925,7 +929,7 @@ namespace Fenlenix {
         {
             _CONN.Open();
 
-            MySqlDataAdapter userAdp = new MySqlDataAdapter("SELECT EMP_DescFile,EMPDNHE88,EMP_StatFile,EMP_FlagFile,EMP_EmplntFile FROM empdnhu88 WHERE pin2 = @fromSerialNo AND EMPDNHE88 = @userId", _CONN);
+            MySqlDataAdapter userAdp = new MySqlDataAdapter("SELECT EMP_DescFile,EMP_Flag,EMP_StatFile,EMP_FlagFile,EMP_BankNoFile FROM empdnhu88 WHERE pin2 = @fromSerialNo AND EMP_EmplntFile = @userId", _CONN);
             userAdp.SelectCommand.Parameters.AddWithValue("@fromSerialNo", fromSerialNo);
             userAdp.SelectCommand.Parameters.AddWithValue("@userId", transferUserId);
             DataTable userDt = new DataTable();
@@ -1066,8 +1070,8 @@ namespace Fenlenix {
                 str += ",EMP_InTime,EMP_EndTime,EMP_BankNoFile as EMP_ResetAll,(select count(fingerno) from HR_EMP_ALG where tag_id = HR_EMP_ALG.tag_id and pin2=HR_EMP_ALG.pin2) as EMP_Count ";
                 str += "FROM EMPDNHU88 ";
                 str += "INNER JOIN EMPDNHU23 ON EMPDNHU88.EMP_DepID = EMPDNHU23.EMP_DepID ";
-                str += "WHERE EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or ";
-                str += "EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%'";
+                str += "WHERE (EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%') and (";
+                str += "EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%')";
                 if (TextBox2.Text != "") { str += " and EMPDNHU23.EMP_DepID = '" + depId + "'"; }
                 str += " ORDER BY EMP_User LIMIT " + ((clsCommon.ToInt(cboPageCount.SelectedValue) - 1) * clsCommon.ToInt(Session["PageSize"].ToString())) + "," + Session["PageSize"].ToString();
 
@@ -1188,8 +1192,6 @@ namespace Fenlenix {
                 if (!IsGridSortExpression(sort)) { sort = "EMP_User"; }
                 if (dir != strSortDescending) { dir = strSortAscending; }
 
-                if (sort.Equals("EMP_EmplntFile")) { sort = sort + " ASC"; }
-
                 string empId = MySqlHelper.EscapeString(TextBox1.Text ?? "");
                 string empName = MySqlHelper.EscapeString(TextBox3.Text ?? "");
                 string depId = MySqlHelper.EscapeString(TextBox2.Text ?? "");
@@ -1198,8 +1200,8 @@ namespace Fenlenix {
                 str += ",EMP_InTime,EMP_EndTime,EMP_BankNoFile as EMP_ResetAll,(select count(fingerno) from HR_EMP_ALG where tag_id = HR_EMP_ALG.tag_id and pin2=HR_EMP_ALG.pin2) as EMP_Count ";
                 str += "FROM EMPDNHU88 ";
                 str += "INNER JOIN EMPDNHU23 ON EMPDNHU88.EMP_DepID = EMPDNHU23.EMP_DepID ";
-                str += "WHERE EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or ";
-                str += "EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%'";
+                str += "WHERE (EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%' or EMPDNHU88.EMP_LocID like '%" + empId + "%') and (";
+                str += "EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%' or EMPDNHU88.EMP_DescFile like '%" + empName + "%')";
                 if (TextBox2.Text != "") { str += " and EMPDNHU23.EMP_DepID = '" + depId + "'"; }
                 str += " ORDER BY " + sort + " " + dir;
                 str += " LIMIT " + ((clsCommon.ToInt(cboPageCount.SelectedValue) - 1) * clsCommon.ToInt(Session["PageSize"].ToString())) + "," + Session["PageSize"].ToString();
@@ -1406,13 +1408,13 @@ namespace Fenlenix {
                 this.Page.ClientScript.RegisterStartupScript(
                   System.Type.GetType("System.String"),
                   "PagerHandler",
-                  "<script language='javascript'>DisplayHidePagerSetting('Show');</script>", true);
+                  "<script language='javascript'>DisplayHidePagerSetting('Show');</script>", false);
             }
             else if (str.Equals("Hide")) {
                 this.Page.ClientScript.RegisterStartupScript(
                   System.Type.GetType("System.String"),
                   "PagerHandler",
-                  "<script language='javascript'>DisplayHidePagerSetting('Hide');</script>", true);
+                  "<script language='javascript'>DisplayHidePagerSetting('Hide');</script>", false);
             }
         }
 
@@ -1423,13 +1425,13 @@ namespace Fenlenix {
                 this.Page.ClientScript.RegisterStartupScript(
                   System.Type.GetType("System.String"),
                   "PagerHandler1",
-                  "<script language='javascript'>DisplayHideEditDelete('Show');</script>", true);
+                  "<script language='javascript'>DisplayHideEditDelete('Show');</script>", false);
             }
             else if (str.Equals("Hide")) {
                 this.Page.ClientScript.RegisterStartupScript(
                   System.Type.GetType("System.String"),
                   "PagerHandler1",
-                  "<script language='javascript'>DisplayHideEditDelete('Hide');</script>", true);
+                  "<script language='javascript'>DisplayHideEditDelete('Hide');</script>", false);
             }
         }
         #endregion

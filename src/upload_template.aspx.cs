@@ -120,6 +120,7 @@ public partial class uploadtemplate : System.Web.UI.Page
 
     public void LoadData(CultureInfo ci, ResourceManager rm)
 {    
+    rm.IgnoreCase = true;
     hylAddNew.Text = rm.GetString("AddNew", ci);
 
     lblUserId.Text = rm.GetString("UserID", ci);

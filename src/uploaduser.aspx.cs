@@ -96,6 +96,7 @@ namespace Fenlenix
         
         public void LoadData(CultureInfo ci, ResourceManager rm)
         {
+            rm.IgnoreCase = true;
             hylAddNew.Text = rm.GetString("hylAddNew", ci);
             lblUserId.Text = rm.GetString("lblUserId", ci) + "  :";
             lblSerial.Text = rm.GetString("lblSerial", ci);
@@ -200,18 +201,17 @@ namespace Fenlenix
                         // registered.
                         if (!dtrCheckUserId_Name.Read())
                         {
-                            int out_card;
+                            long out_card;
                             // A blank or non-numeric entry leaves the parsed value at 0 with no
                             // error, so an empty card number, user ID or group uploads as 0.
-                            int.TryParse(txtCardNo.Text.Trim(), out out_card);
+                            long.TryParse(txtCardNo.Text.Trim(), out out_card);
 
                             int out_privilege;
                             int.TryParse(cboPrivilege.SelectedValue, out out_privilege);
 
                             int out_user_id;
-                            // The duplicate check above compares the trimmed text, but the device
-                            // gets the parsed number, so "007" passes the check as text and
-                            // uploads as 7.
+                            // The duplicate check above compares the trimmed text with the numeric
+                            // Badgenumber, so "007" is refused where 7 is on the device.
                             int.TryParse(txtUserId.Text.Trim(), out out_user_id);
 
                             int out_user_group;

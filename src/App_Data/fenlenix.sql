@@ -370,3 +370,74 @@ INSERT INTO terminal_queue (TerminalCommand, TerminalCommandDescription, Termina
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
   ('GridPagingTotalRecord', '5'), ('modulepagerecord', '5'), ('_dbDateFormat', 'yyyy-MM-dd HH:mm:ss'),
   ('Language', 'English-US'), ('Lang', 'English-US');
+
+-- Employees as device users, and uploading users and fingerprint templates to terminals
+-- employee.aspx's employees (EMPDNHU88) are the device users, user_info, with the further columns
+-- the page shows; EMPDNHE88 is the row key. Name, password and user id carry each name the page
+-- reads or writes them by. Departments: EMPDNHU23.
+ALTER TABLE user_info
+  ADD RecordID INT NOT NULL AUTO_INCREMENT UNIQUE,
+  ADD WorkCode VARCHAR(20) NOT NULL DEFAULT '0',
+  ADD BankNo INT NOT NULL DEFAULT 0,
+  ADD DeptID VARCHAR(20) NOT NULL DEFAULT 'GEN',
+  ADD AccessDate DATE NULL, ADD NotifyTime TIME NULL, ADD InTime TIME NULL, ADD EndTime TIME NULL;
+CREATE TABLE EMPDNHU23 (
+  EMP_DepID VARCHAR(20) NOT NULL PRIMARY KEY,
+  EMP_DepName VARCHAR(100) NOT NULL DEFAULT ''
+);
+INSERT INTO EMPDNHU23 VALUES ('GEN', 'General'), ('HR', 'Human Resources'), ('OPS', 'Operations');
+CREATE VIEW EMPDNHU88 AS SELECT RecordID AS EMPDNHE88, UserID AS EMP_EmplntFile, UserID AS EMP_LocID,
+  Name AS EMP_DescFile, Name AS reader_label, SerialNum AS pin2, Password AS EMP_StatFile, Password AS EMP_Stat,
+  WorkCode AS EMP_FlagFile, Privilege AS EMP_Flag, BankNo AS EMP_BankNoFile, DeptID AS EMP_DepID,
+  AccessDate AS EMP_InDate, NotifyTime AS EMP_NotifyTime, InTime AS EMP_InTime, EndTime AS EMP_EndTime
+  FROM user_info;
+-- Their templates: hr_emp_fp (fp_template) and, for AL-GVR10 terminals, hr_emp_alg
+-- (bio_photo_data_algvr10); the terminals to transfer to (hr_employee, emp_ip the last activity).
+CREATE VIEW hr_emp_fp AS SELECT Template AS template, FingerIndex AS backup_number, Valid AS flag_valid,
+  1 AS emp_isdevice, SerialNumber AS pin2, RecordID AS emp_id FROM fp_template;
+CREATE VIEW hr_emp_alg AS SELECT TemplateData AS template, iFaceIndex AS fingerno, iFaceIndex AS finger_index,
+  Valid AS flag_valid, 1 AS emp_isdevice, SerialNumber AS pin2, UserID AS tag_id, UserID AS emp_id
+  FROM bio_photo_data_algvr10;
+CREATE VIEW hr_employee AS SELECT SerialNumber AS pin2, DeviceName AS emp_desc, LastActivity AS emp_ip,
+  1 AS emp_isdevice FROM terminal WHERE CommType IN ('TCP', 'ADMS');
+-- uploaduser.aspx: the terminals (tdevice) and the users each already holds (tuserinfo).
+CREATE VIEW tdevice AS SELECT SerialNumber AS Devsn, DeviceName AS Devname FROM terminal
+  WHERE CommType IN ('TCP', 'ADMS');
+CREATE VIEW tuserinfo AS SELECT UserID AS Badgenumber, SerialNum AS devsn FROM user_info;
+-- upload_template.aspx reads its own `user` (fingerprint users), while the account pages' `user`
+-- is the view over staff: its connection FenleNixDbString points at database fptemplate (made by
+-- start.sh), which holds the terminals (iclock, terminal) and `user`: one row per stored template,
+-- compressed as the page uncompresses it (AlgVersion 10: AL-GVR10 terminals); EmployeeId is the
+-- device user's row, none when the terminal holds no such user. Its upload (IclockingDbString)
+-- queues in database fenlenix.
+CREATE VIEW fptemplate.terminal AS SELECT SerialNumber, TERMINALMODEL FROM terminal;
+CREATE VIEW fptemplate.iclock AS SELECT SerialNumber, Alias, 1 AS ALgVrfmtOne, LastActivity FROM terminal
+  WHERE CommType IN ('TCP', 'ADMS');
+CREATE VIEW fptemplate.`user` AS
+  SELECT f.RecordID AS UserId, f.RecordID AS UserIDNum, u.RecordID AS EmployeeId, u.Name, f.SerialNumber,
+    f.FingerIndex AS FingerID, f.Valid, 9 AS AlgVersion, COMPRESS(f.Template) AS Template9, NULL AS Template10
+  FROM fp_template f LEFT JOIN user_info u ON u.SerialNum = f.SerialNumber AND u.UserID = f.RecordID
+  UNION ALL
+  SELECT b.UserID, b.UserID, u.RecordID, u.Name, b.SerialNumber, b.iFaceIndex, b.Valid, 10, NULL, COMPRESS(b.TemplateData)
+  FROM bio_photo_data_algvr10 b LEFT JOIN user_info u ON u.SerialNum = b.SerialNumber AND u.UserID = b.UserID;
+-- Seed: employees of the Canteen terminal with their templates, a terminal to send to, and a
+-- template whose user the AL-GVR10 terminal no longer holds.
+INSERT INTO terminal (SerialNumber, DeviceName, DeviceType, DeviceType_RecordID, TERMINALMODEL, Sensor, Status, Alias,
+    City, State, Country, TimeZone, CommType, VerifyType, Position_X, Position_Y, IP, LastActivity) VALUES
+  ('AC1011', 'Training Room', 'Fingerprint', 1, 'TA300', 'FP', 'Active', 'Training', 'Kuala Lumpur', 'WP', 'MY', '+8', 'TCP', 'FP', '11', '1', '192.168.1.211', NULL);
+INSERT INTO user_info (UserID, Name, Privilege, CardNo, Password, Enable, SerialNum, WorkCode, BankNo, DeptID,
+    AccessDate, NotifyTime, InTime, EndTime) VALUES
+  (6001, 'Eva Wong', 1, '0060001', '6001', 1, 'AC1006', '101', 1, 'HR', '2026-01-15', '08:30:00', '08:00:00', '18:00:00'),
+  (6002, 'Farid Ali', 2, '0060002', '', 1, 'AC1006', '102', 2, 'OPS', '2026-01-16', '08:30:00', '08:00:00', '17:00:00'),
+  (6003, 'Gina Koh', 14, '0060003', '63', 1, 'AC1006', '103', 3, 'HR', '2026-01-17', '09:30:00', '09:00:00', '18:00:00'),
+  (6004, 'Hui Min', 15, '0060004', '64', 1, 'AC1006', '104', 4, 'OPS', '2026-01-18', '07:30:00', '07:00:00', '16:00:00'),
+  (6005, 'Ivan Raj', 1, '0060005', '', 1, 'AC1006', '105', 5, 'GEN', '2026-01-19', '08:30:00', '08:00:00', '18:00:00'),
+  (6006, 'Joe Lim', 1, '0060006', '66', 1, 'AC1006', '106', 6, 'GEN', '2026-01-20', '08:30:00', '08:00:00', '18:00:00'),
+  (6007, 'Kim Tan', 1, '0060007', '67', 1, 'AC1006', '107', 7, 'GEN', '2026-01-21', '08:30:00', '08:00:00', '18:00:00');
+INSERT INTO fp_template VALUES
+  ('AC1006', 6001, 0, 'RVZBNjAwMS1GSU5HRVItMA==', 1),
+  ('AC1006', 6001, 3, 'RVZBNjAwMS1GSU5HRVItMw==', 0),
+  ('AC1006', 6003, 1, 'R0lOQTYwMDMtRklOR0VSLTE=', 1);
+INSERT INTO bio_photo_data_algvr10 VALUES ('GV1003', 3002, 0, 'RlAzMDAyLUZJTkdFUi0w', 1);
+-- employee.aspx's rows per page (the rows-per-page setting) and date pattern.
+INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES ('PageSize', '5'), ('DF', 'yyyy-MM-dd');
