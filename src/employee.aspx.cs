@@ -430,9 +430,11 @@ namespace Fenlenix {
                 ddl.Items.Add(new ListItem("ENROLEMENT", "2"));
                 ddl.Items.Add(new ListItem("MANAGER", "14"));
                 ddl.Items.Add(new ListItem("ADMIN", "15"));
-                e.Row.Cells[_GvEmp_Privilege - _GvEmp_Form].Controls.Add(ddl);
+                // A postback rebuilds the rows before Page_Load sets _GvEmp_Form; an edit row always
+                // has the edit column.
+                e.Row.Cells[_GvEmp_Privilege].Controls.Add(ddl);
 
-                TextBox txt = e.Row.Cells[_GvEmp_Privilege - _GvEmp_Form].Controls[0] as TextBox;
+                TextBox txt = e.Row.Cells[_GvEmp_Privilege].Controls[0] as TextBox;
                 if (txt != null) { txt.Visible = false; }
             }
         }
