@@ -64,6 +64,7 @@ server {
     rewrite (?i)^/FenlenixAuth\.aspx$ /login.aspx redirect;
     rewrite (?i)^/Management/UM_UserLogin\.aspx$ /login.aspx redirect;
     rewrite (?i)^/login_err\.aspx$ /login.aspx redirect;
+    rewrite (?i)^/SessionExpire\.aspx$ /login.aspx redirect;
     # restore.aspx takes backups up to 10 MB (web.config maxRequestLength too).
     client_max_body_size 11m;
     location / {

@@ -431,6 +431,15 @@ namespace Fenlenix
             }
             catch { return false; }
         }
+
+        /// <summary>
+        ///  Gives back the text it is given: it decodes nothing (realsystemlog.aspx)
+        /// </summary>
+        /// <param name="str">str</param>
+        public static string EncryptString(string str)
+        {
+            return str;
+        }
         #endregion
 
         /// <summary>

@@ -59,9 +59,9 @@ namespace Fenlenix
             ViewState[CommonInfo.CommonInfo.EasyTimePro_ControlAlign_Left] = clsFuncs.GetControlAlign_Left(Session[CommonInfo.CommonInfo.EasyTimePro_CultureInfo]);
             ViewState[CommonInfo.CommonInfo.EasyTimePro_ControlAlign_Right] = clsFuncs.GetControlAlign_Right(Session[CommonInfo.CommonInfo.EasyTimePro_CultureInfo]);
 
-            // "T" selects the left-aligned layout. Otherwise the arrow images are swapped to suit
-            // right-to-left cultures.
-            if (ViewState[CommonInfo.CommonInfo.EasyTimePro_ControlAlign_Left].ToString() == "T")
+            // Left alignment selects the left-to-right layout. Otherwise the arrow images are
+            // swapped to suit right-to-left cultures.
+            if (ViewState[CommonInfo.CommonInfo.EasyTimePro_ControlAlign_Left].ToString() == clsConst.ControlAlign_Left)
             {
                 img_titleleft.Src = "Images/arrow_left.gif";
                 img_titleright.Src = "Images/arrow_right.gif";
@@ -206,19 +206,19 @@ namespace Fenlenix
                 DataTable dt = new DataTable();
                 sda.Fill(dt);
 
-                Panel1.Controls.Add(new LiteralControl("<div style=' width:120px; height:30px; line-height:30px; background-color:#44b646; text-align: center; float:left; border: 0px solid #000; font-size:14px; color:#fff;'>"));
+                Panel1.Controls.Add(new LiteralControl("<div style=' width:120px; height:30px; line-height:30px; background-color:#44b646; text-align: center; float:left; border: 0px solid #000; font-size:14px; color:#fff;'></div>"));
 
-                Panel1.Controls.Add(new LiteralControl("<div style='width:950px; float:left; '>"));
+                Panel1.Controls.Add(new LiteralControl("<div style='width:1080px; float:left; '>"));
 
                 for (int loop = 0; loop < prop.Length; loop++)
                 {
                     Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: #6fb146;'><center>" + prop[loop] + "</center></div>"));
                 }
-                Panel1.Controls.Add(new LiteralControl("<br>"));
+                Panel1.Controls.Add(new LiteralControl("</div><br>"));
 
                 for (int loop = 0; loop < dt.Rows.Count; loop++)
                 {
-                    Panel1.Controls.Add(new LiteralControl("<div style='width:945px; float:left; '>"));
+                    Panel1.Controls.Add(new LiteralControl("<div style='width:1080px; float:left; '>"));
                
                     // iCounter is the 1-based row number shown in the first cell.
                     iCounter = iCounter + 1; 
@@ -238,7 +238,18 @@ namespace Fenlenix
                     string[] cmddesc = null; 
                     // Both elements 0 and 1 are read below, so the returned array must have at
                     // least two entries.
-                    cmddesc = clsFuncs.GetTerminalCommandDescription(dt.Rows[loop][1].ToString().Trim());                    
+                    try
+                    {
+                        cmddesc = clsFuncs.GetTerminalCommandDescription(dt.Rows[loop][1].ToString().Trim());
+                    }
+                    catch (IndexOutOfRangeException)
+                    {
+                    }
+                    // A command text too short or unknown to decode is shown as it is.
+                    if (cmddesc == null || cmddesc[0] == null)
+                    {
+                        cmddesc = new string[] { dt.Rows[loop][1].ToString().Trim(), "" };
+                    }
                     Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: " + rowBgColor + "; '><center>" + cmddesc[0] + "</center></div>"));
                     Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: " + rowBgColor + "; '><center>" + cmddesc[1] + "</center></div>"));
                     
@@ -265,7 +276,7 @@ namespace Fenlenix
                     }                                                           
                     if (dt.Rows[loop][5].ToString() != "")
                     {                     
-                        Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: " + rowBgColor + "; '><center>" + clsCommon.ToDateFormat(dt.Rows[loop][5].ToString(), Session[CommonInfo.CommonInfo.EasyTimePro_DateFormat].ToString(), Session[CommonInfo.CommonInfo.EasyTimePro_CultureInfo]) + "</center></div>"));
+                        Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: " + rowBgColor + "; '><center>" + dt.Rows[loop][5].ToString() + "</center></div>"));
                     }
                     else
                     {
@@ -273,7 +284,7 @@ namespace Fenlenix
                     }                                           
                     if (dt.Rows[loop][6].ToString() != "")
                     {   
-                        Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: " + rowBgColor + "; '><center>" + clsCommon.ToDateFormat(dt.Rows[loop][6].ToString(), Session[CommonInfo.CommonInfo.EasyTimePro_DateFormat].ToString(), Session[CommonInfo.CommonInfo.EasyTimePro_CultureInfo]) + "</center></div>"));
+                        Panel1.Controls.Add(new LiteralControl("<div style='width:117px; float:left; border: 1px solid #000000;background-color: " + rowBgColor + "; '><center>" + dt.Rows[loop][6].ToString() + "</center></div>"));
                     }
                     else
                     {
@@ -282,8 +293,7 @@ namespace Fenlenix
                     Panel1.Controls.Add(new LiteralControl("</div>"));
                       
                 }
-                
-                Panel1.Controls.Add(new LiteralControl("</table>"));
+
                
                 dbConn.Close();
             }

@@ -162,8 +162,8 @@ namespace Fenlenix
                 // Header order sets the cell layout below: position 0 shows a running row number,
                 // and position k (k ≥ 1) shows result column k-1, except positions 5 and 8, which
                 // are handled separately.
-                string[] Label = { SerialNo, Signbefore, EmployeeID, Dept, Designation, Signout, Supervisor,
-                                 Epic, AttDate };
+                string[] Label = { SerialNo, EmployeeID, EmployeeName, Dept, Designation, Epic, Supervisor,
+                                 Signout, AttDate };
                 int rowCount = 0;
                 string colors = "";
                 cn.Open();
@@ -182,14 +182,14 @@ namespace Fenlenix
                                             "FROM agent_transaction GROUP BY agent_sn) AS sq " +
                                             "INNER JOIN agent_transaction agent_c ON sq.result = CONCAT(agent_c.transaction_time, '&', COALESCE(agent_c.next_status_id, 'NULL')) " +
                                             "INNER JOIN agent_info ON agent_c.agent_sn = agent_info.sn " +
-                                            "GROUP BY agent_info.sn";
+                                            "WHERE agent_info.company = @company ";
                 if (cboSerialNo.SelectedValue != "")
                 {
                     // The filter uses a parameter, so the chosen serial number is never pasted
                     // into the SQL text.
-                    mySQL+=" WHERE agent_info.sn= @sn ";
+                    mySQL+=" AND agent_info.sn= @sn ";
                 }
-                mySQL += " AND agent_info.company = @company ";
+                mySQL += " GROUP BY agent_info.sn";
                 MySqlDataAdapter dp = new MySqlDataAdapter(mySQL, cn);
                 // @sn is always bound, even when the empty item is selected and the query text
                 // does not use it.

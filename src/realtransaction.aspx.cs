@@ -154,13 +154,13 @@ namespace Fenlenix
                 // from stacking up.
                 Panel1.Controls.Clear();
 
-                string[] colname = { colStaffCode, colCardDate, colDepartment, colBioDate, colBioIn, colCardIn, colStaffName };
+                string[] colname = { colCardDate, colStaffCode, colCardIn, colStaffName, colDepartment, colBioIn, colBioDate };
 
                 int count = 0;
                 string abcd = "";
 
                 conn.Open();
-                string sql = "Select * from ( Select t.userid, tu.badgenumber, tu.name, t.inoutchinese as INOUT, t.date as GMTIME, d.deptname as deptname, t.verifytypechinese as verified, t.iclockssn as SENSORID, t.iclockssn as MACHINESN "+
+                string sql = "Select * from ( Select t.userid, tu.badgenumber, tu.name, d.deptname as deptname, t.inoutchinese as `INOUT`, t.date as GMTIME, t.verifytypechinese as verified, t.iclockssn as SENSORID, t.iclockssn as MACHINESN "+
                              "from transaction t left join employee tu on tu.empid=t.empid left join department d on d.deptid=tu.deptid ";
                 // An empty selection is the blank first item, so no device filter is applied and
                 // every device's rows are read.
@@ -169,10 +169,9 @@ namespace Fenlenix
                     sql += " where iclockssn = @serialno";
                 }
                 sql += " ) as TMP";
-                // The limit text is appended straight after "desc", so Session["recordlimit"] must
-                // hold its own leading space and clause (e.g. " limit 100"). If it is null,
+                // Session["recordlimit"] holds the number of rows (e.g. 100). If it is null,
                 // ToString throws and the catch below sends the user to login.
-                sql += " order by GMTIME desc" + Session["recordlimit"].ToString().Trim();
+                sql += " order by GMTIME desc limit " + Session["recordlimit"].ToString().Trim();
                 MySqlDataAdapter da = new MySqlDataAdapter(sql, conn);
                 if (cboSerialNo.SelectedValue != "")
                 {
@@ -205,7 +204,7 @@ namespace Fenlenix
                     }
                     else
                     {
-                        abcd = "#ffffff";
+                        abcd = "#eeeeee";
                     }
 
 

@@ -370,3 +370,60 @@ INSERT INTO terminal_queue (TerminalCommand, TerminalCommandDescription, Termina
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
   ('GridPagingTotalRecord', '5'), ('modulepagerecord', '5'), ('_dbDateFormat', 'yyyy-MM-dd HH:mm:ss'),
   ('Language', 'English-US'), ('Lang', 'English-US');
+
+-- Real-time monitors
+-- Punches (realtransaction.aspx's transaction, realemployee.aspx's agent_transaction) and
+-- employees (employee, agent_info) are views over tbltimetran and employees; each punch keeps the
+-- serial number of the terminal it was made on, and Clear Log (fingertec.fenlenix.db_delete_log)
+-- deletes through view transaction. Company, department and the other details of an employee are
+-- in employee_detail; realemployee.aspx shows the employees of company GroupName.
+ALTER TABLE tbltimetran ADD SerialNumber VARCHAR(50) NOT NULL DEFAULT '', ADD KEY (SerialNumber);
+UPDATE tbltimetran SET SerialNumber = IF(door_no IN ('1', '2'), 'AC1001', 'GV1003');
+CREATE TABLE department (
+  deptid INT NOT NULL PRIMARY KEY,
+  deptname VARCHAR(100) NOT NULL
+);
+CREATE TABLE employee_detail (
+  emp_code VARCHAR(20) NOT NULL PRIMARY KEY,
+  badgenumber VARCHAR(20) NOT NULL DEFAULT '',
+  deptid INT NULL,
+  designation VARCHAR(50) NOT NULL DEFAULT '',
+  epic_no VARCHAR(20) NOT NULL DEFAULT '',
+  supervisor VARCHAR(100) NOT NULL DEFAULT '',
+  company VARCHAR(100) NOT NULL DEFAULT ''
+);
+INSERT INTO department VALUES (1, 'Finance'), (2, 'Operations'), (3, 'IT'), (4, 'Sales');
+INSERT INTO employee_detail VALUES
+  ('E1001', '0001001', 1, 'Clerk', 'KLA1234567', 'Dina Rahman', 'Head Office'),
+  ('E1002', '0001002', 2, 'Technician', 'KLB7654321', 'Dina Rahman', 'Head Office'),
+  ('E1003', '0001003', 3, 'Engineer', 'KLC1122334', 'Bala Kumar', 'Head Office'),
+  ('E2001', '0002001', 4, 'Manager', 'PGA9988776', '', 'Branch Office');
+CREATE VIEW `transaction` AS SELECT id, emp_id AS userid, emp_id AS empid,
+  CASE change_status WHEN 0 THEN 'IN' WHEN 1 THEN 'OUT' END AS inoutchinese, time_from AS `date`,
+  '' AS verifytypechinese, SerialNumber AS iclockssn FROM tbltimetran;
+CREATE VIEW employee AS SELECT e.emp_code AS empid, d.badgenumber, e.emp_name AS name, d.deptid
+  FROM employees e LEFT JOIN employee_detail d ON d.emp_code = e.emp_code;
+CREATE VIEW agent_transaction AS SELECT emp_id AS agent_sn, time_from AS transaction_time,
+  CASE change_status WHEN 0 THEN 'IN' WHEN 1 THEN 'OUT' END AS next_status_id FROM tbltimetran;
+CREATE VIEW agent_info AS SELECT e.emp_code AS sn, e.emp_name AS agent_name, p.deptname AS department,
+  d.designation, d.epic_no, d.supervisor, '' AS photo_path, d.company
+  FROM employees e LEFT JOIN employee_detail d ON d.emp_code = e.emp_code LEFT JOIN department p ON p.deptid = d.deptid;
+-- The terminals of realtransaction.aspx's list, and realcommand.aspx's command queue: the status
+-- as the page compares it ('Completed' or 'Pending'), the queued time and the terminal's name.
+CREATE VIEW machines AS SELECT SerialNumber AS SERNUM, Alias AS ALIAS FROM terminal;
+CREATE VIEW terminal_queue_status AS SELECT q.ID, q.TerminalCommand, q.TerminalCommandDescription,
+  IF(q.Status = 1, 'Completed', 'Pending') AS Executed, DATE_FORMAT(q.CreatedDateTime, '%Y-%m-%d %H:%i:%s') AS Queued,
+  q.ExecutedDateTime, t.DeviceName, q.TerminalSerialNo
+  FROM terminal_queue q LEFT JOIN terminal t ON t.SerialNumber = q.TerminalSerialNo;
+-- Refresh in seconds and rows shown (joined to AutoRefresh and RealTimeRows), date formats,
+-- languages, the company shown, and SerialNo_IN, which shows the serial-number lists.
+INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES
+  ('setrefreshtime', '2'), ('BrowserRefreshTime', '2'), ('recordlimit', '5'),
+  ('userdatetimeformat', 'yyyy-MM-dd HH:mm:ss'), ('DefaultDateMask', 'yyyy-MM-dd HH:mm:ss'),
+  ('cboLanguage', 'English-US'), ('DefaultLanguage', 'English-US'), ('GroupName', 'Head Office'), ('SerialNo_IN', '1');
+INSERT IGNORE INTO sys_param (setup_name, preference_name) VALUES ('recordlimit', 'RealTimeRows');
+-- A punch on terminal AC1006 last month, and a command text too short to decode.
+INSERT INTO tbltimetran (emp_id, time_from, change_status, device_location, door_no, SerialNumber) VALUES
+  ('E1002', TIMESTAMP(DATE_FORMAT(CURDATE(), '%Y-%m-01')) - INTERVAL 1 MONTH + INTERVAL 8 HOUR, 0, 'Canteen', '5', 'AC1006');
+INSERT INTO terminal_queue (TerminalCommand, TerminalCommandDescription, TerminalSerialNo, CreatedDateTime, SentStatus, Status) VALUES
+  ('CHECK', 'GetAttLog ALL', 'US1010', '2026-01-11 08:00:00', 0, 0);
