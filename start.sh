@@ -70,6 +70,7 @@ server {
     rewrite (?i)^/login_err\.aspx$ /login.aspx redirect;
     rewrite (?i)^/empUploadFmTerminal\.aspx$ /uploaduser.aspx redirect;
     rewrite (?i)^/empUploadFpTemplate\.aspx$ /upload_template.aspx redirect;
+    rewrite (?i)^/SessionExpire\.aspx$ /login.aspx redirect;
     # restore.aspx takes backups up to 10 MB (web.config maxRequestLength too).
     client_max_body_size 11m;
     location / {
