@@ -48,6 +48,20 @@ namespace Fenlenix
         /// <returns></returns>
         public static string[] GetTerminalCommandDescription(string command)
         {
+            // A command text too short for its command's parts gets no description, so the callers
+            // show it as it is.
+            try
+            {
+                return DecodeTerminalCommand(command);
+            }
+            catch (Exception)
+            {
+                return new string[2];
+            }
+        }
+
+        static string[] DecodeTerminalCommand(string command)
+        {
             string[] strArr = new string[2];
             string[] strTemps = null;
             char[] cDelimiter = { ' ' };

@@ -238,13 +238,7 @@ namespace Fenlenix
                     string[] cmddesc = null; 
                     // Both elements 0 and 1 are read below, so the returned array must have at
                     // least two entries.
-                    try
-                    {
-                        cmddesc = clsFuncs.GetTerminalCommandDescription(dt.Rows[loop][1].ToString().Trim());
-                    }
-                    catch (IndexOutOfRangeException)
-                    {
-                    }
+                    cmddesc = clsFuncs.GetTerminalCommandDescription(dt.Rows[loop][1].ToString().Trim());
                     // A command text too short or unknown to decode is shown as it is.
                     if (cmddesc == null || cmddesc[0] == null)
                     {
