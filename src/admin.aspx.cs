@@ -1994,26 +1994,18 @@ namespace Fenlenix
                     cntChecked++;
 
                     prow[0] = GridView1.Rows[i].Cells[2 - ColumnEditDelete].Text.Trim();
-                    prow[1] = GridView1.Rows[i].Cells[3 - ColumnEditDelete].Text.Trim();
-                    prow[2] = GridView1.Rows[i].Cells[4 - ColumnEditDelete].Text.Trim();
-                    prow[3] = GridView1.Rows[i].Cells[5 - ColumnEditDelete].Text.Trim();
-                    prow[4] = GridView1.Rows[i].Cells[6 - ColumnEditDelete].Text.Trim();
-                    prow[5] = GridView1.Rows[i].Cells[7 - ColumnEditDelete].Text.Trim();
-                    prow[6] = GridView1.Rows[i].Cells[8 - ColumnEditDelete].Text.Trim();
-                    prow[7] = GridView1.Rows[i].Cells[9 - ColumnEditDelete].Text.Trim();
-                    prow[8] = GridView1.Rows[i].Cells[10 - ColumnEditDelete].Text.Trim();
-                    prow[9] = GridView1.Rows[i].Cells[11 - ColumnEditDelete].Text.Trim();
-                    dt.Rows.Add(prow);
+                    // The account as editlist.aspx lays it out, with the phone, access level and remarks the grid does not show.
+                    dt.Rows.Add(clsCommon.SQLDataTable("SELECT `no`, login, name, '', telephone, email, CAST(date_issued AS CHAR), '', privilege, remarks FROM admin WHERE `no` = " + clsCommon.ToInt(prow[0]), conn).Rows[0].ItemArray);
                 }
             }
 
             if (cntChecked > 0)
             {
                 //store session
-                Session["FromMemberList"] = "SearchMember";
-                Session["checkedAdmin"] = dt;
+                Session["message"] = "SearchMember";
+                Session["edt_dtKey_admin_DataTable"] = dt;
 
-                Response.Redirect("admin_edit.aspx");
+                Response.Redirect("editlist.aspx?name=admin");
             }
             else
             {

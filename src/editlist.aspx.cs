@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Configuration;
 using System.Web;
@@ -72,7 +73,7 @@ namespace Fenlenix
         {
             if (Session["admin"] == null)
             {
-                Response.Redirect("Restricted Access");
+                Response.Redirect("login.aspx");
             }
 
             if (Request.QueryString["step"] != null)
@@ -92,7 +93,7 @@ namespace Fenlenix
             }
 
             //Determine X direction
-            ViewState["PreviousPageXDIR"] = clsFuncs.GetControlDIR(Session["filter_radPer"]);
+            ViewState["PreviousPageXDIR"] = Request.QueryString["name"] ?? "";
             if (ViewState["PreviousPageXDIR"].ToString() == PAGE_TERMINAL)            //Terminal
             {
                 img_step1.Src = @"Images/step1_1.jpg";
@@ -113,7 +114,7 @@ namespace Fenlenix
                 }
                 else
                 {
-                    Response.Redirect("Report is Not Selected");                
+                    Response.Redirect((Request.QueryString["name"] ?? "home") + ".aspx");                
                 }
             }
 
@@ -126,12 +127,12 @@ namespace Fenlenix
                 }
                 else
                 {
-                    Response.Redirect("Data Table Not Exist");
+                    Response.Redirect(Request.QueryString["name"] + ".aspx");
                 }
             }
             else
             {
-                Response.Redirect("Page Name is Not Exist");
+                Response.Redirect("home.aspx");
             }
         }
 
@@ -153,7 +154,7 @@ namespace Fenlenix
             }
             else
             {
-                Response.Redirect("Page is Not Exist");
+                Response.Redirect("home.aspx");
             }
         }
 
@@ -275,26 +276,26 @@ namespace Fenlenix
                 ddlPrivilege.CssClass = "edt_combobox";
                 ddlPrivilege.Height = 17;
                 ddlPrivilege.Width = 173;
-                ddlPrivilege.Items.Add(new ListItem("Admin", "admin"));
-                ddlPrivilege.Items.Add(new ListItem("Personnel", "personnel"));
-                ddlPrivilege.Items.Add(new ListItem("User Defined1", "userdefined1"));
-                ddlPrivilege.Items.Add(new ListItem("User Defined2", "userdefined2"));
+                ddlPrivilege.Items.Add(new ListItem("ADMIN", "15"));
+                ddlPrivilege.Items.Add(new ListItem("USER", "1"));
+                ddlPrivilege.Items.Add(new ListItem("ENROLEMENT", "2"));
+                ddlPrivilege.Items.Add(new ListItem("MANAGER", "14"));
                 String strPrivilege = dtData.Rows[intCounter][5].ToString();
-                if (strPrivilege.Equals("admin"))
+                if (strPrivilege.Equals("ADMIN"))
                 {
-                    ddlPrivilege.SelectedValue = "admin";
+                    ddlPrivilege.SelectedValue = "15";
                 }
-                else if (strPrivilege.Equals("personnel"))
+                else if (strPrivilege.Equals("USER"))
                 {
-                    ddlPrivilege.SelectedValue = "personnel";
+                    ddlPrivilege.SelectedValue = "1";
                 }
-                else if (strPrivilege.Equals("userdefined1"))
+                else if (strPrivilege.Equals("ENROLEMENT"))
                 {
-                    ddlPrivilege.SelectedValue = "userdefined1";
+                    ddlPrivilege.SelectedValue = "2";
                 }
-                else if (strPrivilege.Equals("userdefined2"))
+                else if (strPrivilege.Equals("MANAGER"))
                 {
-                    ddlPrivilege.SelectedValue = "userdefined2";
+                    ddlPrivilege.SelectedValue = "14";
                 }
 
                 Panel1.Controls.Add(new LiteralControl("<table cellspacing=\"0\" cellpadding=\"0\"><tr><td>"));
@@ -537,6 +538,7 @@ namespace Fenlenix
                     {
                         string strSQL = "";
                         MySqlCommand cmd = new MySqlCommand();
+                        List<string> zoneChanged = new List<string>();
 
                         dtData = (DataTable)Session["edt_dtKey_" + Request.QueryString["name"].ToString() + "_DataTable"];
                         if (Request.QueryString["name"].ToString().Equals(PAGE_TERMINAL))
@@ -549,7 +551,7 @@ namespace Fenlenix
                                 DropDownList ddlTimezone = (DropDownList)Panel1.FindControl("ddl_timezone_" + no);
                                 if (!clsCommon.SQLGetSingleRecord("select timezone from terminal where no = '" + MySqlHelper.EscapeString(no) + "'", myConn).Equals(ddlTimezone.SelectedValue.Trim()))
                                 {
-                                    fingertec.fenlenix.check_terminal_time(myConn, no);
+                                    zoneChanged.Add(no);
                                 }
                                 strSQL = strSQL + "UPDATE terminal SET `alias` = @alias" + intCounter + ", `timezone` = @timezone" + intCounter +
                                         " WHERE `no` = @no" + intCounter + ";";
@@ -639,7 +641,7 @@ namespace Fenlenix
                                 }
 
                                 cmd.Parameters.AddWithValue("@name" + intCounter, txtName.Text.Trim());
-                                cmd.Parameters.AddWithValue("@password" + intCounter, txtPassword.Text.Trim());
+                                cmd.Parameters.AddWithValue("@password" + intCounter, MyFunction.EncodePassword(txtPassword.Text.Trim()));
                                 cmd.Parameters.AddWithValue("@telephone" + intCounter, txtTelephone.Text.Trim());
                                 cmd.Parameters.AddWithValue("@email" + intCounter, txtEmail.Text.Trim());
                                 cmd.Parameters.AddWithValue("@privilege" + intCounter, ddlPrivilege.SelectedValue);
@@ -672,15 +674,16 @@ namespace Fenlenix
                             cmd.Connection = myConn;
                             cmd.ExecuteNonQuery();
                             myConn.Close();
+                            zoneChanged.ForEach(serial => fingertec.fenlenix.check_terminal_time(myConn, serial));
                             Session["edt_dtKey_" + Request.QueryString["name"].ToString() + "_DataTable"] = null;
                             string strScr = "messageBox('" + MSG_DATA_UPDATED + "');";
-                            strScr = strScr + "window.setTimeout(function () { document.location='" + HttpUtility.JavaScriptStringEncode("Report.aspx?name=" + HttpUtility.UrlEncode(Request.QueryString["name"].ToString())) + "'; },2000);";
+                            strScr = strScr + "window.setTimeout(function () { document.location='" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request.QueryString["name"].ToString()) + ".aspx") + "'; },2000);";
                             System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", strScr, true);
                         }
                         catch (Exception)
                         {
                             string strScr = "messageBox('" + MSG_ACTION_FAIL + "');";
-                            strScr = strScr + "window.setTimeout(function () { document.location='" + HttpUtility.JavaScriptStringEncode("Report.aspx?name=" + HttpUtility.UrlEncode(Request.QueryString["name"].ToString())) + "'; },5000);";
+                            strScr = strScr + "window.setTimeout(function () { document.location='" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request.QueryString["name"].ToString()) + ".aspx") + "'; },5000);";
                             System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", strScr, true);
                         }
                     }
@@ -692,12 +695,12 @@ namespace Fenlenix
                 }
                 else
                 {
-                    Response.Redirect("Data Table Not Exist");
+                    Response.Redirect(Request.QueryString["name"] + ".aspx");
                 }
             }
             else
             {
-                Response.Redirect("Data Table Not Exist");
+                Response.Redirect(Request.QueryString["name"] + ".aspx");
             }
         }
 
@@ -710,7 +713,7 @@ namespace Fenlenix
             }
             else
             {
-                Response.Redirect("Page Name is Not Exist");
+                Response.Redirect("home.aspx");
             }
         }
 
@@ -796,7 +799,7 @@ namespace Fenlenix
             }
             else
             {
-                Response.Redirect("Page Name is Not Exist");
+                Response.Redirect("home.aspx");
             }
         }
 

@@ -1475,6 +1475,7 @@ namespace Fenlenix {
                     row[6] = GridView1.Rows[i].Cells[_GvEmp_ResetAll - _GvEmp_Form].Text.Trim();
                     row[7] = GridView1.Rows[i].Cells[_GvEmp_InDate - _GvEmp_Form].Text.Trim();
                     row[8] = GridView1.Rows[i].Cells[_GvEmp_FromServerDB - _GvEmp_Form].Text.Trim();
+                    for (int c = 0; c < row.Length; c++) row[c] = Server.HtmlDecode(row[c]).Replace("&nbsp;", "").Trim();
                     dt.Rows.Add(row);
                 }
             }
@@ -1482,9 +1483,9 @@ namespace Fenlenix {
             if (n > 0)
             {
                 //Cache employee list and pass it to edit page
-                Session["P_Data"] = "D";//D=for employee.aspx page
-                Session["P_File"] = dt;
-                Response.Redirect("muleditemp.aspx");
+                Session["message"] = "D";//D=for employee.aspx page
+                Session["edt_dtKey_employee_DataTable"] = dt;
+                Response.Redirect("editlist.aspx?name=employee");
             }
             else msgBox1.alert(_NoRecordSelectedToEdit);
         }

@@ -1683,17 +1683,9 @@ namespace Fenlenix
                 {
                     chk = chk + 1;
 
-                    RowData[0] = GridView1.Rows[i].Cells[2 - ascending].Text.Trim();
-                    RowData[1] = GridView1.Rows[i].Cells[3 - ascending].Text.Trim();
-                    RowData[2] = GridView1.Rows[i].Cells[4 - ascending].Text.Trim();
-                    RowData[3] = GridView1.Rows[i].Cells[5 - ascending].Text.Trim();
-                    RowData[4] = GridView1.Rows[i].Cells[6 - ascending].Text.Trim();
-                    RowData[5] = GridView1.Rows[i].Cells[7 - ascending].Text.Trim();
-                    RowData[6] = GridView1.Rows[i].Cells[8 - ascending].Text.Trim();
-                    RowData[7] = GridView1.Rows[i].Cells[12 - ascending].Text.Trim();
-                    RowData[8] = GridView1.Rows[i].Cells[13 - ascending].Text.Trim();
-                    RowData[9] = GridView1.Rows[i].Cells[14 - ascending].Text.Trim();
-                    RowData[10] = GridView1.Rows[i].Cells[15 - ascending].Text.Trim();
+                    RowData[0] = Server.HtmlDecode(GridView1.Rows[i].Cells[2 - ascending].Text).Trim();
+                    RowData[3] = Server.HtmlDecode(GridView1.Rows[i].Cells[5 - ascending].Text).Trim();
+                    RowData[7] = Server.HtmlDecode(GridView1.Rows[i].Cells[12 - ascending].Text).Trim();
 
                     dtData.Rows.Add(RowData);
                 }
@@ -1701,9 +1693,9 @@ namespace Fenlenix
 
             if (chk > 0)
             {
-                Session["TERMINALSTATUS"] = "EDIT";
-                Session["DataTable"] = dtData;
-                Response.Redirect("terminal_detail.aspx");
+                Session["message"] = "EDIT";
+                Session["edt_dtKey_terminal_DataTable"] = dtData;
+                Response.Redirect("editlist.aspx?name=terminal");
             }
             else
             {

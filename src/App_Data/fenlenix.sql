@@ -441,3 +441,32 @@ INSERT INTO fp_template VALUES
 INSERT INTO bio_photo_data_algvr10 VALUES ('GV1003', 3002, 0, 'RlAzMDAyLUZJTkdFUi0w', 1);
 -- employee.aspx's rows per page (the rows-per-page setting) and date pattern.
 INSERT IGNORE INTO systemsetup (setup_name, setup_value) VALUES ('PageSize', '5'), ('DF', 'yyyy-MM-dd');
+
+-- Multi-row edit of terminals, employees and admin accounts (editlist.aspx)
+-- editlist saves the rows the list pages show, under its own names. terminal: `no` is the serial
+-- number terminal.aspx hands over as the key (alias and timezone are Alias and TimeZone); the
+-- serial stays the terminal's key, so a serial_number typed in is refused, as on terminal.aspx.
+ALTER TABLE terminal ADD `no` VARCHAR(50) AS (SerialNumber) VIRTUAL,
+  ADD serial_number VARCHAR(50) AS (SerialNumber) VIRTUAL;
+-- employee: employee.aspx's rows (card number: work code; user ID: bank no).
+CREATE VIEW employee AS SELECT RecordID AS `no`, Name AS name, WorkCode AS card_number, Password AS password,
+  Privilege AS privilege, BankNo AS userID FROM user_info;
+-- admin: the accounts of admin.aspx, with an access level ('admin' or 'personnel') that starts as
+-- the account's group (1: administrator); admin_privilege: editlist's own module rights.
+ALTER TABLE staff ADD staff_privilege VARCHAR(20) NOT NULL DEFAULT (IF(staff_group_id = 1, 'admin', 'personnel'));
+CREATE VIEW `admin` AS SELECT staff_id AS `no`, staff_username AS login, staff_name AS name,
+  staff_password AS password, staff_phone AS telephone, staff_email AS email, staff_created AS date_issued,
+  staff_privilege AS privilege, staff_remark AS remarks FROM staff;
+CREATE TABLE admin_privilege (
+  `module` VARCHAR(20) NOT NULL,
+  userID INT NOT NULL,
+  date_modified DATE NOT NULL,
+  `view` TINYINT NOT NULL DEFAULT 0,
+  `edit` TINYINT NOT NULL DEFAULT 0,
+  `delete` TINYINT NOT NULL DEFAULT 0,
+  PRIMARY KEY (userID, `module`)
+);
+-- Seed: employees of the Canteen terminal for the edits.
+INSERT INTO user_info (UserID, Name, Privilege, CardNo, Password, Enable, SerialNum, WorkCode, BankNo, DeptID, AccessDate) VALUES
+  (7101, 'Lee Chan', 1, '0071001', '71', 1, 'AC1006', '201', 21, 'GEN', '2026-02-01'),
+  (7102, 'Mia Tan', 14, '0071002', '', 1, 'AC1006', '202', 22, 'GEN', '2026-02-02');
