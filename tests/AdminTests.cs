@@ -12,7 +12,7 @@ namespace Fenlenix.Tests
         const string Rights = "ctl00$ContentPlaceHolder1$GridView3$";
 
         /// <summary>Makes an account on userentry.aspx (member "1" is an administrator).</summary>
-        static string NewAccount(Browser admin, string user, string member = "0", string password = "pw", params string[] ticks)
+        internal static string NewAccount(Browser admin, string user, string member = "0", string password = "pw", params string[] ticks)
         {
             admin.Get("userentry.aspx");
             foreach (string box in ticks)
