@@ -583,7 +583,7 @@ namespace Fenlenix
                                 string strPassword = txtPassword.Text.Trim();
                                 Int32 intPrivilege = clsCommon.ToInt(ddlPrivilege.SelectedValue);
                                 Int32 intUserID = clsCommon.ToInt(txtUserID.Text.Trim());
-                                strSQL = strSQL + " UPDATE employee SET name = @name" + intCounter + ", card_number = @card_number" + intCounter + ", " +
+                                strSQL = strSQL + " UPDATE EMPDNHU88 SET name = @name" + intCounter + ", card_number = @card_number" + intCounter + ", " +
                                         "password = @password" + intCounter + ", privilege = @privilege" + intCounter + ", userID = @userID" + intCounter +
                                         " WHERE no = @no" + intCounter + ";";
                                 cmd.Parameters.AddWithValue("@name" + intCounter, strName);

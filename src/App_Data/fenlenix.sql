@@ -389,7 +389,9 @@ INSERT INTO EMPDNHU23 VALUES ('GEN', 'General'), ('HR', 'Human Resources'), ('OP
 CREATE VIEW EMPDNHU88 AS SELECT RecordID AS EMPDNHE88, UserID AS EMP_EmplntFile, UserID AS EMP_LocID,
   Name AS EMP_DescFile, Name AS reader_label, SerialNum AS pin2, Password AS EMP_StatFile, Password AS EMP_Stat,
   WorkCode AS EMP_FlagFile, Privilege AS EMP_Flag, BankNo AS EMP_BankNoFile, DeptID AS EMP_DepID,
-  AccessDate AS EMP_InDate, NotifyTime AS EMP_NotifyTime, InTime AS EMP_InTime, EndTime AS EMP_EndTime
+  AccessDate AS EMP_InDate, NotifyTime AS EMP_NotifyTime, InTime AS EMP_InTime, EndTime AS EMP_EndTime,
+  RecordID AS `no`, Name AS name, WorkCode AS card_number, Password AS password, Privilege AS privilege,
+  BankNo AS userID
   FROM user_info;
 -- Their templates: hr_emp_fp (fp_template) and, for AL-GVR10 terminals, hr_emp_alg
 -- (bio_photo_data_algvr10); the terminals to transfer to (hr_employee, emp_ip the last activity).
@@ -504,9 +506,8 @@ INSERT INTO terminal_queue (TerminalCommand, TerminalCommandDescription, Termina
 -- serial stays the terminal's key, so a serial_number typed in is refused, as on terminal.aspx.
 ALTER TABLE terminal ADD `no` VARCHAR(50) AS (SerialNumber) VIRTUAL,
   ADD serial_number VARCHAR(50) AS (SerialNumber) VIRTUAL;
--- employee: employee.aspx's rows (card number: work code; user ID: bank no).
-CREATE VIEW employee AS SELECT RecordID AS `no`, Name AS name, WorkCode AS card_number, Password AS password,
-  Privilege AS privilege, BankNo AS userID FROM user_info;
+-- employee: employee.aspx's rows, EMPDNHU88, which carries editlist's names too (card number: work
+-- code; user ID: bank no); `employee` is realtransaction.aspx's view of the punches' employees.
 -- admin: the accounts of admin.aspx, with an access level ('admin' or 'personnel') that starts as
 -- the account's group (1: administrator); admin_privilege: editlist's own module rights.
 ALTER TABLE staff ADD staff_privilege VARCHAR(20) NOT NULL DEFAULT (IF(staff_group_id = 1, 'admin', 'personnel'));
