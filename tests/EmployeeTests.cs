@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace Fenlenix.Tests
@@ -9,15 +8,6 @@ namespace Fenlenix.Tests
     public class EmployeeTests
     {
         const string Grid = TerminalTests.Grid;
-
-        /// <summary>Every pending command of the terminal, all pages of the queue page.</summary>
-        static string Queue(string serial)
-        {
-            Browser q = Browser.SignIn().Get("terminalqueue.aspx");
-            string all = q.Post("BtnSearch", "txtSerialNo", serial, "cboStatus", "0").Text();
-            while (q.Post("cmdNext").Alerts().Count == 0) all += q.Text();
-            return all;
-        }
 
         static string Message(Browser b)
         {
@@ -88,7 +78,7 @@ namespace Fenlenix.Tests
             b.PostBack(Update(b));
             Assert.Contains("6002 Farid Ali 102 ENROLEMENT", b.Text());
 
-            string queue = Queue("AC1006");
+            string queue = TerminalTests.Queue("AC1006", "0");
             Assert.Contains("SET_USER SetUser PIN=6004 Name=Hui Min Lee Pri=14 Passwd=64 Card=204 Grp=44", queue);
             Assert.Contains("SET_USER SetUser PIN=6002 Name=Farid Ali Pri=2 Passwd= Card=102 Grp=2", queue);
         }
@@ -111,7 +101,7 @@ namespace Fenlenix.Tests
             Assert.Equal(new[] { "Employee deleted." }, b.Alerts());
             Assert.Contains("No employee found.", b.Text());
 
-            string queue = Queue("AC1006");
+            string queue = TerminalTests.Queue("AC1006", "0");
             Assert.Contains("DEL_USER DelUser PIN=6006", queue);
             Assert.Contains("DEL_USER DelUser PIN=6007", queue);
         }
@@ -139,12 +129,7 @@ namespace Fenlenix.Tests
         [Fact]
         public void TransferQueuesEachTickedUserAndTemplateToTheChosenTerminalOnlineFirst()
         {
-            // The terminal fetching its commands (a device, not part of the site) marks it active.
-            using (var conn = new MySqlConnection(FenlenixTests.Conn))
-            {
-                conn.Open();
-                new MySqlCommand("UPDATE terminal SET LastActivity = NOW() WHERE SerialNumber = 'AC1001'", conn).ExecuteNonQuery();
-            }
+            FenlenixTests.MarkOnline("AC1001");
             Browser b = Browser.SignIn().Get("employee.aspx");
             b.Post("EMP_BtnSearch", "TextBox2", "HR");
             b.Post("cmdTransferData");
@@ -159,7 +144,7 @@ namespace Fenlenix.Tests
 
             b.Post("cmdOk", "ListBox1", "AC1011");
             Assert.Equal("The employees and their templates are queued to the chosen terminals.", Message(b));
-            string queue = Queue("AC1011");
+            string queue = TerminalTests.Queue("AC1011", "0");
             Assert.Contains("Total: 5", queue);
             Assert.Contains("SET_USER SetUser PIN=6001 Name=Eva Wong Pri=1 Passwd=6001 Card=101 Grp=1", queue);
             Assert.Contains("SET_FP SetFP PIN=6001 FID=0 Size=24 Valid=1 TMP=RVZBNjAwMS1GSU5HRVItMA==", queue);
@@ -191,7 +176,7 @@ namespace Fenlenix.Tests
             b.Post("cmdUpload", "txtUserId", "7001", "txtName", "Lily Ong", "txtCardNo", "4123456789", "cboPrivilege", "14",
                 "txtPassword", "99", "txtUserGroup", "2");
             Assert.Equal(new[] { "The user is queued to the terminal." }, b.Alerts());
-            Assert.Contains("SET_USER SetUser PIN=7001 Name=Lily Ong Pri=14 Passwd=99 Card=4123456789 Grp=2", Queue("AC1006"));
+            Assert.Contains("SET_USER SetUser PIN=7001 Name=Lily Ong Pri=14 Passwd=99 Card=4123456789 Grp=2", TerminalTests.Queue("AC1006", "0"));
         }
 
         [Fact]
@@ -217,7 +202,7 @@ namespace Fenlenix.Tests
             Assert.Contains("<option selected=\"selected\" value=\"0\">", b.Html);
             b.Post("cmdUpload", "txtTemplate", template);
             Assert.Equal(new[] { "The template is queued to the terminal." }, b.Alerts());
-            Assert.Contains("SET_FP SetFP PIN=6001 FID=3 Size=24 Valid=0 TMP=RVZBNjAwMS1GSU5HRVItMw==", Queue("AC1006"));
+            Assert.Contains("SET_FP SetFP PIN=6001 FID=3 Size=24 Valid=0 TMP=RVZBNjAwMS1GSU5HRVItMw==", TerminalTests.Queue("AC1006", "0"));
 
             // An AL-GVR10 terminal's template, of a user the terminal no longer holds.
             b.PostBack("cboSerial", "", "cboSerial", "GV1003");

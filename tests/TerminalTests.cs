@@ -25,11 +25,13 @@ namespace Fenlenix.Tests
             return Regex.Match(Row(b, serial), "name=\"([^\"]*chkCheck)\"").Groups[1].Value;
         }
 
+        /// <summary>Every command of the terminal with that status, all pages of the queue page.</summary>
         internal static string Queue(string serial, string status)
         {
             Browser q = Browser.SignIn().Get("terminalqueue.aspx");
-            string first = q.Post("BtnSearch", "txtSerialNo", serial, "cboStatus", status).Text();
-            return first + q.Post("cmdNext").Text();
+            string all = q.Post("BtnSearch", "txtSerialNo", serial, "cboStatus", status).Text();
+            while (q.Post("cmdNext").Alerts().Count == 0) all += q.Text();
+            return all;
         }
 
         [Fact]
@@ -152,12 +154,7 @@ namespace Fenlenix.Tests
         [Fact]
         public void CopyDataListsOnlineTerminalsFirstAndQueuesEachUserAndTemplate()
         {
-            // The terminal fetching its commands (a device, not part of the site) marks it active.
-            using (var conn = new MySqlConnection(FenlenixTests.Conn))
-            {
-                conn.Open();
-                new MySqlCommand("UPDATE terminal SET LastActivity = NOW() WHERE SerialNumber = 'AC1001'", conn).ExecuteNonQuery();
-            }
+            FenlenixTests.MarkOnline("AC1001");
             Browser b = Browser.SignIn().Get("terminal.aspx");
             b.Post("cmdTransferData");
             Assert.Contains("Please tick at least one terminal to copy from.", b.Alerts());
@@ -229,6 +226,18 @@ namespace Fenlenix.Tests
     {
         internal static readonly string Conn = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../src/web.config"))
             .Descendants("add").First(a => (string)a.Attribute("name") == "sqlConnectionTCPIP").Attribute("connectionString").Value;
+
+        /// <summary>What a terminal fetching its commands does (a device, not part of the site): it is active now.</summary>
+        internal static void MarkOnline(string serial)
+        {
+            using (var conn = new MySqlConnection(Conn))
+            {
+                conn.Open();
+                var cmd = new MySqlCommand("UPDATE terminal SET LastActivity = NOW() WHERE SerialNumber = @serial", conn);
+                cmd.Parameters.AddWithValue("@serial", serial);
+                cmd.ExecuteNonQuery();
+            }
+        }
 
         static object[] QueueRow(MySqlConnection conn, long id)
         {
