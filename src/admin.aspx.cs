@@ -1995,7 +1995,11 @@ namespace Fenlenix
 
                     prow[0] = GridView1.Rows[i].Cells[2 - ColumnEditDelete].Text.Trim();
                     // The account as editlist.aspx lays it out, with the phone, access level and remarks the grid does not show.
-                    dt.Rows.Add(clsCommon.SQLDataTable("SELECT `no`, login, name, '', telephone, email, CAST(date_issued AS CHAR), '', privilege, remarks FROM admin WHERE `no` = " + clsCommon.ToInt(prow[0]), conn).Rows[0].ItemArray);
+                    MySqlDataAdapter adpAccount = new MySqlDataAdapter("SELECT `no`, login, name, '', telephone, email, CAST(date_issued AS CHAR), '', privilege, remarks FROM admin WHERE `no` = @no", conn);
+                    adpAccount.SelectCommand.Parameters.AddWithValue("@no", clsCommon.ToInt(prow[0]));
+                    DataTable dtAccount = new DataTable();
+                    adpAccount.Fill(dtAccount);
+                    dt.Rows.Add(dtAccount.Rows[0].ItemArray);
                 }
             }
 
