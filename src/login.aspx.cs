@@ -88,8 +88,7 @@ namespace Fenlenix
                     Session["LoggedIn"] = "true";
                     Session["StaffID"] = staff_id;
                     Session["StaffName"] = inputName;
-                    // The keys the pages' guards and reads ask for; no rights are assigned
-                    // anywhere, so the signed-in staff holds every right.
+                    // The keys the pages' guards and reads ask for.
                     Session["UserID"] = staff_id;
                     Session["User_ID"] = staff_id;
                     Session["FENLENIX_USER_ID"] = staff_id;
@@ -100,11 +99,6 @@ namespace Fenlenix
                     Session["admin"] = inputName;
                     Session["UInfo_IconPath"] = "";
                     Session["ConnectionMode"] = "MySQL";
-                    Session["moduleAccess"] = new Hashtable { { "delete", "1" }, { "edit", "1" } };
-                    Session["UserPrivileges"] = new Hashtable { { "EMP_Add", "1" }, { "EMP_Delete", "1" }, { "EMP_View", "1" } };
-                    Session["links"] = new Hashtable { { "AddA", "1" }, { "EditA", "1" } };
-                    Session["SystemLog"] = new Hashtable { { "Delete", "1" } };
-                    
                     // GetSystemSettings opens and closes conn2 itself, so it has to run while
                     // conn2 is closed, before the Open below.
                     GetSystemSettings(conn2);
@@ -115,7 +109,29 @@ namespace Fenlenix
                     commandUpdateSignIn.Parameters.AddWithValue("@staff_last_signin", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     commandUpdateSignIn.Parameters.AddWithValue("@staff_id", staff_id);
                     commandUpdateSignIn.ExecuteNonQuery();
+
+                    // The staff's saved rights (view, edit, delete): its user_access rows by module
+                    // name, and editlist's admin_privilege rows as "admin_privilege.<module>".
+                    MySqlCommand commandRights = new MySqlCommand("select module_name, es_access, es_modify, es_delete from user_access join user_module on es_module_id = module_id where es_grp_id = @staff_id"
+                        + " union all select concat('admin_privilege.', `module`), `view`, `edit`, `delete` from admin_privilege where userID = @staff_id", conn2);
+                    commandRights.Parameters.AddWithValue("@staff_id", staff_id);
+                    Hashtable rights = new Hashtable();
+                    MySqlDataReader drowRights = commandRights.ExecuteReader();
+                    while (drowRights.Read())
+                    {
+                        rights[drowRights.GetString(0)] = new String[] { drowRights[1].ToString(), drowRights[2].ToString(), drowRights[3].ToString() };
+                    }
+                    drowRights.Close();
                     conn2.Close();
+                    String[] noRights = { "0", "0", "0" };
+                    String[] terminalRights = (String[])rights["Tencao_esa_Terminal_List"] ?? noRights;
+                    String[] systemLogRights = (String[])rights["Tencao_esa_System_Log"] ?? noRights;
+                    String[] accountRights = (String[])rights["Tencao_esa_User_Access_Mngment"] ?? noRights;
+                    String[] employeeRights = (String[])rights["admin_privilege.employee"] ?? noRights;
+                    Session["moduleAccess"] = new Hashtable { { "delete", accountRights[2] }, { "edit", accountRights[1] } };
+                    Session["UserPrivileges"] = new Hashtable { { "EMP_Add", employeeRights[1] }, { "EMP_Delete", employeeRights[2] }, { "EMP_View", employeeRights[0] } };
+                    Session["links"] = new Hashtable { { "AddA", terminalRights[1] }, { "EditA", terminalRights[2] } };
+                    Session["SystemLog"] = new Hashtable { { "Delete", systemLogRights[2] } };
 
                     conn2.Open();
                     cmd = new MySqlCommand();

@@ -99,6 +99,9 @@ CREATE TABLE user_access (
   es_delete TINYINT NOT NULL DEFAULT 0,
   PRIMARY KEY (es_grp_id, es_module_id)
 );
+-- admin (staff 1) holds every right on every module; login reads these rights.
+INSERT INTO user_access (es_grp_id, es_module_id, ls_update, es_access, es_modify, es_delete)
+  SELECT 1, module_id, NOW(), 1, 1, 1 FROM user_module;
 
 -- Mail (forgot_password reads fenlenix_system): the SMTP stand-in that start.sh runs. The rows
 -- carry the session names systemsetting.aspx reads and, in system_name, forgot_password's names.
@@ -523,6 +526,10 @@ CREATE TABLE admin_privilege (
   `delete` TINYINT NOT NULL DEFAULT 0,
   PRIMARY KEY (userID, `module`)
 );
+-- admin's rows as editlist saves them with every box ticked.
+INSERT INTO admin_privilege (`module`, userID, date_modified, `view`, `edit`, `delete`) VALUES
+  ('tmc', 1, CURDATE(), 1, 1, 1), ('terminal', 1, CURDATE(), 1, 0, 0), ('company', 1, CURDATE(), 1, 1, 1),
+  ('department', 1, CURDATE(), 1, 0, 1), ('branch', 1, CURDATE(), 1, 0, 0), ('employee', 1, CURDATE(), 1, 1, 1);
 -- Seed: employees of the Canteen terminal for the edits.
 INSERT INTO user_info (UserID, Name, Privilege, CardNo, Password, Enable, SerialNum, WorkCode, BankNo, DeptID, AccessDate) VALUES
   (7101, 'Lee Chan', 1, '0071001', '71', 1, 'AC1006', '201', 21, 'GEN', '2026-02-01'),
