@@ -182,7 +182,7 @@ namespace Fenlenix
 
             for (int i = 1; i <= 3; i++)
             {
-                timezoneDT.Rows.Add(setTimeZone("UTC -" + i + ":00", i + ""));
+                timezoneDT.Rows.Add(setTimeZone("UTC +" + i + ":00", "+" + i));
             }
 
             timezoneDT.Rows.Add(setTimeZone("UTC -4:30 (Venezuela)", "-4.5"));
@@ -190,7 +190,7 @@ namespace Fenlenix
             timezoneDT.Rows.Add(setTimeZone("UTC -6:30 (Rangoon)", "-6.5"));
             timezoneDT.Rows.Add(setTimeZone("UTC -9:30 (Marquesas)", "-9.5"));
             timezoneDT.Rows.Add(setTimeZone("UTC -11:30 (Norfolk)", "-11.5"));
-            timezoneDT.Rows.Add(setTimeZone("UTC -12:45 (Chatham)", "-12.5"));
+            timezoneDT.Rows.Add(setTimeZone("UTC -12:45 (Chatham)", "-12.75"));
             timezoneDT.Rows.Add(setTimeZone("UTC +5:45 (Kathmandu)", "+5.75"));
             timezoneDT.Rows.Add(setTimeZone("UTC +6:30 (Cocos)", "+6.5"));
             timezoneDT.Rows.Add(setTimeZone("UTC +8:45 (Eucla)", "+8.75"));
@@ -200,7 +200,7 @@ namespace Fenlenix
 
             for (int i = 10; i <= 13; i++)
             {
-                timezoneDT.Rows.Add(setTimeZone("UTC +" + i + ":45 (Tongatapu)", i + ""));
+                timezoneDT.Rows.Add(setTimeZone("UTC +" + i + ":45 (Tongatapu)", "+" + i + ".75"));
             }
 
             return timezoneDT;

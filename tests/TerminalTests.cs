@@ -86,18 +86,20 @@ namespace Fenlenix.Tests
             b.Post("TER_BtnSearch", "TextBox1", "AC1004");
             b.PostBack(Grid, "Edit$0");
             Assert.Contains("<option selected=\"selected\" value=\"+9\">", b.Html);
-            b.PostBack(Update(b), "", Alias(b, "HR"), "HR Office", "ddlGMT", "+10");
+            Assert.Contains("<option value=\"-12.75\">UTC -12:45 (Chatham)</option>", b.Html);
+            Assert.Contains("<option value=\"+13.75\">UTC +13:45 (Tongatapu)</option>", b.Html);
+            b.PostBack(Update(b), "", Alias(b, "HR"), "HR Office", "ddlGMT", "+2");
             Assert.Contains("Update Successfully", b.Alerts());
             Assert.Contains("AC1004 Office Active HR Office", b.Text());
-            Assert.Contains("192.168.1.204 4 1 UTC +10:00 TCP", b.Text());
+            Assert.Contains("192.168.1.204 4 1 UTC +2:00 TCP", b.Text());
 
             b.PostBack(Grid, "Edit$0");
             b.PostBack(Update(b), "", Alias(b, "HR Office"), "Human Resources");
             Assert.Contains("AC1004 Office Active Human Resources", b.Text());
-            Assert.Contains("192.168.1.204 4 1 UTC +10:00 TCP", b.Text());
+            Assert.Contains("192.168.1.204 4 1 UTC +2:00 TCP", b.Text());
 
             string queue = Queue("AC1004", "0");
-            Assert.Contains("SET_TIME SetOption TimeZone=+10", queue);
+            Assert.Contains("SET_TIME SetOption TimeZone=+2", queue);
             Assert.Contains("Total: 1", queue);
         }
 
