@@ -50,10 +50,10 @@ setsid nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:2525 > "$run/sm
 echo $! > "$run/smtpd.pid"
 
 # fastcgi-mono-server4 on a local port, nginx in front of it.
-pkill -f fastcgi-mono-server4 || true
-sleep 1
+[ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null && sleep 1 || true
 MONO_IOMAP=all setsid nohup fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9099 \
   /logfile="$run/fastcgi.log" /loglevels=Standard > "$run/mono.out" 2>&1 < /dev/null &
+echo $! > "$run/fastcgi.pid"
 cat > /etc/nginx/sites-enabled/fenlenix <<NGINX
 server {
     listen 127.0.0.1:8080;
