@@ -44,6 +44,7 @@ namespace Fenlenix.Tests
             Assert.Contains("href=\"LogoutProcess.aspx?LogoutProcess=True\">Logout</a>", b.Html);
             Assert.Matches("href=\"terminal.aspx\"[^>]*>Terminals</a>", b.Html);
             Assert.Matches("href=\"realsystemlog.aspx\"[^>]*>Real-time System Log</a>", b.Html);
+            Assert.DoesNotContain("editlist.aspx", b.Html);
 
             b.Get("home.aspx?x=1").PostBack("Language", "", "Language", "Deutsch");
             Assert.Equal("/home.aspx?x=1", b.Url.PathAndQuery);

@@ -28,14 +28,14 @@ CREATE TABLE menuitem (
 );
 INSERT INTO menu (menu_id, menu_name, menu_order) VALUES
   (1, 'Terminals', 1), (2, 'Command Queue', 2), (3, 'Employees', 3), (4, 'Upload User', 4),
-  (5, 'Upload Template', 5), (6, 'Multi-row Edit', 6), (7, 'Transactions', 7), (8, 'System Log', 8),
+  (5, 'Upload Template', 5), (7, 'Transactions', 7), (8, 'System Log', 8),
   (9, 'Admin Accounts', 9), (10, 'New User Account', 10), (11, 'Profile', 11), (12, 'Change Password', 12),
   (13, 'System Settings', 13), (14, 'Backup and Restore', 14), (15, 'News', 15),
   (16, 'Real-time Transactions', 16), (17, 'Real-time Employee Status', 17), (18, 'Real-time Commands', 18),
   (19, 'Real-time System Log', 19);
 INSERT INTO menuitem (menu_id, menu_link, link_to_role_id) VALUES
   (1, 'terminal.aspx', ',1,'), (2, 'terminalqueue.aspx', ',1,'), (3, 'employee.aspx', ',1,'),
-  (4, 'uploaduser.aspx', ',1,'), (5, 'upload_template.aspx', ',1,'), (6, 'editlist.aspx', ',1,'),
+  (4, 'uploaduser.aspx', ',1,'), (5, 'upload_template.aspx', ',1,'),
   (7, 'transaction.aspx', ',1,'), (8, 'systemlog.aspx', ',1,'), (9, 'admin.aspx', ',1,'),
   (10, 'userentry.aspx', ',1,'), (11, 'profile.aspx', ',1,'), (12, 'changepassword.aspx', ',1,'),
   (13, 'systemsetting.aspx', ',1,'), (14, 'restore.aspx', ',1,'), (15, 'home.aspx', ',1,'),
