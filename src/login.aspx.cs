@@ -182,14 +182,16 @@ namespace Fenlenix
                 }
                 else
                 {
+                    drowResult.Close();
+                    conn.Close();
                     msgBox1.alert("Login failed. Invalid User Name and/or Password.");
                 }
 
             }catch(Exception)
             {
-                // Only conn is closed on failure. A failure after conn2 opens leaves it to the
-                // page's lifetime.
+                // Both connections are closed on failure, with the readers they hold.
                 conn.Close();
+                conn2.Close();
                 msgBox1.alert("Error in connecting to MySQLDB.");
             }
 

@@ -16,6 +16,9 @@ namespace Fenlenix.Tests
             b.Post("cmdlogin", "userName", "admin", "userPassword", "wrong");
             Assert.Contains("Login failed. Invalid User Name and/or Password.", b.Alerts());
             Assert.EndsWith("/login.aspx", b.Url.AbsolutePath);
+            // Each refusal gives its database connection back: more refusals than the pool holds (100)
+            // still let the right password in.
+            for (int i = 0; i < 100; i++) b.Post("cmdlogin", "userName", "admin", "userPassword", "wrong");
 
             b = Browser.SignIn();
             Assert.Matches("id=\"ctl00_lblUsername\">admin<", b.Html);
