@@ -125,14 +125,14 @@ namespace Fenlenix
                 connection.Close();
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (connection != null)
                 {
                     connection.Close();
 
                 }
-                msgBox1.alert(ex.ToString());
+                msgBox1.alert("Your request could not be completed. Please try again later.");
             }
         }
 
