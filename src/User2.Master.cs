@@ -172,7 +172,7 @@ namespace  Fenlenix
                         ConnNavigate1.Open();
                         MySqlDataAdapter adp_System =
                             new MySqlDataAdapter(
-                                " Select s.systemgname from system s left join system_site ss using(systemid) where s.Status=1 AND s.systemgid = @systemgid group by systemid;",
+                                " Select s.systemgname, systemid from system s left join system_site ss using(systemid) where s.Status=1 AND s.systemgid = @systemgid group by systemid;",
                                 ConnNavigate1);
                         adp_System.SelectCommand.Parameters.AddWithValue("@systemgid", dt_Group.Rows[i][0].ToString());
                         DataSet ds_System = new DataSet();
@@ -190,7 +190,7 @@ namespace  Fenlenix
                                 new MySqlDataAdapter(
                                     " select a.sitename from system_site as ss left join site as a  using(siteid)where ss.status=1 AND ss.systemid = @systemid order by ss.systemid",
                                     ConnNavigate1);
-                            adp_Site.SelectCommand.Parameters.AddWithValue("@systemid", dt_System.Rows[0][0].ToString());
+                            adp_Site.SelectCommand.Parameters.AddWithValue("@systemid", dt_System.Rows[0][1].ToString());
                             DataSet ds_Site = new DataSet();
                             adp_Site.Fill(ds_Site);
                             DataTable dt_Site = ds_Site.Tables[0];
@@ -336,6 +336,9 @@ namespace  Fenlenix
             }
             catch (Exception)
             {
+                ConnNavigate.Close();
+                ConnNavigate1.Close();
+                ConnNavigate2.Close();
                 Response.Redirect("~/Default.aspx");
             }
         }
