@@ -141,7 +141,7 @@ namespace Fenlenix
                     objConn1.Close();
                 }
             }
-            catch (Exception) { Response.Redirect("login.aspx"); }
+            catch (Exception) { objConn1.Close(); objConn.Close(); Response.Redirect("login.aspx"); }
         }
 
         protected void DisplayAJAXMessage(string str)

@@ -155,6 +155,7 @@ namespace Fenlenix
                 // Any failure, including a lost session that makes the StaffID lookup throw, sends
                 // the user back to Default.aspx, so the success alert is never shown for a failed
                 // update.
+                conn.Close();
                 Response.Redirect("Default.aspx");
             }
         }
