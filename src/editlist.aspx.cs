@@ -354,6 +354,7 @@ namespace Fenlenix
 
                 txtPassword.ID = "txt_password_" + no;
                 txtPassword.Height = 11;
+                txtPassword.TextMode = TextBoxMode.Password;
                 if (!(dtData.Rows[intCounter][3].ToString().Equals(String.Empty)))
                 {
                     txtPassword.Text = dtData.Rows[intCounter][3].ToString().Trim();

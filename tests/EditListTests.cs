@@ -111,6 +111,7 @@ namespace Fenlenix.Tests
             Assert.Contains("ID " + one + ": Login password cannot be blank. ", Message(b));
             Assert.Contains("ID " + two + ": please enter a valid e-mail address. ", Message(b));
             Assert.DoesNotContain("ID " + two + ": Login password", Message(b));
+            Assert.DoesNotContain("value=\"pw2\"", b.Html);
 
             b.Post("cmdSave", "txt_name_" + one, "Edited " + run, "txt_password_" + one, "new1", "txt_telephone_" + one, "03-1234",
                 "txt_password_" + two, "new2", "txt_email_" + two, run + "@example.org", "txt_remarks_" + two, "night shift",
