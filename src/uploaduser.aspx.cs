@@ -187,12 +187,15 @@ namespace Fenlenix
                 // The first dropdown entry is blank, so an empty value means no device was chosen.
                 if (cboSerial.SelectedValue != "")
                 {
-                    if (txtUserId.Text != string.Empty)
+                    // The duplicate check and the device both get the user ID as a number; an ID
+                    // that is not one is asked for again.
+                    int out_user_id;
+                    if (int.TryParse(txtUserId.Text.Trim(), out out_user_id))
                     {
                         myConn.Open();
 
                         MySqlCommand cmdCheckUserId_Name = new MySqlCommand("SELECT Badgenumber, devsn FROM tuserinfo where Badgenumber=@Badgenumber and devsn=@devsn", myConn);
-                        cmdCheckUserId_Name.Parameters.AddWithValue("@Badgenumber", txtUserId.Text.Trim());
+                        cmdCheckUserId_Name.Parameters.AddWithValue("@Badgenumber", out_user_id);
                         cmdCheckUserId_Name.Parameters.AddWithValue("@devsn", cboSerial.SelectedValue);
                         MySqlDataReader dtrCheckUserId_Name = cmdCheckUserId_Name.ExecuteReader();
 
@@ -203,16 +206,11 @@ namespace Fenlenix
                         {
                             long out_card;
                             // A blank or non-numeric entry leaves the parsed value at 0 with no
-                            // error, so an empty card number, user ID or group uploads as 0.
+                            // error, so an empty card number or group uploads as 0.
                             long.TryParse(txtCardNo.Text.Trim(), out out_card);
 
                             int out_privilege;
                             int.TryParse(cboPrivilege.SelectedValue, out out_privilege);
-
-                            int out_user_id;
-                            // The duplicate check above compares the trimmed text with the numeric
-                            // Badgenumber, so "007" is refused where 7 is on the device.
-                            int.TryParse(txtUserId.Text.Trim(), out out_user_id);
 
                             int out_user_group;
                             int.TryParse(txtUserGroup.Text.Trim(), out out_user_group);

@@ -170,6 +170,8 @@ namespace Fenlenix.Tests
             Assert.Equal(new[] { "Please choose a terminal." }, b.Alerts());
             b.Post("cmdUpload", "cboSerial", "AC1006", "txtUserId", "");
             Assert.Equal(new[] { "Please enter the user ID." }, b.Alerts());
+            b.Post("cmdUpload", "txtUserId", "7001a");
+            Assert.Equal(new[] { "Please enter the user ID." }, b.Alerts());
             b.Post("cmdUpload", "txtUserId", "6001");
             Assert.Equal(new[] { "This user ID is already on the terminal." }, b.Alerts());
 
