@@ -194,9 +194,8 @@ namespace Fenlenix
                 // @sn is always bound, even when the empty item is selected and the query text
                 // does not use it.
                 dp.SelectCommand.Parameters.AddWithValue("@sn", cboSerialNo.SelectedValue);
-                // Page_Load hides the filter when GroupName is missing, but this line still reads
-                // it. A null value throws here and ends in the catch redirect.
-                dp.SelectCommand.Parameters.AddWithValue("@company", Session["GroupName"].ToString().Trim());
+                // A missing GroupName (Page_Load then hides the filter) reads as no company.
+                dp.SelectCommand.Parameters.AddWithValue("@company", Convert.ToString(Session["GroupName"]).Trim());
                 DataSet ds = new DataSet();
                 dp.Fill(ds, "agent_info");
                 DataTable dt = ds.Tables["agent_info"];

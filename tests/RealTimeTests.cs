@@ -94,6 +94,13 @@ namespace Fenlenix.Tests
                 "3|E1003|Chen Wei|IT|Engineer|**********|Bala Kumar|OUT|" + RealTime.Day(3) + " 17:03:00" };
             Assert.Equal(expected, RealTime.Rows(b));
             Assert.Equal(expected, RealTime.Rows(b.PostBack(RealTime.Timer)));
+
+            // Settings that name no company: the grid shows, with no employee.
+            MySql.Data.MySqlClient.MySqlHelper.ExecuteNonQuery(FenlenixTests.Conn, "DELETE FROM systemsetup WHERE setup_name = 'GroupName'");
+            try { b = Browser.SignIn(); }
+            finally { MySql.Data.MySqlClient.MySqlHelper.ExecuteNonQuery(FenlenixTests.Conn, "INSERT INTO systemsetup (setup_name, setup_value) VALUES ('GroupName', 'Head Office')"); }
+            Assert.EndsWith("/realemployee.aspx", b.Get("realemployee.aspx").Url.AbsolutePath);
+            Assert.Equal(expected.Take(1), RealTime.Rows(b));
         }
 
         [Fact]
