@@ -683,6 +683,7 @@ namespace Fenlenix
                         }
                         catch (Exception)
                         {
+                            myConn.Close();
                             string strScr = "messageBox('" + MSG_ACTION_FAIL + "');";
                             strScr = strScr + "window.setTimeout(function () { document.location='" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request.QueryString["name"].ToString()) + ".aspx") + "'; },5000);";
                             System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", strScr, true);
