@@ -354,6 +354,7 @@ namespace Fenlenix
 
                 txtPassword.ID = "txt_password_" + no;
                 txtPassword.Height = 11;
+                txtPassword.TextMode = TextBoxMode.Password;
                 if (!(dtData.Rows[intCounter][3].ToString().Equals(String.Empty)))
                 {
                     txtPassword.Text = dtData.Rows[intCounter][3].ToString().Trim();
@@ -682,6 +683,7 @@ namespace Fenlenix
                         }
                         catch (Exception)
                         {
+                            myConn.Close();
                             string strScr = "messageBox('" + MSG_ACTION_FAIL + "');";
                             strScr = strScr + "window.setTimeout(function () { document.location='" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request.QueryString["name"].ToString()) + ".aspx") + "'; },5000);";
                             System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", strScr, true);
