@@ -186,7 +186,7 @@ namespace Fenlenix
             }
 
             timezoneDT.Rows.Add(setTimeZone("UTC -4:30 (Venezuela)", "-4.5"));
-            timezoneDT.Rows.Add(setTimeZone("UTC -5:30 (Bombay)", "-5.5"));
+            timezoneDT.Rows.Add(setTimeZone("UTC +5:30 (Bombay)", "+5.5"));
             timezoneDT.Rows.Add(setTimeZone("UTC -6:30 (Rangoon)", "-6.5"));
             timezoneDT.Rows.Add(setTimeZone("UTC -9:30 (Marquesas)", "-9.5"));
             timezoneDT.Rows.Add(setTimeZone("UTC -11:30 (Norfolk)", "-11.5"));

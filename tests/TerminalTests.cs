@@ -88,6 +88,7 @@ namespace Fenlenix.Tests
             Assert.Contains("<option selected=\"selected\" value=\"+9\">", b.Html);
             Assert.Contains("<option value=\"-12.75\">UTC -12:45 (Chatham)</option>", b.Html);
             Assert.Contains("<option value=\"+13.75\">UTC +13:45 (Tongatapu)</option>", b.Html);
+            Assert.Contains("<option value=\"+5.5\">UTC +5:30 (Bombay)</option>", b.Html);
             b.PostBack(Update(b), "", Alias(b, "HR"), "HR Office", "ddlGMT", "+2");
             Assert.Contains("Update Successfully", b.Alerts());
             Assert.Contains("AC1004 Office Active HR Office", b.Text());
