@@ -1476,12 +1476,17 @@ namespace Fenlenix
                     }
                 }
                 myConnection.Close();
+                DisplayAJAXMessage(term_transferok);
             }
-            catch
+            catch (Exception ex)
             {
-            }
+                if (myConnection != null)
+                {
+                    myConnection.Close();
+                }
 
-            DisplayAJAXMessage(term_transferok);
+                msgBox1.alert(ex.ToString());
+            }
         }
 
         #endregion end_transfer_user_data
