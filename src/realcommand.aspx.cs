@@ -137,7 +137,14 @@ namespace Fenlenix
                                                         Language.SQL_COMMAND_FROM + clsDefaultValue.TableFieldSites.TABLE_NAME_SITES, dbConn);
   
             DataTable dt = new DataTable();
-            sda.Fill(dt);
+            try
+            {
+                sda.Fill(dt);
+            }
+            finally
+            {
+                dbConn.Close();
+            }
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i <= dt.Rows.Count - 1; i++)
@@ -150,8 +157,6 @@ namespace Fenlenix
             }
 
             itm = null;
-
-            dbConn.Close();
         }
 
         /// <summary>
