@@ -337,7 +337,7 @@ public class restore : System.Web.UI.Page
 		{
 			try
 			{
-				string filePath = Server.MapPath("~/backup/") + FileUpload1.FileName;
+				string filePath = Path.GetTempFileName();
 
 				// Check if directory exist or not
 				FileInfo file = new FileInfo(filePath);

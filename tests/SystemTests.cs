@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -135,6 +136,7 @@ namespace Fenlenix.Tests
 
             Restore(backup);
             Assert.Equal(Rows(backup, "audit_trail_log"), Rows(Backup("audit_trail_log").Html, "audit_trail_log"));
+            Assert.False(new HttpClient().GetAsync(Browser.Site + "backup/backup.txt").Result.IsSuccessStatusCode);
         }
 
         [Fact]
