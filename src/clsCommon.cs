@@ -354,8 +354,8 @@ namespace Fenlenix
                 // The format must contain a space; otherwise the index 1 read below throws and the
                 // "%Y-%m-%d" fallback is returned.
                 string[] sArrDateTime = format.Split(' ');
-                // Only the exact first token is matched, so "yyyy-MM-dd" hits the default case and
-                // adds nothing.
+                // A first token that is a whole date pattern, such as "yyyy-MM-dd", hits the
+                // default case, which maps each of its parts.
                 switch (sArrDateTime[0])
                 {
                     case "yyyy":
@@ -368,6 +368,7 @@ namespace Fenlenix
                         sFormat += "%m";
                         break;
                     default:
+                        sFormat += sArrDateTime[0].Replace("yyyy", "%Y").Replace("yy", "%y").Replace("MM", "%m").Replace("dd", "%d");
                         break;
                 }
 
