@@ -102,28 +102,33 @@ namespace ASB
                 + " from tbl_attcode"
                 + " where (fenlenix.decode(eventTimeStamp)-'200000')/100 = DATE_FORMAT(NOW(), '%Y%m%d') and fid = @keyWord";
             myConnection.Open();
-
-            MySqlCommand command = new MySqlCommand(sql, myConnection);
-            command.Parameters.AddWithValue("@keyWord", keyWord);
-
-            MySqlDataReader reader = command.ExecuteReader();
-
-            while (reader.Read())
+            try
             {
-                //每行只读取第一列，实际的SQL语句中只有一个字段。
-                string label = reader.GetString(0);
+                MySqlCommand command = new MySqlCommand(sql, myConnection);
+                command.Parameters.AddWithValue("@keyWord", keyWord);
 
-                //这里的label是显示，value将是放在控制内的值。
-                ASBMenuItem asbMenuItem = new ASBMenuItem();
-                asbMenuItem.Label = label;
-                // Label and value are the same text.
-                asbMenuItem.Value = label;
+                MySqlDataReader reader = command.ExecuteReader();
 
-                menuItem.Add(asbMenuItem);
+                while (reader.Read())
+                {
+                    //每行只读取第一列，实际的SQL语句中只有一个字段。
+                    string label = reader.GetString(0);
+
+                    //这里的label是显示，value将是放在控制内的值。
+                    ASBMenuItem asbMenuItem = new ASBMenuItem();
+                    asbMenuItem.Label = label;
+                    // Label and value are the same text.
+                    asbMenuItem.Value = label;
+
+                    menuItem.Add(asbMenuItem);
+                }
+                reader.Close();
             }
-            reader.Close();
-
-            myConnection.Close();
+            finally
+            {
+                // Closing the connection also closes a reader left open by a failure.
+                myConnection.Close();
+            }
 
             return menuItem;
         }
