@@ -375,7 +375,7 @@ namespace Fenlenix
                 switch (sArrDateTime[1])
                 {
                     case "HH:mm:ss":
-                        sFormat += " %h:%i:%s";
+                        sFormat += " %H:%i:%s";
                         break;
                     case "hh:mm:ss":
                         sFormat += " %h:%i:%s %p";
