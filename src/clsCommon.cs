@@ -55,9 +55,8 @@ namespace Fenlenix
                     return gc.GetYear(sDate) + "-" + gc.GetMonth(sDate) + "-" + gc.GetDayOfMonth(sDate);
                 }
 
-                // The format string pins the output order, but the year is still rendered through
-                // the current thread culture's calendar.
-                return sDate.ToString("yyyy-MM-dd");
+                // The invariant culture keeps the year Gregorian whatever the thread culture is.
+                return sDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -106,7 +105,7 @@ namespace Fenlenix
             {
                 // A month outside 1-12 or a year outside 1-9999 throws and returns "0000-00-00".
                 DateTime sDate = new DateTime(year, month, 1);
-                return sDate.ToString("yyyy-MM-dd");
+                return sDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -125,7 +124,7 @@ namespace Fenlenix
                 // leap years, e.g. February 2024 gives 2024-02-29.
                 DateTime next = dt.AddMonths(1);
                 next = next.AddDays(-1);
-                return next.ToString("yyyy-MM-dd");
+                return next.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -139,7 +138,7 @@ namespace Fenlenix
             {
                 // The time part is dropped, so the result is local midnight of today.
                 DateTime sDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                return sDate.ToString("yyyy-MM-dd");
+                return sDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -152,7 +151,7 @@ namespace Fenlenix
             try
             {
                 DateTime sDate = DateTime.Now;
-                return sDate.ToString("yyyy-MM-dd HH:mm:ss");
+                return sDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00 00:00:00"; }
         }
