@@ -295,7 +295,7 @@ public class restore : System.Web.UI.Page
 									)
 								{
 									DateTime result = Convert.ToDateTime(dt2.Rows[i][j].ToString());
-									string result1 = result.ToString("yyyy-MM-dd HH:mm:ss");
+									string result1 = result.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 									sb.Append("'" + result1 + "'" + ",");
 								}
 								//field value is others
@@ -747,45 +747,45 @@ public class restore : System.Web.UI.Page
 		if (cboDateChooser.SelectedValue == "WEEK")
 		{
 			dt = today.AddDays(-7);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 
 		//MONTH
 		else if (cboDateChooser.SelectedValue == "MONTH")
 		{
 			dt = today.AddMonths(-1);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 		//MONTH3
 		else if (cboDateChooser.SelectedValue == "MONTH3")
 		{
 			dt = today.AddMonths(-3);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 		//MONTH6
 		else if (cboDateChooser.SelectedValue == "MONTH6")
 		{
 			dt = today.AddMonths(-6);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 
 		//YEAR
 		else if (cboDateChooser.SelectedValue == "YEAR1")
 		{
 			dt = today.AddYears(-1);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 		//YEAR2
 		else if (cboDateChooser.SelectedValue == "YEAR2")
 		{
 			dt = today.AddYears(-2);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 		//YEAR3
 		else if (cboDateChooser.SelectedValue == "YEAR3")
 		{
 			dt = today.AddYears(-3);
-			sDate = dt.ToString("MM/dd/yyyy");
+			sDate = dt.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		}
 		txtDatePurge.Text = sDate;
 	}
