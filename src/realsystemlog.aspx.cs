@@ -114,24 +114,30 @@ namespace Fenlenix
             // The connection is opened here and closed at the end, so every fill shares one open
             // and close.
             myconn.Open();
-            MySqlDataAdapter da=new MySqlDataAdapter(clsCommon.EncryptString("IMVwv9lg1qXTZrTKmIQf12XTZznlNpWWkRIrTHFXjTQJce6rrV9NNgXshn2PAtfD7N94qQwU28zt0/+ypoI16Q=="),myconn);
-            DataTable dt=new DataTable();
-            da.Fill(dt);
-
-            if (dt.Rows.Count > 0)
+            try
             {
-                // Column 0 is the serial number used as the filter value. Columns 0 and 1 together
-                // make up the visible text.
-                for (int i = 0; i <= dt.Rows.Count - 1; i++)
+                MySqlDataAdapter da=new MySqlDataAdapter(clsCommon.EncryptString("IMVwv9lg1qXTZrTKmIQf12XTZznlNpWWkRIrTHFXjTQJce6rrV9NNgXshn2PAtfD7N94qQwU28zt0/+ypoI16Q=="),myconn);
+                DataTable dt=new DataTable();
+                da.Fill(dt);
+
+                if (dt.Rows.Count > 0)
                 {
-                    li = new ListItem();
-                    li.Text = dt.Rows[i][0].ToString() + clsCommon.EncryptString("Lp32UIArJwNYV0n31kqySw==") + dt.Rows[i][1].ToString() + clsCommon.EncryptString("EjBG7xdnt9fYp9L/fBqnTQ==");
-                    li.Value = dt.Rows[i][0].ToString();
-                    cboSerialNo.Items.Add(li);
+                    // Column 0 is the serial number used as the filter value. Columns 0 and 1 together
+                    // make up the visible text.
+                    for (int i = 0; i <= dt.Rows.Count - 1; i++)
+                    {
+                        li = new ListItem();
+                        li.Text = dt.Rows[i][0].ToString() + clsCommon.EncryptString("Lp32UIArJwNYV0n31kqySw==") + dt.Rows[i][1].ToString() + clsCommon.EncryptString("EjBG7xdnt9fYp9L/fBqnTQ==");
+                        li.Value = dt.Rows[i][0].ToString();
+                        cboSerialNo.Items.Add(li);
+                    }
                 }
+                li = null;
             }
-            li = null;
-            myconn.Close();
+            finally
+            {
+                myconn.Close();
+            }
         }
         /// <summary>
         /// Each tick posts back through the AJAX Timer and redraws the log with the current
