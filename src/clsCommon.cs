@@ -361,7 +361,7 @@ namespace Fenlenix
                         sFormat += "%Y";
                         break;
                     case "yy":
-                        sFormat += "%Y";
+                        sFormat += "%y";
                         break;
                     case "MM":
                         sFormat += "%m";
