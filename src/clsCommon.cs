@@ -55,9 +55,8 @@ namespace Fenlenix
                     return gc.GetYear(sDate) + "-" + gc.GetMonth(sDate) + "-" + gc.GetDayOfMonth(sDate);
                 }
 
-                // The format string pins the output order, but the year is still rendered through
-                // the current thread culture's calendar.
-                return sDate.ToString("yyyy-MM-dd");
+                // The invariant culture keeps the year Gregorian whatever the thread culture is.
+                return sDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -106,7 +105,7 @@ namespace Fenlenix
             {
                 // A month outside 1-12 or a year outside 1-9999 throws and returns "0000-00-00".
                 DateTime sDate = new DateTime(year, month, 1);
-                return sDate.ToString("yyyy-MM-dd");
+                return sDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -125,7 +124,7 @@ namespace Fenlenix
                 // leap years, e.g. February 2024 gives 2024-02-29.
                 DateTime next = dt.AddMonths(1);
                 next = next.AddDays(-1);
-                return next.ToString("yyyy-MM-dd");
+                return next.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -139,7 +138,7 @@ namespace Fenlenix
             {
                 // The time part is dropped, so the result is local midnight of today.
                 DateTime sDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                return sDate.ToString("yyyy-MM-dd");
+                return sDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00"; }
         }
@@ -152,7 +151,7 @@ namespace Fenlenix
             try
             {
                 DateTime sDate = DateTime.Now;
-                return sDate.ToString("yyyy-MM-dd HH:mm:ss");
+                return sDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
             catch { return "0000-00-00 00:00:00"; }
         }
@@ -354,27 +353,28 @@ namespace Fenlenix
                 // The format must contain a space; otherwise the index 1 read below throws and the
                 // "%Y-%m-%d" fallback is returned.
                 string[] sArrDateTime = format.Split(' ');
-                // Only the exact first token is matched, so "yyyy-MM-dd" hits the default case and
-                // adds nothing.
+                // A first token that is a whole date pattern, such as "yyyy-MM-dd", hits the
+                // default case, which maps each of its parts.
                 switch (sArrDateTime[0])
                 {
                     case "yyyy":
                         sFormat += "%Y";
                         break;
                     case "yy":
-                        sFormat += "%Y";
+                        sFormat += "%y";
                         break;
                     case "MM":
                         sFormat += "%m";
                         break;
                     default:
+                        sFormat += sArrDateTime[0].Replace("yyyy", "%Y").Replace("yy", "%y").Replace("MM", "%m").Replace("dd", "%d");
                         break;
                 }
 
                 switch (sArrDateTime[1])
                 {
                     case "HH:mm:ss":
-                        sFormat += " %h:%i:%s";
+                        sFormat += " %H:%i:%s";
                         break;
                     case "hh:mm:ss":
                         sFormat += " %h:%i:%s %p";
