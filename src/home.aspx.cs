@@ -95,7 +95,6 @@ namespace Fenlenix
 
                 rssPanel.Controls.Clear();
 
-                StringBuilder strHomofollows = new StringBuilder();
 
                 for (int i = 0; i <= grdView.Rows.Count - 1; i++)
                 {

@@ -161,8 +161,8 @@ namespace Fenlenix
                 // This order sets both the header cells and the cell loop below, so it must follow
                 // the query's column order shifted by one for the row-number cell.
                 string[] label = { lblDevSN, lblUserID, lblWorkCode, lblIp, lblMachineNo, lblEnrollNo, lblInOutMode, lblVerifyMode, lblUploadTime, lblWorkDescription };
-                int b = 0;
-                string d = "";
+                int rowNumber = 0;
+                string rowColor = "";
                 myconn.Open();
                 string sql=clsCommon.EncryptString("KKfr1cIbraUXCRYsQnYg6kEwr8HXGj/KqWSOda5SyLFCE5SEFK67pvUTLNY0nVmRT4lsR7si/0LO7TYDUhyhtEpn5IdxSxf+lhb5vDV4x6I=");
                 sql = sql + clsCommon.EncryptString("SAUi6MJ6lI9xyt7WPVKTJqCZe+OidYFtHGSMQ12g9EiJ7CUl2XNYiQlwFHGDYJ8RQ3434BDX4Xl9TLP164Yht90rDNaiaJ/zZ52IvPMKpA7IhSV/rbeovc0tLCpPV81E9RjpBobzyngIdG3uFu2O2NgMH2uE3uEwcIr4871y74Yl/RZF24hcRwpzd3M8L519XCsc4nP0gaHPiM/8F8vgXg==");
@@ -179,71 +179,71 @@ namespace Fenlenix
 
                 Panel1.Controls.Add( new LiteralControl(clsCommon.EncryptString("Wt7P7gMSbfGZoO3rGfY3k1okbkKZAWVJfSb7iIRWD7xajttRwc8NEKlLUdwYpunDv7K/Q/xYrKLIbhQHIL1Um977msIs6q+m/afxrD/SP5k9J61YET1griJJFkbZo4Iiic0MLGwjVuoyUDJDpvKO6PMnroRfSsqI9FZ1OhNPPds=")));
                 Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("Stb+wkndmkKQ3GJ7S+qHsFN5d+MgP0KdG4QUU+14D3ETxug/hrd4d2KpkBqkXHJUXbXqnVGyOksLl2IiJSbDrvcyaMGyH5TaprOXvKbcYzw1+GFqeXELoMWb508p9NDf+Kvqgg/9BARnLP8NIdGzvHC9F2bLjln5FRZRSjtvkSY6xN/aMZvi3FneZbGIYVaDZIIHf898DoYUXiHD9UycFybqoOSLPuenrXgFBbj/WpS0YRPP2yQ=")));
-                for (int v = 0; v < label.Length; v++)
+                for (int c = 0; c < label.Length; c++)
                 {
-                    Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("HupDuSM/0J/Q213m+4S8dJA7uRpN9p1G8S8wi8S/1gccxNwW6koV7JfbjsXvhqa4DPB2agG+RPwYh2Oo2sByJw==") + label[v] + clsCommon.EncryptString("wbjI9cluI1xPqOpV4Re45Q==")));
+                    Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("HupDuSM/0J/Q213m+4S8dJA7uRpN9p1G8S8wi8S/1gccxNwW6koV7JfbjsXvhqa4DPB2agG+RPwYh2Oo2sByJw==") + label[c] + clsCommon.EncryptString("wbjI9cluI1xPqOpV4Re45Q==")));
                 }
                 Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("OxBTVCjwhpA2/RwL6ikDwJX8aLhX8hJnD7LC/DwSSC6i1+tjMeIiVs69xQURbmt7UW7M6HrJA/O28XagBQzOaOvPSaaKE1jADO/mKxnTHCA=")));
 
 
                 // With no rows, only the header and closing markup are written.
-                for (int a = 0; a < dt.Rows.Count; a++)
+                for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("aLvvAmiDm+NcKJBKLwnzyUW+T5WWTNC+jHVi/opw56SDxIdk2PZ0HkurxvkIn+Gh")));
-                    // b is a one-based row number shown in the first cell of each row.
-                    b = b + 1;
+                    // rowNumber is a one-based row number shown in the first cell of each row.
+                    rowNumber = rowNumber + 1;
                     // Even row indexes take the first colour and odd ones take silver, giving
                     // alternating stripes from the first data row.
-                    if (a % 2 == 0)
+                    if (i % 2 == 0)
                     {
-                        d = clsCommon.EncryptString("HMT39wMQisupTL8WEfcEHMAaTA9QaoFoClKLHVD3avA=");
+                        rowColor = clsCommon.EncryptString("HMT39wMQisupTL8WEfcEHMAaTA9QaoFoClKLHVD3avA=");
                     }
                     else
                     {
-                        d = "silver";
+                        rowColor = "silver";
                     }
 
-                    // Label index e maps to row column e-1, because cell 0 shows the running
-                    // number b and not a query column. For example, e = 3 (lblIp) reads column 2,
-                    // and e = 8 and e = 9 read columns 7 and 8.
-                    for (int e = 0; e <= label.Length - 1; e++)
+                    // Label index c maps to row column c-1, because cell 0 shows the running
+                    // number rowNumber and not a query column. For example, c = 3 (lblIp) reads column 2,
+                    // and c = 8 and c = 9 read columns 7 and 8.
+                    for (int c = 0; c <= label.Length - 1; c++)
                     {
-                        if (e == 0)
+                        if (c == 0)
                         {
-                            Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("WfsWZ4ebWAwKg+/n2274SWTrU+GmNVuvaQ5gv28uNzhonMm8uSAccLk0stkfAorl") + d + clsCommon.EncryptString("jzRRZiOYd7SkShORCTSN2Q==") + b + clsCommon.EncryptString("ye+71hpeFKqAR4O/B1hh3w==")));
+                            Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("WfsWZ4ebWAwKg+/n2274SWTrU+GmNVuvaQ5gv28uNzhonMm8uSAccLk0stkfAorl") + rowColor + clsCommon.EncryptString("jzRRZiOYd7SkShORCTSN2Q==") + rowNumber + clsCommon.EncryptString("ye+71hpeFKqAR4O/B1hh3w==")));
 
                         }
-                        else if (e == 8)
+                        else if (c == 8)
                         {
                             // Empty timestamps are written as they are. Non-empty ones go through
                             // ToDateFormat with the format held in Session and are HTML-encoded.
-                            if (dt.Rows[a][7].ToString() != "")
+                            if (dt.Rows[i][7].ToString() != "")
                             {
-                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("99EBI9xSdsLuk25RtK2HPcYaTA9QaoFoClKLHVD3avA=") + d + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + HttpUtility.HtmlEncode(Convert.ToString(clsCommon.ToDateFormat(dt.Rows[a][7].ToString(), Session[clsCommon.EncryptString("Dp5OIiDBuJqTRNz62NaQJBIf8d3ra0NYsP6bDeyp6DD+UTwtqlzK21vz3SiA9pG3")].ToString(), Session[clsCommon.EncryptString("dZ/l3WDphi35vzLBd/5DygANc8oXGkrWjqC9goskpxA=")]))) + clsCommon.EncryptString("dmgybIG46PFP0SgbstkqPg==")));
+                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("99EBI9xSdsLuk25RtK2HPcYaTA9QaoFoClKLHVD3avA=") + rowColor + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + HttpUtility.HtmlEncode(clsCommon.ToDateFormat(dt.Rows[i][7].ToString(), Session[clsCommon.EncryptString("Dp5OIiDBuJqTRNz62NaQJBIf8d3ra0NYsP6bDeyp6DD+UTwtqlzK21vz3SiA9pG3")].ToString(), Session[clsCommon.EncryptString("dZ/l3WDphi35vzLBd/5DygANc8oXGkrWjqC9goskpxA=")])) + clsCommon.EncryptString("dmgybIG46PFP0SgbstkqPg==")));
                             }
                             else
                             {
-                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("0QMPCyHbQuMMiM+ceEYW9MYaTA9QaoFoClKLHVD3avA=") + d + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + dt.Rows[a][7].ToString() + clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));
+                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("0QMPCyHbQuMMiM+ceEYW9MYaTA9QaoFoClKLHVD3avA=") + rowColor + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + dt.Rows[i][7].ToString() + clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));
                             }
                         }
-                        else if (e == 9)
+                        else if (c == 9)
                         {
                             // Same rule as the column 7 cell: an empty value passes through
                             // unformatted.
-                            if (dt.Rows[a][8].ToString() != "")
+                            if (dt.Rows[i][8].ToString() != "")
                             {
-                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("FV7yKHiednbKKIfKECyv1YEwr8HXGj/KqWSOda5SyLFp6txUPpnQ1qUTqDiDuDkDDELJOz9/66GPxVQEqIaD5E+qDaKT8UWLWa+c9/hz1bETegWuHCqIt8lhk5bM/aC3") + d + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + HttpUtility.HtmlEncode(Convert.ToString(clsCommon.ToDateFormat(dt.Rows[a][8].ToString(), Session[clsCommon.EncryptString("Dp5OIiDBuJqTRNz62NaQJBIf8d3ra0NYsP6bDeyp6DD+UTwtqlzK21vz3SiA9pG3")].ToString(), Session[clsCommon.EncryptString("dZ/l3WDphi35vzLBd/5DygANc8oXGkrWjqC9goskpxA=")]))) + clsCommon.EncryptString("2RIlDby1uriWLKJVz0dmVA==")));
+                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("FV7yKHiednbKKIfKECyv1YEwr8HXGj/KqWSOda5SyLFp6txUPpnQ1qUTqDiDuDkDDELJOz9/66GPxVQEqIaD5E+qDaKT8UWLWa+c9/hz1bETegWuHCqIt8lhk5bM/aC3") + rowColor + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + HttpUtility.HtmlEncode(clsCommon.ToDateFormat(dt.Rows[i][8].ToString(), Session[clsCommon.EncryptString("Dp5OIiDBuJqTRNz62NaQJBIf8d3ra0NYsP6bDeyp6DD+UTwtqlzK21vz3SiA9pG3")].ToString(), Session[clsCommon.EncryptString("dZ/l3WDphi35vzLBd/5DygANc8oXGkrWjqC9goskpxA=")])) + clsCommon.EncryptString("2RIlDby1uriWLKJVz0dmVA==")));
                             }
                             else
                             {
-                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("GXjKsLzWRc1vORuTrefR25h9bSzxx/gXoxcFGBssJZg0guZtBvD6pEwbH4/1eh+B") + d + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + dt.Rows[a][8].ToString() + clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));
+                                Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("GXjKsLzWRc1vORuTrefR25h9bSzxx/gXoxcFGBssJZg0guZtBvD6pEwbH4/1eh+B") + rowColor + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + dt.Rows[i][8].ToString() + clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));
                             }
                         }
                         else
                         {
                             // Cell values from the database are HTML-encoded before being put into
                             // the markup.
-                            Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("99EBI9xSdsLuk25RtK2HPcYaTA9QaoFoClKLHVD3avA=") + d + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + HttpUtility.HtmlEncode(dt.Rows[a][e - 1].ToString()) + clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));
+                            Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("99EBI9xSdsLuk25RtK2HPcYaTA9QaoFoClKLHVD3avA=") + rowColor + clsCommon.EncryptString("Q3CLLltHxP1J8SAwaFn+eQ==") + HttpUtility.HtmlEncode(dt.Rows[i][c - 1].ToString()) + clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));
                         }
                     }
                     Panel1.Controls.Add(new LiteralControl(clsCommon.EncryptString("BtKE6NAEK4BWL9RKBj3ahA==")));

@@ -157,7 +157,7 @@ namespace Fenlenix
                 string[] colname = { colCardDate, colStaffCode, colCardIn, colStaffName, colDepartment, colBioIn, colBioDate };
 
                 int count = 0;
-                string abcd = "";
+                string rowColor = "";
 
                 conn.Open();
                 string sql = "Select * from ( Select t.userid, tu.badgenumber, tu.name, d.deptname as deptname, t.inoutchinese as `INOUT`, t.date as GMTIME, t.verifytypechinese as verified, t.iclockssn as SENSORID, t.iclockssn as MACHINESN "+
@@ -200,11 +200,11 @@ namespace Fenlenix
 
                     if ((i % 2) == 0)
                     {
-                        abcd = "#ffffff";
+                        rowColor = "#ffffff";
                     }
                     else
                     {
-                        abcd = "#eeeeee";
+                        rowColor = "#eeeeee";
                     }
 
 
@@ -214,16 +214,16 @@ namespace Fenlenix
                         {
                             // The first cell is a running row number starting at 1, not a query
                             // column.
-                            Panel1.Controls.Add(new LiteralControl("<td width='5%' align='left' bgcolor='" + abcd + "'>" + count + "</td>"));
+                            Panel1.Controls.Add(new LiteralControl("<td width='5%' align='left' bgcolor='" + rowColor + "'>" + count + "</td>"));
                         }
                         else if (c == 6)
                         {
-                            Panel1.Controls.Add(new LiteralControl("<td width='10%' align='left' bgcolor='" + abcd + "'>" + HttpUtility.HtmlEncode(Convert.ToString(clsCommon.ToDateFormat(ds.Rows[i][5].ToString(), Session["userdatetimeformat"].ToString(), Session["userdatetimeformat2"]))) + "</td>"));
+                            Panel1.Controls.Add(new LiteralControl("<td width='10%' align='left' bgcolor='" + rowColor + "'>" + HttpUtility.HtmlEncode(clsCommon.ToDateFormat(ds.Rows[i][5].ToString(), Session["userdatetimeformat"].ToString(), Session["userdatetimeformat2"])) + "</td>"));
                         }
                         else
                         {
                             // Query column c-1 fills cell c, because cell 0 holds the row number.
-                            Panel1.Controls.Add(new LiteralControl("<td align='left' bgcolor='" + abcd + "'>" + HttpUtility.HtmlEncode(ds.Rows[i][c-1].ToString()) + "</td>"));
+                            Panel1.Controls.Add(new LiteralControl("<td align='left' bgcolor='" + rowColor + "'>" + HttpUtility.HtmlEncode(ds.Rows[i][c-1].ToString()) + "</td>"));
                         }
                     }
                     Panel1.Controls.Add(new LiteralControl("</tr>"));
