@@ -411,7 +411,7 @@ namespace Fenlenix
             if (e.Row.RowIndex >= 0)
             {
                 e.Row.Cells[12 - ColumnEditDelete].Text = "<a href=\"javascript:;\" class=\"classWindowOptions\" OnClick=\"javascript:window.open('your_privilege.aspx?cancel=Close&rowIndex="
-                    + e.Row.Cells[2 - ColumnEditDelete].Text.ToString()
+                    + e.Row.Cells[2 - ColumnEditDelete].Text
                     + "&isViewPrivilege=0','','width=596,height=294,scrollbars=no,toolbar=no,resizable=no');\">" + Words_Edit + "</a>";
             }
         }
@@ -558,7 +558,7 @@ namespace Fenlenix
             try
             {
                 GridView1.EditIndex = e.NewEditIndex;
-                String stat = GridView1.Rows[e.NewEditIndex].Cells[(10 - ColumnEditDelete)].Text.ToString();
+                String stat = GridView1.Rows[e.NewEditIndex].Cells[(10 - ColumnEditDelete)].Text;
 
                 if (Session["lazyResultsCommon"] != null)
                 {
@@ -1259,7 +1259,7 @@ namespace Fenlenix
                             chkCheckE = (CheckBox)GridView3.Rows[i].Cells[3].FindControl("chkCheckE");
                             chkCheckD = (CheckBox)GridView3.Rows[i].Cells[4].FindControl("chkCheckD");
 
-                            if ((dt1.Rows[i][0].ToString()).Equals(GridView3.Rows[i].Cells[0].Text.ToString()))
+                            if ((dt1.Rows[i][0].ToString()).Equals(GridView3.Rows[i].Cells[0].Text))
                             {
                                 if ((dt1.Rows[i][1].ToString()) == "1")
                                 {

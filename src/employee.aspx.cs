@@ -385,7 +385,7 @@ namespace Fenlenix {
                 //Events when Edit button is clicked
                 //To make selected row to be in editable format
                 GridView1.EditIndex = e.NewEditIndex;
-                string _Previlige = GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_Privilege - _GvEmp_Form].Text.ToString().Trim();
+                string _Previlige = GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_Privilege - _GvEmp_Form].Text.Trim();
                 string _PasswordValue = Server.HtmlDecode(GridView1.Rows[e.NewEditIndex].Cells[_GvEmp_FromServerDB - _GvEmp_Form].Text).Replace("&nbsp;", "").Trim();
 
                 if (Session["EMP_ResultDataTable"] != null)

@@ -67,10 +67,10 @@ namespace Fenlenix
                 return;
             }
 
-            String inputName = userName.Text.ToString().Trim();
+            String inputName = userName.Text.Trim();
             // The password is trimmed and then encoded, so the stored staff_password must hold the
             // encoded form of the trimmed text.
-            String inputPassword = MyFunction.EncodePassword(userPassword.Text.ToString().Trim());
+            String inputPassword = MyFunction.EncodePassword(userPassword.Text.Trim());
 
             try
             {

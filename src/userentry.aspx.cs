@@ -194,11 +194,11 @@ namespace Fenlenix
                 DateTime dCur = DateTime.Now;
                 String dToday = dCur.ToString("yyyy-MM-dd HH:mm:ss");
                 string passwordEncoded = MyFunction.EncodePassword(txtPass.Text.Trim());
-                MyFunction.User_insert("INSERT into user" + "(es_User_name,es_User_full_name,es_User_address,es_User_phone_no,es_User_email,es_User_acc_create,es_User_acc_modify,es_User_Grp_ID,es_User_pwd,gp_id) Values ('" + MySqlHelper.EscapeString(txtUserName.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtFullName.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtAddress.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtPhoneNo.Text.ToString().Trim()) + "','" + MySqlHelper.EscapeString(txtEmail.Text.ToString().Trim()) + "','" + dToday + "','" + dToday + "','" + MySqlHelper.EscapeString(cboMember.SelectedValue) + "','" + MySqlHelper.EscapeString(passwordEncoded) + "','" + MySqlHelper.EscapeString(txtRemark.Text.ToString().Trim()) + "')", myConnection);
+                MyFunction.User_insert("INSERT into user" + "(es_User_name,es_User_full_name,es_User_address,es_User_phone_no,es_User_email,es_User_acc_create,es_User_acc_modify,es_User_Grp_ID,es_User_pwd,gp_id) Values ('" + MySqlHelper.EscapeString(txtUserName.Text.Trim()) + "','" + MySqlHelper.EscapeString(txtFullName.Text.Trim()) + "','" + MySqlHelper.EscapeString(txtAddress.Text.Trim()) + "','" + MySqlHelper.EscapeString(txtPhoneNo.Text.Trim()) + "','" + MySqlHelper.EscapeString(txtEmail.Text.Trim()) + "','" + dToday + "','" + dToday + "','" + MySqlHelper.EscapeString(cboMember.SelectedValue) + "','" + MySqlHelper.EscapeString(passwordEncoded) + "','" + MySqlHelper.EscapeString(txtRemark.Text.Trim()) + "')", myConnection);
                 myConn2.Open();
                 MySqlCommand myAccUser = new MySqlCommand();
                 MySqlCommand accCommand = new MySqlCommand("select es_User_ID from user where es_User_name=@userName", myConn2);
-                accCommand.Parameters.AddWithValue("@userName", txtUserName.Text.ToString().Trim());
+                accCommand.Parameters.AddWithValue("@userName", txtUserName.Text.Trim());
                 MySqlDataReader accReader1 = accCommand.ExecuteReader();
                 int iUserID = 0;
                 if (accReader1.Read())
@@ -310,7 +310,7 @@ namespace Fenlenix
                 myConn3.Open();
                 MySqlCommand userNameCom = new MySqlCommand();
                 MySqlCommand userCommand = new MySqlCommand("select es_User_ID from user where es_User_name = @userName", myConn3);
-                userCommand.Parameters.AddWithValue("@userName", txtUserName.Text.ToString().Trim());
+                userCommand.Parameters.AddWithValue("@userName", txtUserName.Text.Trim());
                 MySqlDataReader userReader1 = userCommand.ExecuteReader();
                 if (userReader1.Read())
                 {
