@@ -367,29 +367,29 @@ namespace Fenlenix
                     bfStatus.HeaderText = strStatusLabel;
                     bfStatus.ReadOnly = true;
 
-                    BoundField bfTransType = new BoundField();
-                    bfTransType.DataField = "CreatedDateTime";
-                    bfTransType.HeaderText = strCreatedDatetimeLabel;
-                    bfTransType.ReadOnly = true;
-                    bfTransType.SortExpression = "CreatedDateTime";
+                    BoundField bfCreatedDateTime = new BoundField();
+                    bfCreatedDateTime.DataField = "CreatedDateTime";
+                    bfCreatedDateTime.HeaderText = strCreatedDatetimeLabel;
+                    bfCreatedDateTime.ReadOnly = true;
+                    bfCreatedDateTime.SortExpression = "CreatedDateTime";
 
-                    BoundField bfEmpCode = new BoundField();
-                    bfEmpCode.DataField = "ExecutedDateTime";
-                    bfEmpCode.HeaderText = strExecutedDatetimeLabel;
-                    bfEmpCode.ReadOnly = true;
-                    bfEmpCode.SortExpression = "ExecutedDateTime";
+                    BoundField bfExecutedDateTime = new BoundField();
+                    bfExecutedDateTime.DataField = "ExecutedDateTime";
+                    bfExecutedDateTime.HeaderText = strExecutedDatetimeLabel;
+                    bfExecutedDateTime.ReadOnly = true;
+                    bfExecutedDateTime.SortExpression = "ExecutedDateTime";
 
-                    BoundField bfEmpName = new BoundField();
-                    bfEmpName.DataField = "SentStatus";
-                    bfEmpName.HeaderText = strSentStatusLabel;
-                    bfEmpName.ReadOnly = true;
-                    bfEmpName.SortExpression = "SentStatus";
+                    BoundField bfSentStatus = new BoundField();
+                    bfSentStatus.DataField = "SentStatus";
+                    bfSentStatus.HeaderText = strSentStatusLabel;
+                    bfSentStatus.ReadOnly = true;
+                    bfSentStatus.SortExpression = "SentStatus";
 
-                    BoundField bfDept = new BoundField();
-                    bfDept.DataField = "ErrMsg";
-                    bfDept.HeaderText = strErrMsgLabel;
-                    bfDept.ReadOnly = true;
-                    bfDept.SortExpression = "ErrMsg";
+                    BoundField bfErrMsg = new BoundField();
+                    bfErrMsg.DataField = "ErrMsg";
+                    bfErrMsg.HeaderText = strErrMsgLabel;
+                    bfErrMsg.ReadOnly = true;
+                    bfErrMsg.SortExpression = "ErrMsg";
 
                     BoundField bfQueueStatus = new BoundField();
                     bfQueueStatus.DataField = "Status";
@@ -402,10 +402,10 @@ namespace Fenlenix
                     GridView1.Columns.Add(bfDeviceCommandDescription);
                     GridView1.Columns.Add(bfSerialNum);
                     GridView1.Columns.Add(bfStatus);
-                    GridView1.Columns.Add(bfTransType);
-                    GridView1.Columns.Add(bfEmpCode);
-                    GridView1.Columns.Add(bfEmpName);
-                    GridView1.Columns.Add(bfDept);
+                    GridView1.Columns.Add(bfCreatedDateTime);
+                    GridView1.Columns.Add(bfExecutedDateTime);
+                    GridView1.Columns.Add(bfSentStatus);
+                    GridView1.Columns.Add(bfErrMsg);
                     GridView1.Columns.Add(bfQueueStatus);
                 }
 
@@ -651,21 +651,21 @@ namespace Fenlenix
 
         protected void DisplayGridPagingRecords()
         {
-            // Get the current page no
-            int iCurrentPageNo = 0;
+            // maximum record
+            int iMaxRecord = 0;
 
             // minimum record
             int iMinRecord = (clsCommon.ToInt(cboPageCount.SelectedValue) - 1) * clsCommon.ToInt(Session["modulepagerecord"].ToString()) + 1;
 
-            iCurrentPageNo = clsCommon.ToInt(cboPageCount.SelectedValue) * clsCommon.ToInt(Session["modulepagerecord"].ToString());
+            iMaxRecord = clsCommon.ToInt(cboPageCount.SelectedValue) * clsCommon.ToInt(Session["modulepagerecord"].ToString());
 
             // if reach last page
             if (clsCommon.ToInt(Session["modulepagerecord"].ToString()) > GridView1.Rows.Count)
             {
-                iCurrentPageNo = iMinRecord + GridView1.Rows.Count - 1;
+                iMaxRecord = iMinRecord + GridView1.Rows.Count - 1;
             }
 
-            lblCurrentShowing.Text = iMinRecord + " - " + iCurrentPageNo + ")";
+            lblCurrentShowing.Text = iMinRecord + " - " + iMaxRecord + ")";
         }
 
         protected void DisplayHidePagerSetting(string str)
