@@ -479,10 +479,10 @@ namespace Fenlenix
                 ddl.AppendDataBoundItems = true;
                 if (e.Row.DataItem != null) cell.DataBinding += delegate { cell.Controls.Add(ddl); };
                 else cell.Controls.Add(ddl);
-                TextBox pass = cell.Controls[0] as TextBox;
-                if (pass != null)
+                TextBox statusBox = cell.Controls[0] as TextBox;
+                if (statusBox != null)
                 {
-                    pass.Visible = false;
+                    statusBox.Visible = false;
                 }
             }
         }
@@ -1119,12 +1119,12 @@ namespace Fenlenix
             }
             else
             {
-                DateTime fechaSalida ;
-                fechaSalida = DateTime.Now;
-                string fechaenera = fechaSalida.ToString("yyyy-MM-dd HH:mm:ss");
+                DateTime dCur ;
+                dCur = DateTime.Now;
+                string dToday = dCur.ToString("yyyy-MM-dd HH:mm:ss");
     
                 MyFunction.User_insert("delete from adminprivilege where adminuserid=" + clsCommon.ToInt(cboUserID.SelectedValue), conn);
-                StoreUserModule(clsCommon.ToInt(cboUserID.SelectedValue), fechaenera);
+                StoreUserModule(clsCommon.ToInt(cboUserID.SelectedValue), dToday);
                 LoadGridView();
 
                 lblName.Visible = false;
@@ -2078,7 +2078,7 @@ namespace Fenlenix
         protected string errorFree(int rowIndex)
         {
             string errString = "";
-            string cstatus = ((TextBox)GridView1.Rows[rowIndex].Cells[5 - ColumnEditDelete].Controls[0]).Text.Trim();
+            string aname = ((TextBox)GridView1.Rows[rowIndex].Cells[5 - ColumnEditDelete].Controls[0]).Text.Trim();
             string email = ((TextBox)GridView1.Rows[rowIndex].Cells[7 - ColumnEditDelete].Controls[0]).Text.Trim();
 
             if (email == "")
@@ -2091,7 +2091,7 @@ namespace Fenlenix
                 errString = errString + Email_Format_Iv + "\\n";
             }
 
-            if (cstatus == "")
+            if (aname == "")
             {
                 errString = errString + ADMIN_Module_Desc + Words_Required + "\\n";
             }

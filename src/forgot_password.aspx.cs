@@ -33,16 +33,16 @@ namespace Fenlenix
             {
 
                 string strUserName, strEmail;
-                string adminvarmail = "";
-                string dmbody = "";
-                string dmsubject = "";
-                string username = "";
+                string smtpHost = "";
+                string fromEmailPassword = "";
+                string fromEmailAddress = "";
+                string subject = "";
                 string dmmessage = "";
                 int port = 0;
 
 
-                strUserName = Convert.ToString(userName.Text);
-                strEmail = Convert.ToString(userEmail.Text);
+                strUserName = userName.Text;
+                strEmail = userEmail.Text;
 
                 connection.Open();
                 MySqlCommand select_command = new MySqlCommand("select user_id, user_email, user_password from password_change where user_name = @user_name and user_email = @user_email and status_time = '0'", connection);
@@ -76,7 +76,7 @@ namespace Fenlenix
                         {
                             if (DT.Rows[i][0].ToString().Trim().Equals("SERVER_ADDRESS"))
                             {
-                                adminvarmail = DT.Rows[i][1].ToString().Trim();
+                                smtpHost = DT.Rows[i][1].ToString().Trim();
                             }
                             else if (DT.Rows[i][0].ToString().Trim().Equals("SERVER_PORT"))
                             {
@@ -84,24 +84,24 @@ namespace Fenlenix
                             }
                             else if (DT.Rows[i][0].ToString().Trim().Equals("USER_EMAIL"))
                             {
-                                dmsubject = DT.Rows[i][1].ToString().Trim();
+                                fromEmailAddress = DT.Rows[i][1].ToString().Trim();
                             }
                             else if (DT.Rows[i][0].ToString().Trim().Equals("USER_PASSWORD"))
                             {
-                                dmbody = DT.Rows[i][1].ToString().Trim();
+                                fromEmailPassword = DT.Rows[i][1].ToString().Trim();
                             }
                         }
                     }
                     update_connection.Close();
 
-                    username = "Fenlenix Profiles Admin";
+                    subject = "Fenlenix Profiles Admin";
                     dmmessage += "";
                     dmmessage += "Dear, " + strUserName;
                     dmmessage += System.Environment.NewLine;
                     dmmessage += "Your Web Profiles temporary password is " + strnewpassword + "  ";
                     dmmessage += System.Environment.NewLine;
 
-                    if (clsFuncs.SendEmail(dmsubject, dmbody, strEmail, username, dmmessage, adminvarmail, port))
+                    if (clsFuncs.SendEmail(fromEmailAddress, fromEmailPassword, strEmail, subject, dmmessage, smtpHost, port))
                     {
                         msgBox1.alert("A password has been sent to your email");
                     }

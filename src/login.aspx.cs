@@ -78,8 +78,8 @@ namespace Fenlenix
                 MySqlCommand cmd = new MySqlCommand();
                 String strSQL = "select staff_id from staff where staff_username = @staff_username and staff_password = @staff_password ";
                 MySqlCommand commandLogin = new MySqlCommand(strSQL, conn);
-                commandLogin.Parameters.AddWithValue("@staff_username", inputName.ToString());
-                commandLogin.Parameters.AddWithValue("@staff_password", inputPassword.ToString());
+                commandLogin.Parameters.AddWithValue("@staff_username", inputName);
+                commandLogin.Parameters.AddWithValue("@staff_password", inputPassword);
                 MySqlDataReader drowResult = commandLogin.ExecuteReader();
            
                 if (drowResult.Read())
