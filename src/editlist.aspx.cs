@@ -809,26 +809,26 @@ namespace Fenlenix
         {
         }
 
-        protected bool GetUserIDPrivilege(string strUserID, DataTable dtData, string strModules, string VED)
+        protected bool GetUserIDPrivilege(string strUserID, DataTable dtPrivilege, string strModules, string VED)
         {
             bool blnResult = false;
-            for (int intCounter = 0; intCounter <= dtData.Rows.Count - 1; intCounter++)
+            for (int intCounter = 0; intCounter <= dtPrivilege.Rows.Count - 1; intCounter++)
             {
-                if (dtData.Rows[intCounter][0].ToString().Equals(strModules))
+                if (dtPrivilege.Rows[intCounter][0].ToString().Equals(strModules))
                 {
                     if (VED.Equals("V"))
                     {
-                        blnResult = GetPrivilegeStatusValue(clsCommon.ToInt(dtData.Rows[intCounter][1].ToString()));
+                        blnResult = GetPrivilegeStatusValue(clsCommon.ToInt(dtPrivilege.Rows[intCounter][1].ToString()));
                         break;
                     }
                     else if (VED.Equals("E"))
                     {
-                        blnResult = GetPrivilegeStatusValue(clsCommon.ToInt(dtData.Rows[intCounter][2].ToString()));
+                        blnResult = GetPrivilegeStatusValue(clsCommon.ToInt(dtPrivilege.Rows[intCounter][2].ToString()));
                         break;
                     }
                     else if (VED.Equals("D"))
                     {
-                        blnResult = GetPrivilegeStatusValue(clsCommon.ToInt(dtData.Rows[intCounter][3].ToString()));
+                        blnResult = GetPrivilegeStatusValue(clsCommon.ToInt(dtPrivilege.Rows[intCounter][3].ToString()));
                         break;
                     }
                     break;

@@ -712,7 +712,7 @@ namespace Fenlenix {
                         for (int i = 0; i < iColCount; i++)
                         {
                             Response.Write("\t");
-                            Response.Write(dtData.Columns[i].ColumnName.ToString() ?? ""); 
+                            Response.Write(dtData.Columns[i].ColumnName ?? ""); 
                             Response.Write("\t");
                         }
                         Response.Write("\n");
@@ -834,12 +834,12 @@ namespace Fenlenix {
         #region T R A N S F E R   D A T A
         protected void cmdTransferData_Click(object sender, EventArgs e)
         {
-            int boo1 = 0;
+            int selectedCount = 0;
             for (int x = 0; x <= GridView1.Rows.Count - 1; x++) {
                 CheckBox chkcmd = (CheckBox)GridView1.Rows[x].Cells[_GvEmp_Action - _GvEmp_Form].FindControl("chkCheck");
-                if (chkcmd.Checked) { boo1 = boo1 + 1; break; }
+                if (chkcmd.Checked) { selectedCount = selectedCount + 1; break; }
             }
-            if (boo1 >= 1) { Loadlist_ListBox1(); cmdTransferData_ModalPopupExtender.Show(); }
+            if (selectedCount >= 1) { Loadlist_ListBox1(); cmdTransferData_ModalPopupExtender.Show(); }
             else { DisplayAJAXMessage(_NoSelectedEmployeeToTransfer); }
         }
 
@@ -941,18 +941,18 @@ namespace Fenlenix {
                 for (int i = 0; i <= userDt.Rows.Count - 1; i++) {
                     int tagId = 0; 
 
-                    int enrollno; 
-                    int fp_no; 
+                    int bankNo; 
+                    int privilege; 
                     int workcode;
 
                     int.TryParse(transferUserId, out tagId);
-                    int.TryParse(userDt.Rows[i][1].ToString().Trim(), out fp_no);
+                    int.TryParse(userDt.Rows[i][1].ToString().Trim(), out privilege);
                     int.TryParse(userDt.Rows[i][3].ToString().Trim(), out workcode);
-                    int.TryParse(userDt.Rows[i][4].ToString().Trim(), out enrollno);
+                    int.TryParse(userDt.Rows[i][4].ToString().Trim(), out bankNo);
 
                     string name = userDt.Rows[i][0].ToString().Trim();
                     string password = userDt.Rows[i][2].ToString().Trim();
-                    if (fingertec.fenlenix.upload_user_one(sqlConn, toSerialNo, tagId, name, fp_no, password, (long)workcode, enrollno, "0"))
+                    if (fingertec.fenlenix.upload_user_one(sqlConn, toSerialNo, tagId, name, privilege, password, (long)workcode, bankNo, "0"))
                     {
                         string sql = string.Empty;
                         if (clsFuncs.IsAlgvr10Terminal(fromSerialNo, _CONN))

@@ -288,11 +288,11 @@ public partial class uploadtemplate : System.Web.UI.Page
         if (cboFingerID.SelectedValue != "")
         {
             conn.Open();
-            int no = 0, dt1 = 0;
+            int userId = 0, fingerId = 0;
             // Both values are parsed to int before being joined into the SQL text, so only digits
             // reach the query; a failed parse leaves 0, which matches no selected user or finger.
-            int.TryParse(cboUser.SelectedValue, out no);
-            int.TryParse(cboFingerID.SelectedValue, out dt1);
+            int.TryParse(cboUser.SelectedValue, out userId);
+            int.TryParse(cboFingerID.SelectedValue, out fingerId);
 
             string sql1 = string.Empty;
             if (clsFuncs.IsAlgvr10Terminal(cboSerial.SelectedValue, conn))
@@ -300,11 +300,11 @@ public partial class uploadtemplate : System.Web.UI.Page
                 // The terminal's algorithm version picks the column: version 10 terminals read
                 // Template10, others fall back to Template9. The stored template is compressed, so
                 // it is uncompressed and converted to binary before being shown as text.
-                sql1 = "SELECT *, CONVERT(UNCOMPRESS(Template10) USING binary) as TemplateData from user where AlgVersion=10 and SerialNumber = @serial and UserIDNum='" + no + "' and FingerID ='" + dt1 + "'";
+                sql1 = "SELECT *, CONVERT(UNCOMPRESS(Template10) USING binary) as TemplateData from user where AlgVersion=10 and SerialNumber = @serial and UserIDNum='" + userId + "' and FingerID ='" + fingerId + "'";
             }
             else
             {
-                sql1 = "SELECT *, CONVERT(UNCOMPRESS(Template9) USING binary) as TemplateData from user where AlgVersion=9 and SerialNumber = @serial and UserIDNum='" + no + "' and FingerID ='" + dt1 + "'";
+                sql1 = "SELECT *, CONVERT(UNCOMPRESS(Template9) USING binary) as TemplateData from user where AlgVersion=9 and SerialNumber = @serial and UserIDNum='" + userId + "' and FingerID ='" + fingerId + "'";
             }
             MySqlDataAdapter da = new MySqlDataAdapter(sql1, conn);
             da.SelectCommand.Parameters.AddWithValue("@serial", cboSerial.SelectedValue);
