@@ -208,13 +208,13 @@ public class restore : System.Web.UI.Page
 
 		conn.Open();
 		CheckBox chk = new CheckBox();
-		double Kbyte = 0;
+		double Mbyte = 0;
 
 		//data table to store selected table name
 		DataTable dt = new DataTable();
 		dt.Columns.Add("ColumnName");
 
-		//Get total Kbyte to backup
+		//Get total Mbyte to backup
 		for (int I = 0; I <= GridView1.Rows.Count - 1; I++)
 		{
 			DataRow dr = dt.NewRow();
@@ -227,9 +227,9 @@ public class restore : System.Web.UI.Page
 					"WHERE table_schema = 'welberixaccess' AND table_name = '" + MySqlHelper.EscapeString(dr[0].ToString()) + "' " +
 					" ORDER BY (data_length + index_length) DESC ", connt);
 
-				Kbyte = (Kbyte + clsCommon.ToDouble(dt3.Rows[0][0].ToString()) / 1048576);
+				Mbyte = (Mbyte + clsCommon.ToDouble(dt3.Rows[0][0].ToString()) / 1048576);
 
-				if (Kbyte > 10)
+				if (Mbyte > 10)
 				{
 					break;
 				}
@@ -238,7 +238,7 @@ public class restore : System.Web.UI.Page
 
 		if (dt.Rows.Count > 0)
 		{
-			if (Kbyte < 10)
+			if (Mbyte < 10)
 			{
 				Response.Clear();
 

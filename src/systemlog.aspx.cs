@@ -207,21 +207,21 @@ namespace Fenlenix
                     Session["PAGE_COUNT"] = pageCount;
 
                     //-----------Get Page showing records
-                    int currentShow = clsCommon.ToInt(dt.Rows[0][0].ToString().Trim());
-                    int currentrecords = clsCommon.ToInt(Session["PAGE_SIZE"].ToString());
+                    int totalRecords = clsCommon.ToInt(dt.Rows[0][0].ToString().Trim());
+                    int pageSize = clsCommon.ToInt(Session["PAGE_SIZE"].ToString());
 
-                    if (currentShow < currentrecords)
+                    if (totalRecords < pageSize)
                     {
                         // When fewer records exist than one page holds, the upper bound is the
                         // record count rather than the page size.
-                        this.lblCurrentShowing.Text = "Showing 1 - " + currentShow + " records";
+                        this.lblCurrentShowing.Text = "Showing 1 - " + totalRecords + " records";
                     }
                     else
                     {
                         this.lblCurrentShowing.Text = "Showing 1 - " + Session["PAGE_SIZE"].ToString() + " records";
                     }
 
-                    this.lblTotalPage.Text = "Total " + String_Record + " : " + currentShow + " record(s)";
+                    this.lblTotalPage.Text = "Total " + String_Record + " : " + totalRecords + " record(s)";
 
                     LoadDropdownlistPageCount(pageCount);
                 }

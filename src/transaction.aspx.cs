@@ -599,7 +599,7 @@ namespace Fenlenix
                         for (int j = 0; j < iColumns; j++)
                         {
                             Response.Write("<td>");
-                            Response.Write(dtData.Columns[j].ColumnName.ToString());
+                            Response.Write(dtData.Columns[j].ColumnName);
                             Response.Write("</td>");
                         }
                         Response.Write("</tr>\r\n");
