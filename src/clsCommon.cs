@@ -413,8 +413,8 @@ namespace Fenlenix
         public static bool IsNumber(string str)
         {
             // Only ASCII digits count, so signs, decimals and empty input are rejected.
-            Regex objeAlphaPattern = new Regex("^[0-9]+$");
-            return objeAlphaPattern.IsMatch(str.Trim());
+            Regex objNumberPattern = new Regex("^[0-9]+$");
+            return objNumberPattern.IsMatch(str.Trim());
         }
 
         /// <summary>

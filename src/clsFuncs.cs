@@ -29,11 +29,11 @@ namespace Fenlenix
         public static bool CheckTerminalOnOfflineStatus(string str)
         {
       
-            DateTime dtTimeLimit = DateTime.Now;
+            DateTime dtNow = DateTime.Now;
             DateTime dtTerminalTime = clsCommon.ToDateTime(str);
 
             //if time passed more than 5 minute,then, terminal is offline
-            long ticks = dtTimeLimit.Subtract(dtTerminalTime).Ticks;
+            long ticks = dtNow.Subtract(dtTerminalTime).Ticks;
             if (ticks < 3000000000)
             {
                 return true;
@@ -63,9 +63,7 @@ namespace Fenlenix
         static string[] DecodeTerminalCommand(string command)
         {
             string[] strArr = new string[2];
-            string[] strTemps = null;
-            char[] cDelimiter = { ' ' };
-            strTemps = (command).Split(cDelimiter);
+            string[] strTemps = command.Split(' ');
 
             for (int i = 0; i < strTemps.Length; i++)
             {
@@ -110,8 +108,7 @@ namespace Fenlenix
                         {
                             strArr[0] = "Get Attendance Log from specified DateTime";
                         }
-                        string[] strTemps2 = null;
-                        strTemps2 = strTemps[2].Split('\t');
+                        string[] strTemps2 = strTemps[2].Split('\t');
                         strArr[1] = strTemps2[0].Remove(0, 4);
                         break;
                     case "SetUser":

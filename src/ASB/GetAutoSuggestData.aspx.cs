@@ -91,14 +91,14 @@ namespace ASB
             return asbMenuItems;
         }
 
-        private ArrayList GetMenuItems(string searchIdx, string keyWord)
+        private ArrayList GetMenuItems(string columnName, string keyWord)
         {
             ArrayList menuItem = new ArrayList();
             
             // The column name is joined into the SQL text, but it only ever comes from the fixed
             // names in GetData. The search text goes in as a parameter. A row matches only when
             // fid equals it exactly and the derived event date equals today on the database clock.
-            string sql = "select DISTINCT " + searchIdx 
+            string sql = "select DISTINCT " + columnName 
                 + " from tbl_attcode"
                 + " where (fenlenix.decode(eventTimeStamp)-'200000')/100 = DATE_FORMAT(NOW(), '%Y%m%d') and fid = @keyWord";
             myConnection.Open();
