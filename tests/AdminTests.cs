@@ -205,7 +205,7 @@ namespace Fenlenix.Tests
             b.PostBack("cboUserID", "", "cboUserID", id);
             Assert.Contains(">Terminal List<", b.Html);
             Func<string, bool> ticked = box => b.Fields().ContainsKey(Rights + box);
-            const string ctl01V = "ctl01$chkCheckV";
+            const string selectAllView = "ctl01$chkCheckV";
             Assert.True(ticked("ctl02$chkCheckV") && ticked("ctl02$chkCheckE"));
             Assert.False(ticked("ctl02$chkCheckD") || ticked("ctl04$chkCheckV"));
 
@@ -218,12 +218,12 @@ namespace Fenlenix.Tests
 
             b.Post("cmdUpdateAdmin").PostBack("cboUserID", "", "cboUserID", id);
             Assert.True(ticked("ctl02$chkCheckV") && ticked("ctl02$chkCheckE") && ticked("ctl04$chkCheckV") && ticked("ctl04$chkCheckD"));
-            Assert.False(ticked("ctl02$chkCheckD") || ticked("ctl05$chkCheckV") || ticked(ctl01V));
+            Assert.False(ticked("ctl02$chkCheckD") || ticked("ctl05$chkCheckV") || ticked(selectAllView));
 
-            b.PostBack(Rights + ctl01V, "", Rights + ctl01V, "on");
+            b.PostBack(Rights + selectAllView, "", Rights + selectAllView, "on");
             Assert.True(ticked("ctl03$chkCheckV") && ticked("ctl05$chkCheckV"));
             b.Post("cmdOK").Post("cmdUpdateAdmin").PostBack("cboUserID", "", "cboUserID", id);
-            Assert.True(ticked("ctl05$chkCheckV") && ticked(ctl01V));
+            Assert.True(ticked("ctl05$chkCheckV") && ticked(selectAllView));
         }
     }
 }

@@ -285,15 +285,15 @@ namespace Fenlenix.Tests
         public void DescriptionsTheQueueHoldsAreDecodedOrLeftAsTheyAre()
         {
             var conn = new MySqlConnection(Conn);
-            Func<bool, string> text = ok => { Assert.True(ok); return (string)QueueRow(conn, fingertec.fenlenix.return_recordid)[1]; };
-            Assert.Equal(new[] { "Get Terminal Info", "" }, clsFuncs.GetTerminalCommandDescription(text(fingertec.fenlenix.check_terminal_info(conn, "AC1006"))));
-            Assert.Equal(new[] { "Get Attendace Log", "ALL" }, clsFuncs.GetTerminalCommandDescription(text(fingertec.fenlenix.check_terminal_log_user(conn, "AC1006"))));
+            Func<bool, string> queuedDescription = ok => { Assert.True(ok); return (string)QueueRow(conn, fingertec.fenlenix.return_recordid)[1]; };
+            Assert.Equal(new[] { "Get Terminal Info", "" }, clsFuncs.GetTerminalCommandDescription(queuedDescription(fingertec.fenlenix.check_terminal_info(conn, "AC1006"))));
+            Assert.Equal(new[] { "Get Attendace Log", "ALL" }, clsFuncs.GetTerminalCommandDescription(queuedDescription(fingertec.fenlenix.check_terminal_log_user(conn, "AC1006"))));
             Assert.Equal(new[] { "Upload User Info", "" }, clsFuncs.GetTerminalCommandDescription("SetUser SUCCESS."));
             foreach (string other in new[] {
-                text(fingertec.fenlenix.reload_terminal_setting(conn, "AC1006")), text(fingertec.fenlenix.trigger_terminal(conn, "AC1006")),
-                text(fingertec.fenlenix.clear_terminal_log(conn, "AC1006")), text(fingertec.fenlenix.delete_user_one(conn, "AC1006", 5)),
-                text(fingertec.fenlenix.upload_user_one(conn, "AC1006", 5, "Eve Ng", 0, "9", 1234567890L, 1, "0")),
-                text(fingertec.fenlenix.upload_fptemplate_one(conn, "AC1006", 5, "QUJD", 3, 1)) })
+                queuedDescription(fingertec.fenlenix.reload_terminal_setting(conn, "AC1006")), queuedDescription(fingertec.fenlenix.trigger_terminal(conn, "AC1006")),
+                queuedDescription(fingertec.fenlenix.clear_terminal_log(conn, "AC1006")), queuedDescription(fingertec.fenlenix.delete_user_one(conn, "AC1006", 5)),
+                queuedDescription(fingertec.fenlenix.upload_user_one(conn, "AC1006", 5, "Eve Ng", 0, "9", 1234567890L, 1, "0")),
+                queuedDescription(fingertec.fenlenix.upload_fptemplate_one(conn, "AC1006", 5, "QUJD", 3, 1)) })
                 Assert.Equal(new string[2], clsFuncs.GetTerminalCommandDescription(other));
         }
     }
