@@ -162,7 +162,7 @@ namespace Fenlenix
                 // Header order sets the cell layout below: position 0 shows a running row number,
                 // and position k (k ≥ 1) shows result column k-1, except positions 5 and 8, which
                 // are handled separately.
-                string[] Label = { SerialNo, EmployeeID, EmployeeName, Dept, Designation, Epic, Supervisor,
+                string[] label = { SerialNo, EmployeeID, EmployeeName, Dept, Designation, Epic, Supervisor,
                                  Signout, AttDate };
                 int rowCount = 0;
                 string colors = "";
@@ -202,9 +202,9 @@ namespace Fenlenix
 
                 Panel1.Controls.Add(new LiteralControl("<table width=\"100%\" border=\"0\" align=\"center\" cellpadding=\"0\" cellspacing=\"1\" class=\"grid_body\">"));
                 Panel1.Controls.Add(new LiteralControl("<tr>"));
-                for (int i = 0; i < Label.Length; i++)
+                for (int i = 0; i < label.Length; i++)
                 {
-                    Panel1.Controls.Add(new LiteralControl("<td height=\"19\" nowrap><div align=\"center\" class=\"grid_header\">" + Label[i] + "</div></td>"));
+                    Panel1.Controls.Add(new LiteralControl("<td height=\"19\" nowrap><div align=\"center\" class=\"grid_header\">" + label[i] + "</div></td>"));
                 }
                 Panel1.Controls.Add(new LiteralControl("</tr>"));
 
@@ -222,7 +222,7 @@ namespace Fenlenix
                     {
                         colors = "#FFFFFF";
                     }
-                    for (int count2 = 0; count2 <= Label.Length - 1; count2++)
+                    for (int count2 = 0; count2 <= label.Length - 1; count2++)
                     {
                         if (count2 == 0)
                         {
