@@ -245,7 +245,7 @@ namespace Fenlenix
                     // least two entries.
                     cmddesc = clsFuncs.GetTerminalCommandDescription(dt.Rows[loop][1].ToString().Trim());
                     // A command text too short or unknown to decode is shown as it is.
-                    if (cmddesc == null || cmddesc[0] == null)
+                    if (cmddesc[0] == null)
                     {
                         cmddesc = new string[] { dt.Rows[loop][1].ToString().Trim(), "" };
                     }
